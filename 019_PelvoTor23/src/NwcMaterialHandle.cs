@@ -1,0 +1,95 @@
+using Autodesk.Revit.ApplicationServices;
+using Autodesk.Revit.DB;
+using System;
+using System.IO.Enumeration;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+
+namespace PelvoTor23;
+
+/// <summary>
+/// Owns an 8-byte native slot holding a material attribute handle; disposing destroys the reference
+/// and frees the slot.
+/// </summary>
+public class NwcMaterialHandle : IDisposable
+{
+    private unsafe LcNwcMaterial* m_data;
+
+    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+    {
+        this.ReleaseHandle();
+    }
+
+    public void Dispose()
+    {
+        this.Dispose(true);
+        GC.SuppressFinalize(this);
+        GC.KeepAlive(this);
+    }
+
+    public unsafe NwcMaterialHandle(LcNwcMaterial* obj)
+    {
+        LcNwcMaterial* ptr = (LcNwcMaterial*)Module1.AllocateMemory(8UL);
+        bool flag = false;
+        LcNwcMaterial* m_data;
+        try
+        {
+            if (ptr != null)
+            {
+                LcNwcAttribute__Handle* value = *(LcNwcAttribute__Handle**)obj;
+                *(LcNwcAttribute__Handle**)ptr = Module1.LiNwcAttributeCreateRef(value);
+                m_data = ptr;
+                flag = true;
+            }
+            else
+            {
+                m_data = null;
+                flag = true;
+            }
+        }
+        finally
+        {
+            // The slot is freed here only when the constructor failed before recording it.
+            if (!flag)
+            {
+                Module1.delete(ptr, 8UL);
+            }
+        }
+        this.m_data = m_data;
+    }
+
+    private unsafe void ReleaseHandle()
+    {
+        LcNwcMaterial* ptr = this.m_data;
+        // The pointer is cleared after release, so repeated Dispose calls do nothing more.
+        if (ptr != null)
+        {
+            LcNwcMaterial* ptr2 = ptr;
+            Module1.LiNwcAttributeDestroy(*(LcNwcAttribute__Handle**)ptr2);
+            Module1.delete(ptr2, 8UL);
+            this.m_data = null;
+        }
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    public unsafe bool IsValid()
+    {
+        int result;
+        // Reads the stored handle, so calling after Dispose dereferences null.
+        if (*(long*)this.m_data == 0L)
+        {
+            result = 0;
+        }
+        else
+        {
+            result = 1;
+        }
+        GC.KeepAlive(this);
+        return (byte)result != 0;
+    }
+
+    public unsafe LcNwcMaterial* Instance()
+    {
+        return this.m_data;
+    }
+}

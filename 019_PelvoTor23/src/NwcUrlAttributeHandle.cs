@@ -1,0 +1,95 @@
+using Autodesk.Revit.ApplicationServices;
+using Autodesk.Revit.DB;
+using System;
+using System.IO.Enumeration;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+
+namespace PelvoTor23;
+
+/// <summary>
+/// Owns an 8-byte native slot holding a URL attribute handle; disposing destroys the reference and
+/// frees the slot.
+/// </summary>
+public class NwcUrlAttributeHandle : IDisposable
+{
+    private unsafe LcNwcURLAttribute* m_data;
+
+    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+    {
+        this.ReleaseHandle();
+    }
+
+    public void Dispose()
+    {
+        this.Dispose(true);
+        GC.SuppressFinalize(this);
+        GC.KeepAlive(this);
+    }
+
+    public unsafe NwcUrlAttributeHandle(LcNwcURLAttribute* obj)
+    {
+        LcNwcURLAttribute* ptr = (LcNwcURLAttribute*)Module1.AllocateMemory(8UL);
+        bool flag = false;
+        LcNwcURLAttribute* m_data;
+        try
+        {
+            if (ptr != null)
+            {
+                LcNwcAttribute__Handle* value = *(LcNwcAttribute__Handle**)obj;
+                *(LcNwcAttribute__Handle**)ptr = Module1.LiNwcAttributeCreateRef(value);
+                m_data = ptr;
+                flag = true;
+            }
+            else
+            {
+                m_data = null;
+                flag = true;
+            }
+        }
+        finally
+        {
+            // Frees the slot only if an exception escaped before it was recorded.
+            if (!flag)
+            {
+                Module1.delete(ptr, 8UL);
+            }
+        }
+        this.m_data = m_data;
+    }
+
+    private unsafe void ReleaseHandle()
+    {
+        LcNwcURLAttribute* ptr = this.m_data;
+        // The pointer is cleared after release, so a second Dispose is harmless.
+        if (ptr != null)
+        {
+            LcNwcURLAttribute* ptr2 = ptr;
+            Module1.LiNwcAttributeDestroy(*(LcNwcAttribute__Handle**)ptr2);
+            Module1.delete(ptr2, 8UL);
+            this.m_data = null;
+        }
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    public unsafe bool IsValid()
+    {
+        int result;
+        // Dereferences the slot, so calling after Dispose reads through null.
+        if (*(long*)this.m_data == 0L)
+        {
+            result = 0;
+        }
+        else
+        {
+            result = 1;
+        }
+        GC.KeepAlive(this);
+        return (byte)result != 0;
+    }
+
+    public unsafe LcNwcURLAttribute* Instance()
+    {
+        return this.m_data;
+    }
+}
