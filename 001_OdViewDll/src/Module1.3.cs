@@ -243,10 +243,11 @@ internal partial class Module1
 
     internal static unsafe void kfa(PartitionHandle* self, LcOaPartition* ptr)
     {
-        // Releases the given pointer through nju but never stores it in self, so self keeps
-        // whatever it held before.
-        if (ptr != null)
-            nju((LcOaBase*)ptr);
+        // Installs the new pointer first, then releases the old one through nju if it was set.
+        LcOaPartition* old = *(LcOaPartition**)self;
+        *(LcOaPartition**)self = ptr;
+        if (old != null)
+            nju((LcOaBase*)old);
     }
 
     /// <summary>

@@ -30,15 +30,17 @@ namespace Autodesk.Pelvotor.FileTools
             NWTask task = new NWTask();
             if (!task.ProcessCommandLineArgs(args))
             {
-                string usage = "{0} FileBatching.Plugin.Pelvotor /i <{1}> [/of <{2}>|/od <{3}>|/osd] [/view] [/over|/inc] [/version <{14}>]\n" +
+                string usage = "{0} FileBatching.Plugin.Pelvotor /i <{1}> [/of <{2}>|/od <{3}>|/osd] [/log <log file> [/appendlog]] [/view] [/over|/inc] [/version <{14}>] [-lang <{4}>]\n" +
                                "\t/i\t{5}\n" +
                                "\t/of\t{6}\n" +
                                "\t/od\t{7}\n" +
                                "\t/osd\t{8}\n" +
+                               "\t/log\tlog file instead of the console\n" +
+                               "\t/appendlog\tappend to the log file\n" +
                                "\t/view\t{9}\n" +
                                "\t/over\t{10}\n" +
                                "\t/inc\t{11}\n" +
-                               "\t/lang\t{12}\n" +
+                               "\t-lang\t{12}\n" +
                                "\t/version\t{13}\n";
                 // Arguments are matched by index, not by their order in the text; {14} is the
                 // version argument name used in the first line.

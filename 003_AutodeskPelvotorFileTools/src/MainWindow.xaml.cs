@@ -240,6 +240,7 @@ namespace Autodesk.Pelvotor.FileTools
 			// Every action stops here when OutputInInput reports true.
 			if (m_settings.OutputInInput())
 			{
+				System.Windows.Forms.MessageBox.Show(this, m_settings.OutputInInputReason, Strings.filetools_title);
 				return;
 			}
 			var nwt = m_settings.ExtractNWTask();
@@ -281,6 +282,7 @@ namespace Autodesk.Pelvotor.FileTools
 			e.Handled = true;
 			if (m_settings.OutputInInput())
 			{
+				System.Windows.Forms.MessageBox.Show(this, m_settings.OutputInInputReason, Strings.filetools_title);
 				return;
 			}
 			var nwt = m_settings.ExtractNWTask();
@@ -356,6 +358,7 @@ namespace Autodesk.Pelvotor.FileTools
 			e.Handled = true;
 			if (m_settings.OutputInInput())
 			{
+				System.Windows.Forms.MessageBox.Show(this, m_settings.OutputInInputReason, Strings.filetools_title);
 				return;
 			}
 			var nwt = m_settings.ExtractNWTask();

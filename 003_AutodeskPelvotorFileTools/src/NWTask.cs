@@ -81,7 +81,7 @@ namespace Autodesk.Pelvotor.FileTools
 					if (log_file_test == "/appendlog" || 
 						log_file_test == "/view" || 
                         log_file_test == "/inc" ||
-						log_file_test == "/inc")
+						log_file_test == "/over")
 					{
 						return false;
 					}

@@ -33,7 +33,7 @@ namespace Autodesk.Pelvotor.FileTools
                     // Turns /flag into //flag for the plugin; quoted paths start with a quote and
                     // stay unchanged.
                     if (arg[0] == '/' && arg[1] != '/')
-                        args[i] = "//" + arg;
+                        args[i] = "/" + arg;
                 }
 
                 var argsList = args.ToList();

@@ -198,8 +198,8 @@ namespace Autodesk.Pelvotor.FileTools
 			m_busy = false;
 			m_tasksScheduled = 1;
 
-			// Each version entry supplies the label text (Item1 with the word Pelvotor removed)
-			// and the stored value (Item2) kept in settings.
+			// Each version entry supplies the label text (Item2) and the stored value kept in
+			// settings (Item1 with the word Pelvotor removed, which Run puts back to parse it).
 			var versions = LcOpDBExtensions.GetFileVersions();
 			
 			Versions = versions.Select(v => new VersionLabel(v.Item2, v.Item1.ToString().Replace("Pelvotor", ""))).ToArray();
@@ -278,60 +278,65 @@ namespace Autodesk.Pelvotor.FileTools
 		}
 
 		// do the specified output options mean that the output directory/file is matched by the input wildcards?
+		// When they do, OutputInInputReason tells why.
 		public bool OutputInInput()
 		{
-			string output_file = "";
+			var output_files = new List<string>();
 
 			string archly = "";
 
 			switch (OutputType)
 			{
 				case NWTask.OutputType.File:
-					output_file = OutputFile;
+					output_files.Add(OutputFile);
 					archly = Strings.filetools_output_is_input_file;
 					break;
 				case NWTask.OutputType.Dir:
 					// fake up a filename in the output dir
-					output_file = FTUtil.Combine(OutputDirectory, "a.nwd");
+					output_files.Add(FTUtil.Combine(OutputDirectory, "a.nwd"));
 					archly = Strings.filetools_output_is_input_dir;
 					break;
 				case NWTask.OutputType.SameDirAsSource:
-					// fake up a filename in the output dir
-					output_file = FTUtil.Combine(OutputDirectory, "a.nwd");
+					// fake up a filename beside each input spec, where its output goes
+					foreach (string spec in FileInputList)
+					{
+						output_files.Add(FTUtil.Combine(Path.GetDirectoryName(spec), "a.nwd"));
+					}
 					archly = Strings.filetools_do_not_use_nwd_specs_if_output_dir_is_input_dir;
 					break;
 			}
 
-			// The dummy file system holds only the candidate output, so the input specs are
-			// expanded against that one path and never against real disk contents.
+			// The dummy file system holds only the candidate outputs, so the input specs are
+			// expanded against those paths and never against real disk contents.
 			var filesystem = new CDummyFileSystem();
 
-			filesystem.m_files.Add(output_file);
+			filesystem.m_files.AddRange(output_files);
 
 			var task_input_files = new CNWTaskInputFiles();
 
 			task_input_files.m_file_specs = this.FileInputList.ToList();
 
-			var extensions_to_load = new List<string>();
-
-			// Only the output's own extension is loaded, so only input specs that could produce
-			// that file type can match it.
-			extensions_to_load.Add(Path.GetExtension(output_file));
+			// Only the outputs' own extensions are loaded, so only input specs that could produce
+			// that file type can match them.
+			var extensions_to_load = output_files.Select(f => Path.GetExtension(f)).Distinct().ToList();
 
 			// Both sides are lowercased before comparison, so the match ignores case, as Windows
 			// paths do.
-			var actual_output_file = output_file.ToLower();
+			var actual_output_files = output_files.Select(f => f.ToLower()).ToList();
 
 			var input_files = task_input_files.Expand(extensions_to_load, filesystem);
-			foreach (var input_file in input_files)
+			foreach (string input_file in input_files)
 			{
-				if (input_file.ToLower() == actual_output_file)
+				if (actual_output_files.Contains(input_file.ToLower()))
 				{
+					OutputInInputReason = archly;
 					return true;
 				}
 			}
 			return false;
 		}
+
+		public string OutputInInputReason { get; private set; }
 
 		public void Load()
 		{

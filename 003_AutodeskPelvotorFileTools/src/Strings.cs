@@ -286,7 +286,7 @@ namespace Autodesk.Pelvotor.FileTools
             {
                 return _theStrings._strings["file_spec_combo_entries"];
             }
-            return "All Files|*.*|PelvoTor|*.nwd|Pelvotor File Set|*.nwf|Pelvotor Cache|*.nwc|3D Studio|*.3ds;*.prj|Autodesk RealDWG|*.dwg|Autodesk RealDXF|*.dxf|PDS Design Review|*.dri|SAT|*.sat|ASCII Laser|*.asc;*.txt|CATIA|*.model;*.session;*.exp;*.dlv3;*.CATPart;*.CATProduct;*.cgr|MicroStation Design|*.dgn;*.prp;*.prw|DWF|*.dwf;*.dwfx;*.w2d|FBX|*.fbx|CIS2|*.stp|CATIA|*.CATProduct;*.cdd;*.model;*.session;*.exp;*.flataix*;.flatfile*|IFC|*.ifc|IGES|*.igs;*.iges|Inventor|*.ipt;*.iam;*.ipj|Informatix MAN|*.man;*.cv7|JTOpen|*.jt|Leica|*.pts;*.ptx|NX|*.prt|Parasolid Binary|*.x_b|Pro/ENGINEER|*.prt*;*.asm*;*.g*;*.neu*|Revit|*.rvt;*.rfa;*.rte|Riegl|*.3dd|RVM|*.rvm|SketchUp|*.skp|STEP|*.stp;*.step|STL|*.stl|SolidWorks|*.prt;*.sldprt;*.asm;*.sldasm|VRML|*.wrl;*.wrz|Z+F|*.zfc;*.zfs";
+            return "All Files|*.*|PelvoTor|*.nwd|Pelvotor File Set|*.nwf|Pelvotor Cache|*.nwc|3D Studio|*.3ds;*.prj|Autodesk RealDWG|*.dwg|Autodesk RealDXF|*.dxf|PDS Design Review|*.dri|SAT|*.sat|ASCII Laser|*.asc;*.txt|CATIA|*.model;*.session;*.exp;*.dlv3;*.CATPart;*.CATProduct;*.cgr|MicroStation Design|*.dgn;*.prp;*.prw|DWF|*.dwf;*.dwfx;*.w2d|FBX|*.fbx|CIS2|*.stp|CATIA|*.CATProduct;*.cdd;*.model;*.session;*.exp;*.flataix*;*.flatfile*|IFC|*.ifc|IGES|*.igs;*.iges|Inventor|*.ipt;*.iam;*.ipj|Informatix MAN|*.man;*.cv7|JTOpen|*.jt|Leica|*.pts;*.ptx|NX|*.prt|Parasolid Binary|*.x_b|Pro/ENGINEER|*.prt*;*.asm*;*.g*;*.neu*|Revit|*.rvt;*.rfa;*.rte|Riegl|*.3dd|RVM|*.rvm|SketchUp|*.skp|STEP|*.stp;*.step|STL|*.stl|SolidWorks|*.prt;*.sldprt;*.asm;*.sldasm|VRML|*.wrl;*.wrz|Z+F|*.zfc;*.zfs";
         }
     }
 
@@ -1437,7 +1437,7 @@ namespace Autodesk.Pelvotor.FileTools
       string wildcard = "";
       string zeroes = "";
 
-      // Digit counts outside 1 to 9 fall back to four digits for the wildcard and format.
+      // Digit counts outside 1 to 9 fall back to four digits.
       if (num_digits >= 1 && num_digits < 10)
       {
         for (int i = 0; i < num_digits; i++)
@@ -1448,6 +1448,7 @@ namespace Autodesk.Pelvotor.FileTools
       }
       else
       {
+        num_digits = 4;
         wildcard = "????";
         zeroes = "0000";
       }

@@ -45,6 +45,8 @@ namespace Tests.Viewer
             finally
             {
                 Registry.LocalMachine.DeleteSubKeyTree(@"Software\Autodesk\Pelvotor API Runtime", false);
+                Directory.Delete(wrong, true);
+                Directory.Delete(right, true);
             }
         }
     }

@@ -377,8 +377,7 @@ namespace Autodesk.Pelvotor.OdViewDll
         }
 
         /// <summary>
-        /// This list is separate from OverrideHelpEvent; only handlers added here are run by
-        /// ShowHelp.
+        /// This list is separate from OverrideHelpEvent; ShowHelp runs both.
         /// </summary>
         public void add(OverrideHelpHandler handler)
         {
@@ -411,6 +410,7 @@ namespace Autodesk.Pelvotor.OdViewDll
             {
                 overrideHelpHandler.Invoke(this, overrideHelpArgs);
             }
+            raise_OverrideHelpEvent(this, overrideHelpArgs);
 
             if (!overrideHelpArgs.Handled)
             {
