@@ -50,6 +50,18 @@ namespace Autodesk.Pelvotor.Api.Interop
       get {return false;}
     }
 
+    [EditorBrowsable(EditorBrowsableState.Never)]
+    public unsafe static LcReEnvironmentManager InternalCreator(IntPtr handleIn, NativeHandleOwnership ownership, NativeHandle parent)
+    {
+      global::LcReEnvironmentManager* ptr = (global::LcReEnvironmentManager*)handleIn.ToPointer();
+      if (ptr == null)
+      {
+        return null;
+      }
+      NativeHandleInit init = new NativeHandleInit((void*)ptr, ownership, parent);
+      return (LcReEnvironmentManager)InternalFactory(ref init);
+    }
+
     #region Conversion to Native Type
     internal unsafe global::LcReEnvironmentManager * GetNativePtr()
     {

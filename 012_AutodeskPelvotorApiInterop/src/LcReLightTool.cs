@@ -30,6 +30,18 @@ namespace Autodesk.Pelvotor.Api.Interop
 
         public override unsafe bool IsReadOnly => false;
 
+        [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
+        public unsafe static LcReLightTool InternalCreator(IntPtr handleIn, NativeHandleOwnership ownership, NativeHandle parent)
+        {
+            global::LcReLightTool* ptr = (global::LcReLightTool*)handleIn.ToPointer();
+            if (ptr == null)
+            {
+                return null;
+            }
+            NativeHandleInit init = new NativeHandleInit((void*)ptr, ownership, parent);
+            return (LcReLightTool)InternalFactory(ref init);
+        }
+
         internal unsafe global::LcReLightTool* GetNativePtr()
         {
             void* data = NativeHandleImpl.GetHandle(this).ToPointer();

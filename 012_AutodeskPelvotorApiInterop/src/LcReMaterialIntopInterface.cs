@@ -34,6 +34,18 @@ namespace Autodesk.Pelvotor.Api.Interop
 			}
 		}
 
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		public unsafe static LcReMaterialIntopInterface InternalCreator(IntPtr handleIn, NativeHandleOwnership ownership, NativeHandle parent)
+		{
+			global::LcReMaterialIntopInterface* ptr = (global::LcReMaterialIntopInterface*)handleIn.ToPointer();
+			if (ptr == null)
+			{
+				return null;
+			}
+			NativeHandleInit init = new NativeHandleInit((void*)ptr, ownership, parent);
+			return (LcReMaterialIntopInterface)InternalFactory(ref init);
+		}
+
 		/// <summary>
 		/// GC.KeepAlive keeps this wrapper reachable until the handle has been read, so it cannot
 		/// be finalized while the pointer is being fetched.

@@ -34,6 +34,18 @@ namespace Autodesk.Pelvotor.Api.Interop
 			}
 		}
 
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		public unsafe static LcReRayTraceOnFailEvent InternalCreator(IntPtr handleIn, NativeHandleOwnership ownership, NativeHandle parent)
+		{
+			global::LcReRayTraceOnFailEvent* ptr = (global::LcReRayTraceOnFailEvent*)handleIn.ToPointer();
+			if (ptr == null)
+			{
+				return null;
+			}
+			NativeHandleInit init = new NativeHandleInit((void*)ptr, ownership, parent);
+			return (LcReRayTraceOnFailEvent)InternalFactory(ref init);
+		}
+
 		/// <summary>
 		/// GC.KeepAlive holds the wrapper until the handle is read, so finalization cannot release
 		/// it during the call.

@@ -30,6 +30,18 @@ namespace Autodesk.Pelvotor.Api.Interop
 
         public override unsafe bool IsReadOnly => false;
 
+        [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
+        public unsafe static LcReSelectedLightChangedEvent InternalCreator(IntPtr handleIn, NativeHandleOwnership ownership, NativeHandle parent)
+        {
+            global::LcReSelectedLightChangedEvent* ptr = (global::LcReSelectedLightChangedEvent*)handleIn.ToPointer();
+            if (ptr == null)
+            {
+                return null;
+            }
+            NativeHandleInit init = new NativeHandleInit((void*)ptr, ownership, parent);
+            return (LcReSelectedLightChangedEvent)InternalFactory(ref init);
+        }
+
         internal unsafe global::LcReSelectedLightChangedEvent* GetNativePtr()
         {
             // KeepAlive comes after the pointer is read so the wrapper cannot be collected while

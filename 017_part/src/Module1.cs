@@ -95,7 +95,7 @@ internal unsafe partial class Module1
             do
             {
                 bool linkMatch = hgz(lld(current), matrix);
-                allMatch = (!linkMatch ? allMatch : linkMatch);
+                allMatch = allMatch && linkMatch;
                 current = llc(current);
             }
             while (current != null);

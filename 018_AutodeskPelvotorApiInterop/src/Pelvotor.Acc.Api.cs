@@ -172,6 +172,17 @@ public partial class  LcAccAggregateDocument
         System.GC.KeepAlive(this);
         return ret;
     }
+    private unsafe void SetUrl(string url)
+    {
+        NativeHandleImpl.RuntimeChecks(this, false);
+
+        fixed (char* value = url)
+        {
+            global::Module1.ajx(GetNativePtr(), value);
+        }
+        System.GC.KeepAlive(url);
+        System.GC.KeepAlive(this);
+    }
     public string Url
     {
         get
@@ -192,6 +203,17 @@ public partial class  LcAccAggregateDocument
         System.GC.KeepAlive(this);
         return ret;
     }
+    private unsafe void SetName(string name)
+    {
+        NativeHandleImpl.RuntimeChecks(this, false);
+
+        fixed (char* value = name)
+        {
+            global::Module1.ajz(GetNativePtr(), value);
+        }
+        System.GC.KeepAlive(name);
+        System.GC.KeepAlive(this);
+    }
     public string Name
     {
         get
@@ -211,6 +233,17 @@ public partial class  LcAccAggregateDocument
         string ret = new System.String(retval);
         System.GC.KeepAlive(this);
         return ret;
+    }
+    private unsafe void SetDescription(string description)
+    {
+        NativeHandleImpl.RuntimeChecks(this, false);
+
+        fixed (char* value = description)
+        {
+            global::Module1.akb(GetNativePtr(), value);
+        }
+        System.GC.KeepAlive(description);
+        System.GC.KeepAlive(this);
     }
     public string Description
     {
@@ -261,13 +294,13 @@ public partial class  LcAccAggregateDocument
         global::LcUNWFileVersion.FileVersion retval =
             global::Module1.ake(GetNativePtr());
         System.GC.KeepAlive(this);
-        return retval;
+        return (LcUNWFileVersionFileVersion)retval;
     }
     private unsafe void SetRequiredNwfFormatVersion(LcUNWFileVersionFileVersion required_version)
     {
         NativeHandleImpl.RuntimeChecks(this, false);
 
-        global::Module1.akf(GetNativePtr(), required_version);
+        global::Module1.akf(GetNativePtr(), (global::LcUNWFileVersion.FileVersion)required_version);
         System.GC.KeepAlive(required_version);
         System.GC.KeepAlive(this);
     }
