@@ -66,9 +66,27 @@ unsafe class Program
         fixed (char* text = "not a date")
             Console.WriteLine($"unix time (bad date): {Module1.ParseUnixTime(null, text)}");
 
-        Application.Idle += (s, e) => Console.WriteLine("idle event raised");
+        EventHandler idle = (s, e) => Console.WriteLine("idle event raised");
+        Application.Idle += idle;
         Module1.RaiseIdleEvent(null);
+        Application.Idle -= idle;
         Console.WriteLine($"garbage collected on pass 9: {Module1.ForceGarbageCollect(null, default, default, default, 9, null)}, on pass 1: {Module1.ForceGarbageCollect(null, default, default, default, 1, null)}");
+
+        // A native caller's message box; the timer presses "Keep" as a person would.
+        var timer = new Timer { Interval = 500 };
+        timer.Tick += (s, e) =>
+        {
+            foreach (Form form in Application.OpenForms)
+                foreach (Control c in form.Controls[0].Controls)
+                    if (c is Button b && b.Text == "Keep") { timer.Stop(); b.PerformClick(); return; }
+        };
+        timer.Start();
+        fixed (char* msg = "Save changes to the model?")
+        fixed (char* cap = "Viewer")
+        fixed (char* b1 = "Discard")
+        fixed (char* b2 = "Keep")
+        fixed (char* none = "")
+            Console.WriteLine($"message box answered with button {(int)Module1.ShowMessageBox(null, msg, cap, (IFramework.IDialogButtons)0, b1, b2, none, none, none)}");
 
         AppFrameBridge.SignedIn += (s, e) => Console.WriteLine("web services: signed in");
         Module1.OnWebServicesChanged(null, LcWebServicesManagerObserver.ChangeType.SignedIn);
