@@ -2,6 +2,7 @@ using System;
 using System.Runtime.Serialization;
 using System.Security.Permissions;
 using Autodesk.ABus.Facets;
+using Autodesk.ABus.Facets.Core.Error;
 
 namespace Autodesk.ABus
 {

@@ -211,23 +211,23 @@ namespace Autodesk.ABus
             result = 29 * result + (ResourceType != null ? ResourceType.GetHashCode() : 0);
             result = 29 * result + (ResourceId != null ? ResourceId.GetHashCode() : 0);
 
-            // Dictionary order varies between equal instances, so a term that depends on the order
-            // could give equal names different hashes.
+            // Dictionary order varies between equal instances, so the key terms are added up and
+            // the values of a set are combined with XOR: neither order changes the hash.
+            var queryHash = 0;
             foreach (var param in QueryParameters)
             {
                 var values = 0;
 
                 if (param.Value != null)
                 {
-                    // This per-key term depends on the order of values in the set, which SetEquals
-                    // in Equals ignores.
-                    values = param.Value.Aggregate(1, (current, v) => 29 * current + (v != null ? v.GetHashCode() : 0));                    
+                    values = param.Value.Aggregate(0, (current, v) => current ^ (v != null ? v.GetHashCode() : 0));
                 }
 
-                // Because * binds tighter than ^, this is (29 * result + keyHash) ^ values.
-                result = 29 * result + param.Key.GetHashCode() ^ values;
+                // Because * binds tighter than ^, this is (29 * keyHash) ^ values.
+                queryHash += 29 * param.Key.GetHashCode() ^ values;
             }
 
+            result = 29 * result + queryHash;
             return result;
         }
 

@@ -31,7 +31,7 @@ namespace Autodesk.Bim360.Support.Services
         /// <summary>
         ///     Cancellation token source for stop event to cancel running task
         /// </summary>
-        private readonly CancellationTokenSource cts;
+        private CancellationTokenSource cts;
 
         /// <summary>
         ///     Lock object referenced by <see cref="IsInsideStop">IsInsideStop</see>
@@ -128,10 +128,10 @@ namespace Autodesk.Bim360.Support.Services
                 OnStop();
             }
 
-            // Clearing the cached task lets a later Begin start a fresh task. The token source is
-            // never recreated, though, so a token cancelled by the first End is already cancelled
-            // when the new task receives it.
+            // Clearing the cached task and renewing the token source lets a later Begin start a
+            // fresh task with a token that is not yet cancelled.
             currentTask = null;
+            cts = new CancellationTokenSource();
         }
 
         /// <summary>

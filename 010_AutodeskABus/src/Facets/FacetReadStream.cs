@@ -26,10 +26,10 @@ namespace Autodesk.ABus.Facets
         private bool isDisposed;
 
         /// <summary>
-        /// Encoding.Default is the system ANSI code page on .NET Framework.
+        /// UTF-8 without a byte order mark, as FacetWriter writes.
         /// </summary>
         public FacetReadStream(IEnumerable<Facet> facets)
-            : this(facets, Encoding.Default)
+            : this(facets, new UTF8Encoding(false))
         {
         }
 

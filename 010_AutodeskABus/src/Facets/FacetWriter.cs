@@ -72,8 +72,8 @@ namespace Autodesk.ABus.Facets
         private bool WriteBatchedChildrenFacet(Facet facet)
         {
             var childrenFacet = new ChildrenFacet(facet.JsonObject);
-            // For example, 40 children give batches of 15, 15 and 10. An exact multiple such as 30
-            // gives 15, 15 and a final facet with an empty list.
+            // For example, 40 children give batches of 15, 15 and 10; an exact multiple such as 30
+            // gives 15 and 15.
             if (childrenFacet.Children.Count > CHILDREN_BATCH_SIZE)
             {
                 var batch = new List<ResourceName>();
@@ -95,12 +95,16 @@ namespace Autodesk.ABus.Facets
                     }
                 }
 
-                var finalFacet = new ChildrenFacet(facet.JsonObject)
+                if (batch.Count > 0)
                 {
-                    Children = new List<ResourceName>(batch)
-                };
+                    var finalFacet = new ChildrenFacet(facet.JsonObject)
+                    {
+                        Children = new List<ResourceName>(batch)
+                    };
 
-                batchedChildrenFacets.Add(finalFacet);
+                    batchedChildrenFacets.Add(finalFacet);
+                }
+
                 WriteNested(batchedChildrenFacets, false);
                 return true;
             }

@@ -50,7 +50,7 @@ namespace Autodesk.Bim360.Entities.Glue.V1
 						Transform = Viewer.V1.Transform3D.Example,
 						UnitsOverride = UnitType.Centimeter,
 						HintUnits = UnitType.Centimeter,
-						ModelDesignGraph = ModelDesignGraph.Example,
+						ModelDesignGraph = ABus.V1.ModelDesignGraph.Example,
 					};
 				return ret;
 			}

@@ -290,9 +290,9 @@ namespace Autodesk.Bim360.Entities.Viewer.V1
 						HorizontalExtent = 4,
 						VerticalExtent = 3,
 						NearDistance = .1, //optional
-						NearDistanceType = NearDistanceType.Constrained, //optional
+						NearDistanceType = Camera.NearDistanceType.Constrained, //optional
 						FarDistance = 100,//optional
-						FarDistanceType = FarDistanceType.Auto, //optional
+						FarDistanceType = Camera.FarDistanceType.Auto, //optional
 						RightOffset = 0, //Asymmetric Frustum: optional
 						UpOffset = 1.5, //Asymmetric Frustum: optional
 						ImageFit = ImageFitType.Vertical, //Image Fitting: optional

@@ -1,0 +1,9 @@
+namespace Autodesk.Bim360.Entities.Viewer.Camera
+{
+    public enum ProjectionType
+    {
+        Orthogonal,
+        Axonometric,
+        Perspective
+    }
+}

@@ -1,0 +1,7 @@
+namespace Autodesk.Bim360.Support.LocalMachine
+{
+    public interface IHostInfo
+    {
+        string GetHostName();
+    }
+}

@@ -1,0 +1,9 @@
+namespace Autodesk.Bim360.Support.Services
+{
+    public interface IPausableServiceOnConsole : IServiceOnConsole
+    {
+        void Pause();
+
+        void Continue();
+    }
+}
