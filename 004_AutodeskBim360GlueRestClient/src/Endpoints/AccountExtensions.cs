@@ -23,10 +23,13 @@ namespace Autodesk.Bim360.Glue.Rest.Client.Endpoints
 		{
 			string path = "accounts";
 
-			var response = await glueClient.Get(path, ClientRequestFlags.None, null, Tuple.Create(GLUE_ACCOUNT_HOST_HEADER, host).AsEnumerable()).ConfigureAwait(false);
-			// The header key match is exact and case-sensitive, so a header sent with different
-			// casing is treated as absent.
-			var entry = response.Headers.FirstOrDefault(x => x.Key.Equals(GLUE_ACCOUNT_ID_HEADER));
+			KeyValuePair<string, IEnumerable<string>> entry;
+			using (var response = await glueClient.Get(path, ClientRequestFlags.None, null, Tuple.Create(GLUE_ACCOUNT_HOST_HEADER, host).AsEnumerable()).ConfigureAwait(false))
+			{
+				// The header key match is exact and case-sensitive, so a header sent with different
+				// casing is treated as absent.
+				entry = response.Headers.FirstOrDefault(x => x.Key.Equals(GLUE_ACCOUNT_ID_HEADER));
+			}
 
 			if (entry.Value == null || !entry.Value.Any())
 			{

@@ -5,7 +5,6 @@ using Autodesk.Bim360.Glue.Entities.V3;
 using Autodesk.Bim360.Glue.Rest.Client.Framework;
 using Autodesk.Bim360.Glue.Rest.Client.Hints;
 using Autodesk.Bim360.Glue.Rest.Client.Framework.Implementation;
-using Autodesk.Bim360.Glue.Rest.Client.Endpoints.V3;
 using Autodesk.Bim360.Support.Enum;
 using System.Net.Http;
 

@@ -8,7 +8,6 @@ using Autodesk.Bim360.Glue.Rest.Client.Framework;
 using Autodesk.Bim360.Glue.Rest.Client.Hints;
 using Autodesk.Bim360.Support.Enum;
 using Autodesk.Bim360.Glue.Rest.Client.Framework.Implementation;
-using Autodesk.Bim360.Glue.Rest.Client.Endpoints.V3;
 
 namespace Autodesk.Bim360.Glue.Rest.Client.Endpoints
 {
@@ -62,7 +61,7 @@ namespace Autodesk.Bim360.Glue.Rest.Client.Endpoints
 				path += "/" + folderId.ToString();
 			}
 
-			return (await glueClient.Get<IList<folder_info>>(path, ClientRequestFlags.UseSession).ConfigureAwait(false)).Payload;
+			return (await glueClient.Get<IList<folder_info>>(path, ClientRequestFlags.UseSession, null).ConfigureAwait(false)).Payload;
 		}
 
 		public static async Task<folder_info> v3_folder_create(this IGlueClient glueClient, Guid projectId, create_folder createFolder)
@@ -79,15 +78,15 @@ namespace Autodesk.Bim360.Glue.Rest.Client.Endpoints
         {
 			var path = "projects/" + projectId.ToString() + "/folders/" + folderId.ToString();
 
-            await glueClient.Delete(path, ClientRequestFlags.UseSession).ConfigureAwait(false);
+            (await glueClient.Delete(path, ClientRequestFlags.UseSession, null).ConfigureAwait(false)).Dispose();
         }
 
         public static async Task<folder_info> v3_folder_update(this IGlueClient glueClient, Guid projectId, Guid folderId, update_folder updateFolder)
         {
             var path = "projects/" + projectId.ToString() + "/folders/" + folderId.ToString();
 
-            // Sends empty hints and a default Parameter along with the update body.
-            var response = await glueClient.Put<update_folder, folder_info>(path, ClientRequestFlags.UseSession, updateFolder, new RequestHints(), new Parameter()).ConfigureAwait(false);
+            // Sends empty hints along with the update body.
+            var response = await glueClient.Put<update_folder, folder_info>(path, ClientRequestFlags.UseSession, updateFolder, new RequestHints()).ConfigureAwait(false);
 
             return response.Payload;
         }

@@ -1,6 +1,5 @@
 using Autodesk.Bim360.Glue.Entities.V3;
 using Autodesk.Bim360.Glue.Rest.Client.Endpoints.V2;
-using Autodesk.Bim360.Glue.Rest.Client.Endpoints.V3;
 using Autodesk.Bim360.Glue.Rest.Client.Framework;
 using Autodesk.Bim360.Glue.Rest.Client.Framework.Implementation;
 using Autodesk.Bim360.Glue.Rest.Client.Hints;
@@ -12,7 +11,7 @@ using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Threading;
 using System.Threading.Tasks;
-using UploadExtensions = Autodesk.Bim360.Glue.Rest.Client.Endpoints.V3.UploadExtensions;
+using UploadExtensions = Autodesk.Bim360.Glue.Rest.Client.Endpoints.UploadExtensions;
 
 namespace Autodesk.Bim360.Glue.Rest.Client.Endpoints
 {
@@ -24,36 +23,36 @@ namespace Autodesk.Bim360.Glue.Rest.Client.Endpoints
 			// joined to the base URI depends on the client, so keep each path as it is.
 			var path = "/legacy/projects/" + projectId.ToString() + "/folder_tree/" + folderId.ToString();
 
-			return (await glueClient.Get<IList<folder_info>>(path, ClientRequestFlags.UseSession).ConfigureAwait(false)).Payload;
+			return (await glueClient.Get<IList<folder_info>>(path, ClientRequestFlags.UseSession, null).ConfigureAwait(false)).Payload;
 		}
 
         public static async Task<IList<folder_info>> v3_legacy_folder_tree_single_model_root(this IGlueClient glueClient, Guid projectId)
         {
             var path = "/legacy/projects/" + projectId.ToString() + "/folder_tree/single_models";
 
-            return (await glueClient.Get<IList<folder_info>>(path, ClientRequestFlags.UseSession).ConfigureAwait(false)).Payload;
+            return (await glueClient.Get<IList<folder_info>>(path, ClientRequestFlags.UseSession, null).ConfigureAwait(false)).Payload;
         }
 
         public static async Task<IList<folder_info>> v3_legacy_folder_tree_merged_model_root(this IGlueClient glueClient, Guid projectId)
         {
             var path = "/legacy/projects/" + projectId.ToString() + "/folder_tree/merged_models";
 
-            return (await glueClient.Get<IList<folder_info>>(path, ClientRequestFlags.UseSession).ConfigureAwait(false)).Payload;
+            return (await glueClient.Get<IList<folder_info>>(path, ClientRequestFlags.UseSession, null).ConfigureAwait(false)).Payload;
         }
 
         public static async Task<IList<single_model_info_detailed>> v3_legacy_sub_models(this IGlueClient glueClient, Guid modelVersionId)
         {
             // modelVersionId should be a merged model version, since it is placed under
             // merged_models.
-            return (await glueClient.Get<IList<single_model_info_detailed>>(string.Format("/legacy/merged_models/{0}/single_models", modelVersionId), ClientRequestFlags.UseSession).ConfigureAwait(false)).Payload;
+            return (await glueClient.Get<IList<single_model_info_detailed>>(string.Format("/legacy/merged_models/{0}/single_models", modelVersionId), ClientRequestFlags.UseSession, null).ConfigureAwait(false)).Payload;
         }
 
         public static async Task<merged_model_info_detailed> v3_legacy_update_merged_model(this IGlueClient glueClient, Guid mergedModelVersionId, update_merged_model updateMergedModel)
         {
             var path = "legacy/merged_models/" + mergedModelVersionId.ToString();
 
-            // Sends empty hints and a default Parameter along with the update body.
-            return (await glueClient.Put<update_merged_model, merged_model_info_detailed>(path, ClientRequestFlags.UseSession, updateMergedModel, new RequestHints(), new Parameter()).ConfigureAwait(false)).Payload;
+            // Sends empty hints along with the update body.
+            return (await glueClient.Put<update_merged_model, merged_model_info_detailed>(path, ClientRequestFlags.UseSession, updateMergedModel, new RequestHints()).ConfigureAwait(false)).Payload;
         }
 
 		public static async Task<merged_model_info_detailed> v3_legacy_merged_model_info(this IGlueClient glueClient, Guid modelVersionId, RequestHints hints = null)
@@ -160,7 +159,7 @@ namespace Autodesk.Bim360.Glue.Rest.Client.Endpoints
 
         public static async Task<IList<model_info_basic>> v3_legacy_merged_models_by_single_model(this IGlueClient glueClient, Guid modelVersionId)
         {
-            return (await glueClient.Get<IList<model_info_basic>>(string.Format("/legacy/single_models/{0}/merged_models", modelVersionId), ClientRequestFlags.UseSession).ConfigureAwait(false)).Payload;
+            return (await glueClient.Get<IList<model_info_basic>>(string.Format("/legacy/single_models/{0}/merged_models", modelVersionId), ClientRequestFlags.UseSession, null).ConfigureAwait(false)).Payload;
         }
 	}
 }

@@ -105,9 +105,7 @@ namespace Autodesk.Bim360.Glue.Rest.Client.Endpoints
             update_merged_model body = updateMergedModel;
             // Unlike the read calls, this one sends a fresh RequestHints object rather than null.
             RequestHints requestHints = new RequestHints();
-            // A single default Parameter is sent, so the parameter list is never empty for this
-            // PUT.
-            Parameter[] parameters = new Parameter[1] { new Parameter() };
+            Parameter[] parameters = new Parameter[0];
             return (await glueClient2.Put<update_merged_model, merged_model_info_detailed>(RequestUri, flags, body, requestHints, parameters).ConfigureAwait(continueOnCapturedContext: false)).Payload;
         }
 

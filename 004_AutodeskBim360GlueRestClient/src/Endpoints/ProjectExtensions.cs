@@ -168,9 +168,8 @@ namespace Autodesk.Bim360.Glue.Rest.Client.Endpoints
 		/// <returns></returns>
 		public static async Task<merged_model_info_detailed> v3_create_merged_model(this IGlueClient glueClient, Guid projectId, create_merged_model updateMergedModel)
         {
-            // This overload sends the model as a JSON body with no file data; it passes one
-            // default Parameter, unlike the other calls that pass none.
-            return (await glueClient.Post<create_merged_model, merged_model_info_detailed>($"projects/{projectId}/merged_models", ClientRequestFlags.UseSession, updateMergedModel, new RequestHints(), new[] { new Parameter() }).ConfigureAwait(false)).Payload;
+            // This overload sends the model as a JSON body with no file data.
+            return (await glueClient.Post<create_merged_model, merged_model_info_detailed>($"projects/{projectId}/merged_models", ClientRequestFlags.UseSession, updateMergedModel, new RequestHints()).ConfigureAwait(false)).Payload;
         }
 
 		/// <summary>
@@ -215,7 +214,7 @@ namespace Autodesk.Bim360.Glue.Rest.Client.Endpoints
         {
             // Single model delete and update address the model by id alone, without the project in
             // the path.
-            await glueClient.Delete($"single_models/{modelId}", ClientRequestFlags.UseSession).ConfigureAwait(false);
+            (await glueClient.Delete($"single_models/{modelId}", ClientRequestFlags.UseSession, null).ConfigureAwait(false)).Dispose();
         }
 
 		/// <summary>
@@ -227,7 +226,7 @@ namespace Autodesk.Bim360.Glue.Rest.Client.Endpoints
 		/// <returns></returns>
 		public static async Task<single_model_info_detailed> v3_update_single_model(this IGlueClient glueClient, Guid modelId, update_single_model updateSingleModel)
         {
-            return (await glueClient.Put<update_single_model, single_model_info_detailed>($"single_models/{modelId}", ClientRequestFlags.UseSession, updateSingleModel).ConfigureAwait(false)).Payload;
+            return (await glueClient.Put<update_single_model, single_model_info_detailed>($"single_models/{modelId}", ClientRequestFlags.UseSession, updateSingleModel, null).ConfigureAwait(false)).Payload;
         }
         #endregion Single Model APIs
 

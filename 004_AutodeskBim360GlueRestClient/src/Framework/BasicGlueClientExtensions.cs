@@ -52,13 +52,11 @@ namespace Autodesk.Bim360.Glue.Rest.Client.Framework
                 flags = flags | ClientRequestFlags.PassParametersInRequestBody;
             }
 
-            // This overload of Create takes the flags twice, and it takes no headers argument.
-            return client.Send(ClientRequest.Create(HttpMethod.Post, path, flags, flags, hints, parameters), CancellationToken.None);
+            return client.Send(ClientRequest.Create(HttpMethod.Post, path, flags, hints, parameters, null), CancellationToken.None);
         }
 
         /// <summary>
-        /// The flag is added to flags here as well. The call below uses the other Create overload,
-        /// which takes the parameters together with a null headers argument.
+        /// The flag is added to flags here as well.
         /// </summary>
         public static Task<IClientResponse<TResponseObject>> PostForm<TResponseObject>(this IGlueClient client, string path, ClientRequestFlags flags, RequestHints hints, params Parameter[] parameters)
         {
@@ -102,7 +100,7 @@ namespace Autodesk.Bim360.Glue.Rest.Client.Framework
         public static Task<IClientResponse> Delete(this IGlueClient client, string path, ClientRequestFlags flags, RequestHints hints,
             params Parameter[] parameters)
         {
-            return client.Send(ClientRequest.Create(HttpMethod.Delete, path, flags, flags, hints, parameters), CancellationToken.None);
+            return client.Send(ClientRequest.Create(HttpMethod.Delete, path, flags, hints, parameters, null), CancellationToken.None);
         }
 
         public static Task<IClientResponse> Head(this IGlueClient client, string path, ClientRequestFlags flags, RequestHints hints,
@@ -110,7 +108,7 @@ namespace Autodesk.Bim360.Glue.Rest.Client.Framework
         {
             // HEAD returns no body, so the request goes through SendNoResponse. The connection is
             // marked to close once the exchange finishes.
-            IClientRequest request = ClientRequest.Create(HttpMethod.Head, path, flags, flags, hints, parameters);
+            IClientRequest request = ClientRequest.Create(HttpMethod.Head, path, flags, hints, parameters, null);
             request.CloseConnection = true;
             return client.SendNoResponse(request, CancellationToken.None);
         }

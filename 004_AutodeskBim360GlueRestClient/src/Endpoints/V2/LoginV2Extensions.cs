@@ -27,7 +27,7 @@ namespace Autodesk.Bim360.Glue.Rest.Client.Endpoints.V2
                 path: @"user/v1/info",
                 flags: ClientRequestFlags.IsV2 | ClientRequestFlags.UseSession,
                 hints: new RequestHints() { },
-                extraParamList: new Parameter[] {
+                parameters: new Parameter[] {
                     new Parameter("user_id", user_id),
                     new Parameter("login_name", login_name),
                 }
@@ -44,7 +44,7 @@ namespace Autodesk.Bim360.Glue.Rest.Client.Endpoints.V2
                 path: @"security/v1/login",
                 flags: ClientRequestFlags.IsV2,
                 hints: new RequestHints() { },
-                extraParamList: new Parameter[] {
+                parameters: new Parameter[] {
                     new Parameter("company_id", companyId),
                     new Parameter("login_name", login_name),
                     new Parameter("password", password),
@@ -73,7 +73,7 @@ namespace Autodesk.Bim360.Glue.Rest.Client.Endpoints.V2
                 path: @"security/v1/logout",
                 flags: ClientRequestFlags.IsV2 | ClientRequestFlags.UseSession,
                 hints: new RequestHints() { },
-                extraParamList: new Parameter[] { }
+                parameters: new Parameter[] { }
             ).ConfigureAwait(false))).Payload;
         }
 
@@ -102,7 +102,7 @@ namespace Autodesk.Bim360.Glue.Rest.Client.Endpoints.V2
                 path: @"security/v1/authenticate",
                 flags: ClientRequestFlags.IsV2,
                 hints: new RequestHints() { },
-                extraParamList: parameters.ToArray()
+                parameters: parameters.ToArray()
             ).ConfigureAwait(false))).Payload;
         }
 
@@ -115,7 +115,7 @@ namespace Autodesk.Bim360.Glue.Rest.Client.Endpoints.V2
                 path: @"security/v1/generate_offline_token",
                 flags: ClientRequestFlags.IsV2 | ClientRequestFlags.UseSession,
                 hints: new RequestHints() { },
-                extraParamList: new Parameter[] {
+                parameters: new Parameter[] {
                     new Parameter("request_id", requestId),
                     new Parameter("user_environment", userEnvironment)
                 }

@@ -143,11 +143,10 @@ namespace Autodesk.Bim360.Glue.Rest.Client.Endpoints.V2
 				options = new ModelListOptions();
 			}
 
-			// A null ExcludeFolders counts as true, yet its ToString() is then empty, so an empty
-			// exclude_folder value is sent; false omits the parameter entirely.
+			// A null ExcludeFolders counts as true; false omits the parameter entirely.
 			if (options.ExcludeFolders ?? true)
 			{
-				parameters.Add(new Parameter("exclude_folder", options.ExcludeFolders.ToString()));
+				parameters.Add(new Parameter("exclude_folder", (options.ExcludeFolders ?? true).ToString()));
 			}
 			if (options.ModelType != null)
 			{

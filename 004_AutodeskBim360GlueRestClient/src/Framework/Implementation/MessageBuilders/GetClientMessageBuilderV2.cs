@@ -58,8 +58,11 @@ namespace Autodesk.Bim360.Glue.Rest.Client.Framework.Implementation.MessageBuild
                 RequestUri = this.baseUri.Append(endpointUriBuilder.ToString()),
             };
 
-            // Session must not be null here, although GetParameters accepts null.
-            requestMessage.Headers.Add("X-Glue-Auth-Token", session.AuthToken);
+            // Requests sent without a session (system health) carry no auth token.
+            if (session != null)
+            {
+                requestMessage.Headers.Add("X-Glue-Auth-Token", session.AuthToken);
+            }
 
             return requestMessage;
         }
