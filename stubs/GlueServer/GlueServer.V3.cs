@@ -1,4 +1,4 @@
-// Stand-in for the BIM 360 Glue REST server: the V3 routes (/v3/accounts/{id}/...), request
+// Stand-in for the Glue REST server: the V3 routes (/v3/accounts/{id}/...), request
 // hints (limit, offset, fields, q, sort, filter), chunked uploads and ranged downloads.
 using System;
 using System.Collections.Generic;

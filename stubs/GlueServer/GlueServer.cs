@@ -1,4 +1,4 @@
-// Stand-in for the BIM 360 Glue REST server (V2 and V3 routes) that the 004 REST client calls.
+// Stand-in for the Glue REST server (V2 and V3 routes) that the 004 REST client calls.
 // An HttpListener on 127.0.0.1:62763 keeping accounts, sessions, projects, folders, models,
 // versions and uploads in memory. V2 calls are checked against the API key and secret handed to
 // the constructor, V3 session calls against the auth token and signature headers.

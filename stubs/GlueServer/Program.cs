@@ -1,4 +1,4 @@
-// Stand-in for the BIM 360 Glue REST server: starts GlueRestServer on 127.0.0.1:62763 with one
+// Stand-in for the Glue REST server: starts GlueRestServer on 127.0.0.1:62763 with one
 // account host, user and project (arguments: host login password [project]).
 using System;
 using System.Threading;
