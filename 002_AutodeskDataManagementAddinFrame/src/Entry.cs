@@ -5,7 +5,7 @@ using Autodesk.DataManagement.Addin.Framework.Configuration;
 using Autodesk.DataManagement.Addin.Framework.Currency;
 using Autodesk.DataManagement.Addin.Framework.Services;
 using Autodesk.DataManagement.Addin.Framework.Utilities;
-using Autodesk.DataManagement.Client.Framework.Forms.Library;
+using static Autodesk.DataManagement.Client.Framework.Forms.Library;
 using Autodesk.DataManagement.Client.Framework.Forms.Services;
 
 using ExplorerAddinFramework = Connectivity.Explorer.Framework;

@@ -7,11 +7,10 @@ using System.Linq;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using Autodesk.DataManagement.Addin.UI.Currency;
-using Microsoft.Practices.Prism.ViewModel;
 
 namespace Autodesk.DataManagement.Addin.UI.ViewModel
 {
-    public class ListItemViewModel : NotificationObject
+    public class ListItemViewModel : NotifyPropertyChanged
     {
         #region members
 
@@ -28,7 +27,7 @@ namespace Autodesk.DataManagement.Addin.UI.ViewModel
             if (data == null)
             {
                 // DisplayName and Icon read data without further checks, so it is required here.
-                throw new System.ArgumentNullException("entity data can't be null");
+                throw new System.ArgumentNullException(nameof(data), "entity data can't be null");
             }
 
             m_data = data;
@@ -58,6 +57,7 @@ namespace Autodesk.DataManagement.Addin.UI.ViewModel
                     // These steps are necessary for the cross thread execution.
                     MemoryStream memoryStream = new MemoryStream();
                     m_data.Icon.Save(memoryStream, ImageFormat.Png);
+                    memoryStream.Position = 0;
 
                     BitmapImage image = new BitmapImage();
                     image.BeginInit();
@@ -102,7 +102,7 @@ namespace Autodesk.DataManagement.Addin.UI.ViewModel
         #endregion properties
     }
 
-    internal class ListViewModel : NotificationObject
+    internal class ListViewModel : NotifyPropertyChanged
     {
         #region Members
 

@@ -236,9 +236,8 @@ namespace Autodesk.DataManagement.Addin.UI.ViewModel
         {
             foreach(var item in items)
             {
-                item.Parent = _owner;
+                Add(item);
             }
-            _innerList.AddRange(items);
         }
 
         public void Clear()

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Autodesk.DataManagement.Addin.Framework.Currency;
-using Autodesk.DataManagement.Addin.Framework.Currency.Settings;
-using Autodesk.DataManagement.Addin.Framework.Messaging;
 using Autodesk.DataManagement.Addin.Framework.Services;
 using Autodesk.DataManagement.Addin.Framework.Services.Messaging;
 using Autodesk.DataManagement.Addin.Framework.Utilities;
@@ -60,7 +58,7 @@ namespace Autodesk.DataManagement.Addin.Workflow
 				graph = new FileAssociationGraph(file);
 				var children = AppConnector.GetDirectChildren(file);
 				var ids = AppConnector.GetRefIds(file, children);
-				for (var i = 0; i < children.Count; i++)
+				for (var i = 0; i < (children?.Count ?? 0); i++)
 				{
 					// Reference ids are matched to children by index, so a non-empty id list is
 					// expected to be as long as the children list.

@@ -1,5 +1,4 @@
 using Autodesk.DataManagement.Addin.Framework.Currency;
-using Autodesk.DataManagement.Addin.Framework.Messaging;
 using Autodesk.DataManagement.Addin.Framework.Services;
 using Autodesk.DataManagement.Addin.Framework.Services.Messaging;
 using Autodesk.DataManagement.Addin.Framework.Utilities;
@@ -98,7 +97,7 @@ namespace Autodesk.DataManagement.Addin.Workflow
             {
                 // Only an application-side move changes the open file, which the workflow uses to
                 // decide whether to reopen.
-                Current = Destination;
+                Current = file;
             }
 
             Destination = file;

@@ -358,7 +358,7 @@ namespace Autodesk.DataManagement.Addin.Workflow
             // A file already in Processing is an ancestor reached through a cycle. Returning true
             // here, together with the Processing test below, drops that back-reference from the
             // parent's association list.
-            if (data.State != CheckInState.NotProcessed)
+            if (data.State != CheckInState.Pending)
             {
                 return true;
             }

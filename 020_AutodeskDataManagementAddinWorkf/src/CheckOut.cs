@@ -53,6 +53,8 @@ namespace Autodesk.DataManagement.Addin.Workflow
             return status.CanParticipateCheckOut;
         }
 
+        protected override string ProgressTitle => Resource.CheckOutProgressTitle;
+
         /// <summary>
         /// Perform the operation
         /// </summary>
@@ -75,12 +77,11 @@ namespace Autodesk.DataManagement.Addin.Workflow
                 int count = 0;
                 foreach (IFile file in selected)
                 {
-                    // Percent uses integer math before the step, e.g. count 1 of 3 gives 33; an
-                    // empty selection divides by zero, which the outer catch turns into an error
-                    // result.
-                    if (!progress.Step(string.Format(Resource.CheckOutProgressTitle, (count*100/total), count+1, total),
+                    // The progress control works out the percent from the step count; the text
+                    // reads "2 of 3" before the second file.
+                    if (!progress.Step(Resource.CheckOutProgressTitle,
                         Resource.CheckOutProgressText1, 
-                        string.Format(Resource.CheckOutProgressText2, file.FullPathName), ""))
+                        string.Format(Resource.CheckOutProgressText2, count+1, total), file.FullPathName))
                     {
                         // Stopping at the progress prompt returns cancel, leaving files already
                         // handled as they are.

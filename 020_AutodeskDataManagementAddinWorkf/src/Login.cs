@@ -34,7 +34,7 @@ namespace Autodesk.DataManagement.Addin.Workflow
         {
             // An automatic login with no main window available runs silently, since no dialog can
             // be shown. Console apps skip this check.
-            if (DataProvider is LoginDataProvider dp && dp.ConnectParam.IsAuto && !SystemOptions.IsConsoleApp)
+            if (DataProvider is LoginDataProvider dp && dp.ConnectParam?.IsAuto == true && !SystemOptions.IsConsoleApp)
             {
                 if (!Application.HasMainWindow)
                 {

@@ -34,6 +34,11 @@ namespace Autodesk.DataManagement.Addin.Workflow
         protected abstract void DoWork(object sender, DoWorkEventArgs e);
 
         /// <summary>
+        /// The title of the progress window
+        /// </summary>
+        protected abstract string ProgressTitle { get; }
+
+        /// <summary>
         /// Runs this workflow
         /// </summary>
         protected override Result Run()
@@ -119,12 +124,13 @@ namespace Autodesk.DataManagement.Addin.Workflow
                 var dataProvider = DataProvider as IReserveDataProvider;
 
                 // Missing local files are logged and cut out of the graph but the run goes on;
-                // only the log title changes to say the operation failed.
+                // the log's title and summary say the operation failed.
                 if (!ValidateLocalStatus(fileGraph))
                 {
                     //we encountered an error, its more appropriate to say inabiilty to perform
                     // checkin instead of missing file
-                    MessageLog.Title = Resource.ErrCheckInMissingFile;
+                    MessageLog.Title = Resource.ErrCheckInTitle;
+                    MessageLog.Summary = Resource.ErrCheckInMissingFile;
                 }
 
                 // A null return means the user cancelled, which ends the run with a cancel result.
@@ -142,7 +148,7 @@ namespace Autodesk.DataManagement.Addin.Workflow
 
                 // The reserve work finishes inside the progress run before the title update below,
                 // so the client is not locked during that update.
-                res = progress.Start(Resource.UndoCheckOutProgressTitle, DoWork, options) as Result;
+                res = progress.Start(ProgressTitle, DoWork, options) as Result;
 
                 // The title changes only when the run succeeded and the host itself was among the
                 // chosen files.

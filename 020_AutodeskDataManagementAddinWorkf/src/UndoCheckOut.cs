@@ -41,6 +41,8 @@ namespace Autodesk.DataManagement.Addin.Workflow
             return status.CanParticipateUndoCheckOut;
         }
 
+        protected override string ProgressTitle => Resource.UndoCheckOutProgressTitle;
+
         /// <summary>
         /// Perform the operation
         /// </summary>
@@ -72,11 +74,10 @@ namespace Autodesk.DataManagement.Addin.Workflow
                 int count = 0;
                 foreach (IFileStatus status in statuses)
                 {
-                    // The same integer percent as checkout; no statuses means total is zero and
-                    // the division fails into the outer catch.
-                    if (!progress.Step(string.Format(Resource.UndoCheckOutProgressTitle, (count * 100 / total), count + 1, total),
+                    // The same progress texts as checkout.
+                    if (!progress.Step(Resource.UndoCheckOutProgressTitle,
                         Resource.UndoCheckOutProgressText1,
-                        string.Format(Resource.UndoCheckOutProgressText2, status.FullPathName), ""))
+                        string.Format(Resource.UndoCheckOutProgressText2, count + 1, total), status.FullPathName))
                     {
                         e.Result = new Result(ExitCode.Cancel);
                         return;

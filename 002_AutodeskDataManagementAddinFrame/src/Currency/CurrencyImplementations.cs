@@ -6,7 +6,7 @@ using Autodesk.DataManagement.Addin.Framework.Configuration;
 using Autodesk.DataManagement.Addin.Framework.Currency;
 using Autodesk.DataManagement.Addin.Framework.Services;
 using Autodesk.DataManagement.Addin.Framework.Utilities;
-using Autodesk.DataManagement.Client.Framework.Library;
+using static Autodesk.DataManagement.Client.Framework.Library;
 
 namespace Autodesk.DataManagement.Addin.Framework.Currency
 {

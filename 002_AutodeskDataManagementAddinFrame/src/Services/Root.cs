@@ -2,7 +2,7 @@ using System;
 using Autodesk.DataManagement.Addin.Framework.Configuration;
 using Autodesk.DataManagement.Addin.Framework.Currency;
 using Autodesk.DataManagement.Addin.Framework.Utilities;
-using Autodesk.DataManagement.Client.Framework.Forms.Library;
+using static Autodesk.DataManagement.Client.Framework.Forms.Library;
 
 namespace Autodesk.DataManagement.Addin.Framework.Services
 {

@@ -8,7 +8,7 @@ using Autodesk.DataManagement.Addin.Framework.Currency;
 using Autodesk.DataManagement.Addin.Framework.Currency.Messaging;
 using Autodesk.DataManagement.Client.Framework.Forms;
 using Autodesk.DataManagement.Client.Framework.Forms.Currency;
-using Autodesk.DataManagement.Client.Framework.Library;
+using static Autodesk.DataManagement.Client.Framework.Library;
 using Connectivity.Explorer.Framework;
 
 using Type = Autodesk.DataManagement.Addin.Framework.Currency.Messaging.Type;
