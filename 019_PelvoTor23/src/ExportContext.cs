@@ -68,9 +68,50 @@ namespace PelvoTor23
             return m_document != null && m_scene != null && m_pGroups != null;
         }
 
-        public virtual void Finish()
+        /// <summary>
+        /// The collected groups are written into the scene, then the cached instance content is
+        /// released.
+        /// </summary>
+        public unsafe virtual void Finish()
         {
-            (m_instanceData as IDisposable)?.Dispose();
+            foreach (var group in m_pGroups)
+                group.AddToScene(m_scene);
+            foreach (var cached in m_instanceData.Values)
+                cached.CleanUp();
+            m_instanceData.Clear();
+        }
+
+        public unsafe ExportContext(Document document, ElementSet elemSet, List<GroupTree> groups, LcNwcScene* scene,
+            bool exportLinkedCAD, bool exportElementIds)
+        {
+            m_document = document;
+            m_elemSet = elemSet;
+            m_pGroups = groups;
+            m_scene = scene;
+            m_exportLinkedCAD = exportLinkedCAD;
+            m_exportElementIds = exportElementIds;
+            m_collectedContext = new ExportContextCollector();
+            m_nodeStack = new Stack<GroupTreeInstance>();
+            m_instanceData = new Dictionary<int, GroupTreeInstance>();
+            m_currentMaterialId = ElementId.InvalidElementId;
+            Initialise();
+        }
+
+        /// <summary>
+        /// A face's triangles go into the stream of the current material in the innermost open
+        /// element or instance.
+        /// </summary>
+        public unsafe virtual void OnPolymesh(PolymeshTopology node)
+        {
+            var stream = m_nodeStack.Peek().AddGeometry(m_currentMaterial);
+            var points = node.GetPoints();
+            Module1.BeginGeometryStream(stream, 0u);
+            foreach (var facet in node.GetFacets())
+            {
+                foreach (var v in new[] { facet.V1, facet.V2, facet.V3 })
+                    Module1.LiNwcGeometryStreamTriangleVertex(*(long*)stream, points[v].X, points[v].Y, points[v].Z);
+            }
+            Module1.EndGeometryStream(stream);
         }
 
         /// <summary>
@@ -80,6 +121,11 @@ namespace PelvoTor23
         public virtual bool IsCanceled()
         {
             return ExporterStates.GetProgress().GetKeepGoing() != true;
+        }
+
+        public virtual RenderNodeAction OnViewBegin(ViewNode node)
+        {
+            return RenderNodeAction.Proceed;
         }
 
         /// <summary>
@@ -108,7 +154,7 @@ namespace PelvoTor23
 
             // A false result means the collector refused the element; it is skipped, but the stack
             // entry above still needs its pop.
-            var ret = m_collectedContext.PushCurrent(element.UniqueId, document);
+            var ret = m_collectedContext.PushCurrent(element?.UniqueId, document);
             if (!ret)
             {
                 return RenderNodeAction.Skip;

@@ -83,6 +83,7 @@ namespace PelvoTor23
             m_type = type;
             m_num_primitives = 0;
 
+            m_element = element;
             m_info = new ElementInfo(element);
             m_groups = new List<GroupTree>();
             m_geoms = new List<NwcNodeHandle>();
@@ -212,7 +213,7 @@ namespace PelvoTor23
             m_type = type;
         }
 
-        public ElementInfo GetElementInfo()
+        internal ElementInfo GetElementInfo()
         {
             return m_info;
         }
@@ -348,7 +349,7 @@ namespace PelvoTor23
         /// <param name="doc">Document element owning geometry belongs to</param>
         /// <param name="pElement">Geometry handle</param>
         ///<param name="isroomgeom"> this is a room's boundaries geometry</param>
-        void ParseGeometryElement(GeometryElement pElement, Document doc, bool isroomgeom)
+        unsafe void ParseGeometryElement(GeometryElement pElement, Document doc, bool isroomgeom)
         {
             // The material is fetched on a best-effort basis; when Revit throws, material stays
             // null and GetLcMaterial receives null.
@@ -485,20 +486,20 @@ namespace PelvoTor23
             // The pointer is nulled once freed, so a second Dispose does nothing.
             if (geom != null)
             {
-                Module1.DestroyGeom(geom);
+                Module1.DestroyGeometry(Module1.GetGeometry(geom));
                 Module1.delete(geom, 16ul);
                 m_geom = null;
             }
         }
         public LcNwcGeometryStream* Stream()
         {
-            LcNwcGeometryStream* result = Module1.GetGeomStream(m_geom);
+            LcNwcGeometryStream* result = (LcNwcGeometryStream*)&m_geom->stream;
             GC.KeepAlive(this);
             return result;
         }
         public void Close()
         {
-            Module1.CloseGeom(m_geom);
+            Module1.LiNwcGeometryCloseStream(m_geom->geometry, m_geom->stream);
             GC.KeepAlive(this);
         }
         NwGeom* m_geom;

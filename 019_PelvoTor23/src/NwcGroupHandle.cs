@@ -68,7 +68,7 @@ public class NwcGroupHandle : IDisposable
         {
             if (ptr != null)
             {
-                *(LcNwcNode__Handle**)ptr = Module1.LiNwcGroupCreate();
+                *(LcNwcNode__Handle**)ptr = (LcNwcNode__Handle*)Module1.LiNwcGroupCreate();
                 m_data = ptr;
                 flag = true;
             }

@@ -91,7 +91,7 @@ namespace PelvoTor23
         }
     
 
-        public NwProperties GetNwProperties(ElementId elem_id, Document doc)
+        internal NwProperties GetNwProperties(ElementId elem_id, Document doc)
         {
           
             NwProperties result;
@@ -111,7 +111,7 @@ namespace PelvoTor23
         }
 
 
-        public NwProperties GetNwProperties(Element element)
+        internal NwProperties GetNwProperties(Element element)
         {
             NwProperties result ;
             NwProperties ret = null;
@@ -177,7 +177,7 @@ namespace PelvoTor23
         {
             RoomAttributes room = null;
             // Rooms are keyed by their numeric id value; an unknown room returns null.
-            m_doc_rooms.TryGetValue(Module1.GetIdValue(roomId), out room);
+            m_doc_rooms.TryGetValue(Module1.GetElementIdValue(roomId), out room);
             GC.KeepAlive(this);
             return room;
         }
@@ -189,7 +189,7 @@ namespace PelvoTor23
         public IEnumerable<RoomAttributes> GetRoomAttributes(ElementId elementId)
         {
             List<long> value = null;
-            if (m_around_rooms.TryGetValue(Module1.GetIdValue(elementId), out value))
+            if (m_around_rooms.TryGetValue(Module1.GetElementIdValue(elementId), out value))
             {
                 List<RoomAttributes> roomAttributes = new List<RoomAttributes>();
                 foreach (var id in value)

@@ -38,7 +38,7 @@ namespace PelvoTor
     /// <summary>
     /// Represents Document processed for scene conversion (from Revit to Nwc)
     /// </summary>
-    internal unsafe class DocumentProcessor : IDisposable
+    internal unsafe partial class DocumentProcessor : IDisposable
     {
         private DocumentProcessor(Autodesk.Revit.DB.Document document, LcNwcScene__Handle* scene_handle)
         {

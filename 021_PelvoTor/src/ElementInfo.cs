@@ -72,24 +72,15 @@ namespace PelvoTor
                 {
                     m_type = type.Name;
                     m_type_obj = type;
-                    Autodesk.Revit.DB.Category cat = type.Category;
-                    if (cat != null)
-                    {
-                        m_category = cat.Name;
-                        m_category_id = cat.Id.Value;
-                    }
+                }
+                Autodesk.Revit.DB.Category cat = type?.Category ?? element.Category;
+                if (cat != null)
+                {
+                    m_category = cat.Name;
+                    m_category_id = cat.Id.Value;
                 }
                 else
-                {
-                    Autodesk.Revit.DB.Category elemCat = element.Category;
-                    if (elemCat != null)
-                    {
-                        m_category = elemCat.Name;
-                        m_category_id = elemCat.Id.Value;
-                    }
-                    else
-                        m_category = m_name;
-                }
+                    m_category = m_name;
                 // This runs after the type lookup so that ObjectTypeOverride and IfcPredefinedType
                 // can replace the type name found above.
                 buildIFCNames(element);

@@ -10,7 +10,7 @@ namespace PelvoTor
     /// Properties for one element, taken from the shared exporter state, together with the group
     /// tree node built for that element.
     /// </summary>
-    internal class ElementProps
+    internal partial class ElementProps
     {
         #region Class
         Element m_element;

@@ -11,7 +11,7 @@ namespace PelvoTor
     /// element/instance nesting, attaches finished nodes to their parent or to the top-level list,
     /// and shares content between instances of the same symbol.
     /// </summary>
-    internal class ExportContext : IModelExportContext, IDisposable
+    internal partial class ExportContext : IModelExportContext, IDisposable
     {
         Document m_document;
         List<GroupTree> m_pGroups;
@@ -326,6 +326,24 @@ namespace PelvoTor
             return RenderNodeAction.Proceed;
         }
 
+        /// <summary>
+        /// A face's triangles go into the stream of the current material in the innermost open
+        /// element or instance.
+        /// </summary>
+        public virtual unsafe void OnPolymesh(PolymeshTopology node)
+        {
+            LcNwcGeometryStream slot;
+            LcNwcGeometryStream* stream = CreateGeomStream(&slot);
+            var points = node.GetPoints();
+            Module1.LiNwcGeometryStreamBegin(*(long*)stream, 0u);
+            foreach (var facet in node.GetFacets())
+            {
+                foreach (var v in new[] { facet.V1, facet.V2, facet.V3 })
+                    Module1.LiNwcGeometryStreamTriangleVertex(*(long*)stream, points[v].X, points[v].Y, points[v].Z);
+            }
+            Module1.LiNwcGeometryStreamEnd(*(long*)stream);
+        }
+
         public virtual RenderNodeAction OnPoint(PointNode node)
         {
             return RenderNodeAction.Skip;
@@ -389,7 +407,7 @@ namespace PelvoTor
             var node = m_nodeStack.Peek();
 
             MaterialData m = m_currentMaterial;
-            *(long*)stream = node.AddGeometry(m);
+            *(long*)stream = (long)node.AddGeometry(m);
             return stream;
         }
         #endregion

@@ -24,8 +24,8 @@ namespace PelvoTor
       m_matMap = new Dictionary<long, MaterialData>();
       m_shouldSkip = new Dictionary<long, bool>();
       // Boxes and axes are skipped unless their export options are set.
-      m_shouldSkipBoxes = ExporterStates.GetParameters()->exportBoxes_isSet() ? false : true;
-      m_shouldSkipAxes = ExporterStates.GetParameters()->exportAxis_isSet() ? false : true;
+      m_shouldSkipBoxes = ExporterStates.GetParameters()->bbox ? false : true;
+      m_shouldSkipAxes = ExporterStates.GetParameters()->axis ? false : true;
 
 
       // calculate a reasonable lod factor

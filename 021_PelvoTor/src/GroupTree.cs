@@ -10,7 +10,7 @@ namespace PelvoTor
     /// Node in the exported group hierarchy for one element: child groups, attached geometry, and
     /// the native handles it owns and releases on disposal.
     /// </summary>
-    internal class GroupTree : IDisposable
+    internal partial class GroupTree : IDisposable
     {
         public List<GroupTree> m_groups;
         public List<GeometryNode> m_geoms;

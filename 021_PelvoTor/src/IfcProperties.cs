@@ -196,7 +196,7 @@ namespace PelvoTor
         SavedSetHolder set = GetSelectionSet(hier.ToArray());
         if (set != null)
         {
-          RecordSetItem(val, set.Name(), containerType, nodeGroup);
+          RecordSetItem(set.Name(), set.Name(), containerType, nodeGroup);
           // The native node's first word holds its handle, which the selection set API takes as a
           // long.
           LcNwcNode__Handle* handle = (LcNwcNode__Handle*) *((long *) node);

@@ -32,8 +32,8 @@ namespace PelvoTor
         {
           GroupTree one = null;
 
-          // On a repeated name, an existing storey or space is kept; otherwise a storey or space
-          // replaces a node of any other class, and two non-storey nodes keep the first one seen.
+          // On a repeated name, a storey or space replaces the node seen before, so the last one
+          // wins; two nodes of other classes keep the first one seen.
           if(m_nameMap.TryGetValue(name, out one))
           {
             // Multiple storeys or spaces can share the same name
@@ -42,15 +42,7 @@ namespace PelvoTor
             //
             string cls_one = one.GetElementInfo().GetIfcClass();
             string cls_this = g.GetElementInfo().GetIfcClass();
-            if (
-                 (cls_one != "IfcBuildingStorey")
-              && (cls_one != "IfcSpace")
-              &&
-                 (
-                      (cls_this == "IfcBuildingStorey")
-                   || (cls_this == "IfcSpace")
-                 )
-               )
+            if ((cls_this == "IfcBuildingStorey") || (cls_this == "IfcSpace"))
             {
               m_nameMap[name] = g;
             }

@@ -7,7 +7,7 @@ namespace PelvoTor
   /// <summary>
   /// Export tree node for a level, holding its category and type groups ordered by key.
   /// </summary>
-  class LayerGroupTree : GroupTree
+  partial class LayerGroupTree : GroupTree
   {
     public LayerGroupTree (
       Autodesk.Revit.DB.Level level,

@@ -13,7 +13,7 @@ namespace PelvoTor
   /// Holds the document, application and product used during loading, along with warning text and
   /// progress-layer state.
   /// </summary>
-  internal class LcRevitLoad
+  internal partial class LcRevitLoad
   {
     /// <summary>
     /// Calls Exit on the product only when one is set.

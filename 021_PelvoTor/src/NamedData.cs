@@ -55,9 +55,9 @@ namespace PelvoTor
 
         unsafe public NamedData Clone()
         {
-            // The clone shares the converter data through the constructor but leaves m_prop_order
+            // The clone gets its own copy of the converter data but leaves m_prop_order
             // and m_assigned at their defaults.
-            return new NamedData(this.m_data)
+            return new NamedData(CopyData(this.m_data))
             {
                 m_public_name = this.m_public_name,
                 m_private_name = this.m_private_name,

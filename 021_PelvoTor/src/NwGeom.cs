@@ -9,7 +9,7 @@ namespace PelvoTor
   /// <summary>
   /// Wraps a native geometry and the stream opened on it, which is created on first request.
   /// </summary>
-  internal class NwGeom : IDisposable
+  internal partial class NwGeom : IDisposable
   {
 
     /// <summary>

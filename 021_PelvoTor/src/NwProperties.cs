@@ -270,7 +270,7 @@ namespace PelvoTor
                             }
                             NamedData namedData = allProp.Value;
                             string publicName = namedData.m_public_name;
-                            string str = publicName.Substring(0, publicName.Length - setNameMatcher.Length);
+                            string str = publicName.EndsWith(setNameMatcher) ? publicName.Substring(0, publicName.Length - setNameMatcher.Length) : publicName;
                             namedData.m_public_name = str;
                             // Marking the datum assigned records that it now belongs to a tab.
                             namedData.m_assigned = true;
@@ -323,8 +323,7 @@ namespace PelvoTor
             namedData.m_private_name += private_name;
             NwcData* data = namedData.m_data;
             char* wideString = Module1.c_str((std.NativeString*)value);
-            // Writes into the data that is shared with the base item through the clone, not into a
-            // separate copy.
+            // Writes into the clone's own copy of the data, leaving the base item's value as it was.
             Module1.LiNwcDataSetWideString(*(LcNwcData__Handle**)data, wideString);
             namedData.m_assigned = true;
             this.m_all_props.Add(namedData.m_private_name, namedData);

@@ -269,7 +269,7 @@ namespace PelvoTor
         }
     };
 
-    internal class ElementSet
+    internal partial class ElementSet
     {
         public enum SetType
         {
@@ -320,7 +320,7 @@ namespace PelvoTor
         }
     };
 
-    internal class SelectionSetBuilder
+    internal partial class SelectionSetBuilder
     {
         private Consumer m_consumer;
         private HierarchyBuilder m_hierarchy;
@@ -413,7 +413,7 @@ namespace PelvoTor
         }
     };
 
-    internal unsafe class GeometryGroup : IDisposable
+    internal unsafe partial class GeometryGroup : IDisposable
     {
         static int s_id = 1;
         private int m_id;
@@ -505,7 +505,7 @@ namespace PelvoTor
         }
     };
 
-    internal unsafe class Representation : IDisposable
+    internal unsafe partial class Representation : IDisposable
     {
         GeometryGroup _geometry;
         TypeElement _ele;

@@ -7,7 +7,7 @@ namespace PelvoTor
   /// <summary>
   /// Sends progress to the native progress object and records whether the user asked to stop.
   /// </summary>
-  internal class RevitLoadProgress : RevitProgress, IDisposable
+  internal partial class RevitLoadProgress : RevitProgress, IDisposable
   {
 
     public override void SetProgressLabel(string str)

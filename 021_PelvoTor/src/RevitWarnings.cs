@@ -49,7 +49,7 @@ namespace PelvoTor
   }
 
 
-  class RevitWarnings
+  partial class RevitWarnings
   {
     public RevitWarnings()
     {

@@ -279,9 +279,12 @@ namespace PelvoTor
             {
               if (visual is GeometryInstance)
               {
-                geomInstOfTypeEle._visuals.Add(_visuals[_visuals.Count - 1]);
+                if (_visuals.Count > 0)
+                {
+                  geomInstOfTypeEle._visuals.Add(_visuals[_visuals.Count - 1]);
+                  _visuals.RemoveAt(_visuals.Count - 1);
+                }
                 geometry.Remove(visual);
-                _visuals.RemoveAt(_visuals.Count - 1);
               }
             }
             // A type representation left with no geometry is dropped.
@@ -533,7 +536,7 @@ namespace PelvoTor
     unsafe LcNwcNode__Handle* _type_node;
     unsafe NativeBuffer* _builtProperties;
   }
-  class CollectionElement : ConsumerElement
+  partial class CollectionElement : ConsumerElement
   {
     string m_classNamePub;
     string m_classNamePriv;
@@ -560,7 +563,7 @@ namespace PelvoTor
     }
     Transform m_siteTransform;
   }
-  class BuildingElement : ConsumerElement
+  partial class BuildingElement : ConsumerElement
   {
     public BuildingElement(Int32 ifcId, string ifcGuid, string ifcEntityType, Int64 categoryId) : base(ifcId, ifcGuid, ifcEntityType, categoryId, false, eHiddenObjectOption.Default) { }
     /// <summary>

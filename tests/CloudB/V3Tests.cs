@@ -67,7 +67,7 @@ namespace Tests.CloudB
             var model = await client.v3_create_single_model_commit(projectId, await Glue.Upload(first, 1000,
                 (chunk, stream) => client.v3_create_single_model(projectId, new create_single_model { model_name = "a.nwd", parent_folder_id = folder.id }, chunk, stream),
                 (id, chunk, stream) => client.v3_create_single_model_chunk(projectId, id, chunk, stream)));
-            var second = Glue.Data(1200).Reverse().ToArray();
+            var second = Enumerable.Reverse(Glue.Data(1200)).ToArray();
             var updated = await client.v3_update_single_model_commit(model.model_id, await Glue.Upload(second, 1000,
                 (chunk, stream) => client.v3_update_single_model(model.model_id, new update_single_model(), chunk, stream),
                 (id, chunk, stream) => client.v3_update_single_model_chunk(model.model_id, id, chunk, stream)));
