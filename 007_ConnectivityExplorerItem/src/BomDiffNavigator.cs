@@ -91,9 +91,8 @@ namespace Connectivity.Explorer.Item
 
         private void m_btnFirst_Click(object sender, EventArgs e)
         {
-            // Position 0 is the state before the first difference. UpdateUI then disables First
-            // and Prev and clears the description.
-            m_currDiff = 0;
+            // Positions are 1-based; 0 is the state before the first difference.
+            m_currDiff = 1;
 
             // m_parent must be set through BomControl first. The parent receives the 1-based
             // position as it is stored here.

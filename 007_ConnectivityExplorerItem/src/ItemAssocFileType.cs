@@ -5,7 +5,6 @@ using System.Linq;
 using Connectivity.Common.Utils;
 using Connectivity.Explorer.Document;
 using Connectivity.Explorer.Framework;
-using Connectivity.Explorer.Framework.GridState;
 using Connectivity.Request.Foundation.Currency;
 using Connectivity.Services.Item;
 using PropertyDefinition = Connectivity.Request.Foundation.Currency.PropertyDefinition;
@@ -36,7 +35,7 @@ namespace Connectivity.Explorer.Item
         /// Only the retrieval objects and definitions from args are used. The file-version
         /// dictionary is ignored.
         /// </summary>
-        public override Framework.PropertyProvider.PropertyRetrievalValues GetPropertyValues(Dictionary<Services.Document.FileVersion,Framework.IExplorerObject> idToExplorerObjectDict, Framework.PropertyProvider.PropertyRetrievalArguments args)
+        public override Framework.PropertyProvider.PropertyRetrievalValues GetPropertyValues(Dictionary<global::Connectivity.Services.Document.FileVersion,Framework.IExplorerObject> idToExplorerObjectDict, Framework.PropertyProvider.PropertyRetrievalArguments args)
         {
             var propertyValues = new Hashtable();
 
@@ -46,7 +45,7 @@ namespace Connectivity.Explorer.Item
             return Framework.PropertyProvider.PropertyRetrievalValues.FromHashtable(propertyValues);
         }
 
-        public override void GetExplorerObjectProperties(Dictionary<Services.Document.FileVersion,Framework.IExplorerObject> fvToExplorerObjectDict, System.Collections.IEnumerable explorerObjects, System.Collections.IEnumerable properties,
+        public override void GetExplorerObjectProperties(Dictionary<global::Connectivity.Services.Document.FileVersion,Framework.IExplorerObject> fvToExplorerObjectDict, System.Collections.IEnumerable explorerObjects, System.Collections.IEnumerable properties,
                                                   Hashtable results)
         {
             GetExplorerObjectProperties(explorerObjects, properties, results);

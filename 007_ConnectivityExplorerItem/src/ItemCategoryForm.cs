@@ -68,7 +68,7 @@ namespace Connectivity.Explorer.Item
 		private void PopulateCategoryComboBox()
 		{
 			var EntityClassItem = FoundationRequestWrapper.GetEntityClass("ITEM");
-			List<Autodesk.DataManagement.Client.Framework.Vault.Currency.Entities.EntityCategory> lstCat = Connectivity.Explorer.Foundation.FoundationRequestWrapper.GetAvailableCategories(EntityClassItem.Id);
+			List<Autodesk.DataManagement.Client.Framework.Vault.Currency.Entities.EntityCategory> lstCat = Connectivity.Explorer.Framework.FoundationRequestWrapper.GetAvailableCategories(EntityClassItem.Id);
 			Autodesk.DataManagement.Client.Framework.Vault.Currency.Entities.EntityCategory defaultCat = null;
 		   
 			// The first category flagged IsDefault wins. The search runs on the full list, so a

@@ -669,11 +669,10 @@ namespace Connectivity.Explorer.Item
 			int[] indentionList = new int[m_ItemRevBomTreeList.AllNodesCount + 1];
 			indentionList[0] = 0;
 
-			// This header is written to column 0, but the column loop below also starts at index
-			// 0, so the first visible column's header replaces it.
+			// The level header is column 0; the visible columns follow from column 1.
 			dataArray[0, 0] = Resource.IDS_BOM_LEVEL_COLUMN_HEADER;
 
-			int iColIndex = 0;
+			int iColIndex = 1;
 			foreach (TreeListColumn col in m_ItemRevBomTreeList.Columns)
 			{
 				if (col.VisibleIndex >= 0)
@@ -722,7 +721,7 @@ namespace Connectivity.Explorer.Item
 				objData[iNodesTraversed, 0] = strCounter + iCounter;
 				iCounter++;
 
-				int j = 0;
+				int j = 1;
 				foreach (TreeListColumn objColForEach in treeList.Columns)
 				{
 

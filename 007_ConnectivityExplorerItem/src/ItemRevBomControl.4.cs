@@ -1079,8 +1079,10 @@ namespace Connectivity.Explorer.Item
                 m_activeView = m_structureComboBox.Properties.Items[0].Value as BaseBomView;
                 m_activeView.Reset();
             }
-
-            m_structureComboBox.SelectedIndex = currIndex;
+            else
+            {
+                m_structureComboBox.SelectedIndex = currIndex;
+            }
 
             // Returns true only when this call activated the view; a view that was already active
             // yields false.

@@ -639,6 +639,7 @@ namespace Connectivity.Explorer.Item
             // Unregistered first so the control manager no longer returns a control being torn
             // down.
             ExplorerApp.Application.ActiveControlManager.RemoveControl(this);
+            ExplorerApp.Application.DataChange -= OnDataChange;
             if (m_itemsTreeListOptions != null)
             {
                 BomTreeCustomizer treeCustomizer = m_itemsTreeListOptions.Customizer as BomTreeCustomizer;

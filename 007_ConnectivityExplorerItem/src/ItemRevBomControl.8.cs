@@ -228,7 +228,7 @@ namespace Connectivity.Explorer.Item
             OnOffRowFilterBehavior behavior = (OnOffRowFilterBehavior)boxItem.Value;
 
             // we don't store any preferences when this is locked.
-            if (!(m_activeView is PartsOnlyListBomView))
+            if (!(m_lockBomViewFilterToOnRows || m_showRefDes))
             {
                 AD.Forms.Library.ApplicationPreferences.Set(ITEM_REV_BOM_CONTROL_CATEGORY, ON_OFF_FILTER_VALUE_PREFERENCE, behavior.ToString());
             }

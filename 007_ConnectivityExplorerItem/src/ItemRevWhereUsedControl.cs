@@ -366,11 +366,11 @@ namespace Connectivity.Explorer.Item
 
             if (irExplorerObject != null)
             {
-                if (irExplorerObject.ItemRevision.AddToCO == ItemRevision.AddToCOTypes.NONSELECT)
+                if (irExplorerObject.ItemRevision.AddToCO == ItemRevision.AddToCOTypes.SELECT)
                 {
                     hasChecked = true;
                 }
-                else if (irExplorerObject.ItemRevision.AddToCO == ItemRevision.AddToCOTypes.SELECT)
+                else if (irExplorerObject.ItemRevision.AddToCO == ItemRevision.AddToCOTypes.NONSELECT)
                 {
                     hasUnchecked = true;
                 }

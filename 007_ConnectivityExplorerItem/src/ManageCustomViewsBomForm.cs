@@ -235,9 +235,7 @@ namespace Connectivity.Explorer.Item
             }
 
             /// <summary>
-            /// Equality and hashing use only the display name, but they differ in case handling:
-            /// equality ignores case while GetHashCode is case-sensitive. Two names that differ
-            /// only by case are therefore equal yet can hash differently.
+            /// Equality and hashing use only the display name, both ignoring case.
             /// </summary>
             public override bool Equals(object obj)
             {
@@ -252,7 +250,7 @@ namespace Connectivity.Explorer.Item
 
             public override int GetHashCode()
             {
-                return DisplayName.GetHashCode();
+                return StringComparer.OrdinalIgnoreCase.GetHashCode(DisplayName);
             }
         }
 

@@ -19,9 +19,9 @@ using Connectivity.Common;
 using Connectivity.Explorer.Foundation.Utils;
 using Connectivity.Request.Common.Currency;
 using Connectivity.Explorer.Admin.NewItem;
-using Autodesk.DataManagement.Client.Framework.Library;
+using static Autodesk.DataManagement.Client.Framework.Library;
 using System.Linq;
-using Autodesk.DataManagement.Client.Framework.Forms.Library;
+using static Autodesk.DataManagement.Client.Framework.Forms.Library;
 using Connectivity.Explorer.Admin;
 using Autodesk.DataManagement.Client.Framework.Currency;
 using Connectivity.ClientShared.Doc.Presentation.API.Dialogs;
@@ -109,9 +109,9 @@ namespace Connectivity.Explorer.ChangeOrderFW
                                     string restriction;
                                     string reason;
                                     CORestrictionUtility.GenerateRestrictionAndReason(item, out restriction, out reason);
-                                    // Dictionary.Add throws if one change order yields more than
-                                    // one restriction, since every entry shares the same key.
-                                    restrictions.Add(changeOrder, new RequestStringInformation(restriction, reason));
+                                    // One entry per change order: the first restriction is reported.
+                                    if (!restrictions.ContainsKey(changeOrder))
+                                        restrictions.Add(changeOrder, new RequestStringInformation(restriction, reason));
                                 }
                             }
                             else

@@ -297,7 +297,7 @@ namespace Connectivity.Explorer.ChangeOrderFW
             foreach (var record in retrievedValues.ExplorerObjects)
             {
                var currentRecord = record as ICOAssociatedRecord;
-               if (record != null)
+               if (currentRecord != null)
                {
                   AssociatedRecord ar = masterIdToAssociatedRecordMap[currentRecord.RecordMasterId];
                   if (ar != null)
@@ -498,7 +498,7 @@ namespace Connectivity.Explorer.ChangeOrderFW
 
             AttachedFile file = new AttachedFile(fileVersion.Id);
             m_printDocument.AttachedFilesData.AttachedFiles.Add(file);
-            idToAttachedFileMap[fileVersion.Id] = file;
+            idToAttachedFileMap[fileVersion.EntityIterationId] = file;
             filesVerList.Add(fileVersion);
          }
 

@@ -15,7 +15,7 @@ using Message = Connectivity.Services.ChangeOrder.Message;
 namespace Connectivity.Explorer.ChangeOrderFW
 {
     /// <summary>
-    /// Cancels a change order: begins the "Cancel" activity, confirms with a warning dialog, asks
+    /// Cancels a change order: confirms with a warning dialog, begins the "Cancel" activity, asks
     /// for a comment, then completes or cancels the activity.
     /// </summary>
     [AssociatedObjectType(Type = typeof(ChangeOrderExplorerObject))]
@@ -69,10 +69,6 @@ namespace Connectivity.Explorer.ChangeOrderFW
                 if ((actId = ActivityId(m_changeOrder, "Cancel")) == -1)
                     return;
 
-                // The activity is begun before the warning dialog, and the local copy is replaced
-                // by the returned change order.
-                m_changeOrder = ChangeOrderMgr.Instance.BeginChangeOrderActivity(m_changeOrder.Id, actId, m_changeOrder.StateId, m_changeOrder.StateEnteredDate);
-
                 string warningMessage = String.Format(Resource.IDS_CANCELCO_WARNINGDLG_MESSAGE, number);
                 string warningCaption = Resource.IDS_CANCELCO_WARNINGDLG_CAPTION;
                 RollbackLifecycleForm rollbackForm = new RollbackLifecycleForm(RollbackLifecycleForm.Mode.CANCEL_CO_MODE);
@@ -82,6 +78,9 @@ namespace Connectivity.Explorer.ChangeOrderFW
                 // result completes nothing and cancels nothing.
                 if (System.Windows.Forms.DialogResult.OK == rollbackForm.ShowDialog())
                 {
+                    // The activity is begun once the warning is accepted, and the local copy is
+                    // replaced by the returned change order.
+                    m_changeOrder = ChangeOrderMgr.Instance.BeginChangeOrderActivity(m_changeOrder.Id, actId, m_changeOrder.StateId, m_changeOrder.StateEnteredDate);
                     CommentActionDialog formComment = new CommentActionDialog(activityName + @" - " + titleText,
                                                                             number + @" " + activityName + @" " + Resource.IDS_TO_COMMENT + @" " + toState, string.Empty);
                     formComment.Owner = ExplorerApp.Application.ExplorerForm;

@@ -58,14 +58,13 @@ namespace Connectivity.Explorer.ChangeOrderFW
         }
 
         /// <summary>
-        /// The row is cast to FileVersionExplorerObject even when only the handler or property test
-        /// matched, so another row type throws and is reported through ShowError.
+        /// Navigates from a file version row, when the handler or the property asks for its items.
         /// </summary>
         public void Navigate(INavigatorHandler handler, IExplorerObject row, PropertyDefinition propDef, object currentValue)
         {
             try
             {
-                if ((handler is FileAttachmentControl) || (row is FileVersionExplorerObject) || (propDef.SystemName == "ItemLinked"))
+                if (((handler is FileAttachmentControl) || (propDef.SystemName == "ItemLinked")) && (row is FileVersionExplorerObject))
                 {
                     // Get the associated item using the file version Id.
                     List<ItemRevision> itemRevisions = ItemServices.Instance.GetItemRevisionsByFileId(

@@ -8,7 +8,7 @@ using Connectivity.Explorer.Framework;
 using Connectivity.Explorer.Document;
 using Connectivity.Application.VaultBase;
 using System.Windows.Forms;
-using Autodesk.DataManagement.Client.Framework.Forms.Library;
+using static Autodesk.DataManagement.Client.Framework.Forms.Library;
 using Autodesk.Connectivity.WebServices;
 using System.Drawing;
 using Connectivity.Common;
@@ -131,7 +131,6 @@ namespace Connectivity.Explorer.ChangeOrderFW
                 // The copy has to be taken before the field is replaced, because it is the
                 // baseline that ProcessNewChangeOrders diffs against.
                 Dictionary<long, ChangeOrderLite> oldChangeOrdersLite = new Dictionary<long, ChangeOrderLite>(m_changeOrdersLiteList);
-                m_changeOrdersLiteList.Clear();
 
                 m_changeOrdersLiteList = m_dataMgr.GetChangeOrderLiteWorklist();
                 
@@ -158,8 +157,7 @@ namespace Connectivity.Explorer.ChangeOrderFW
             }
             catch (Exception)
             {
-                // On failure the detailed list is emptied but the lite list keeps the new value.
-                // The next pass then sees no change for ids it already holds.
+                // On failure the detailed list is emptied and the lite list keeps the last baseline.
                 m_changeOrderList = new Dictionary<long, ChangeOrder>();
                 return;
             }
@@ -182,20 +180,14 @@ namespace Connectivity.Explorer.ChangeOrderFW
         }
 
         /// <summary>
-        /// When notices are disabled this returns before UpdateChangeOrderList runs. In that case
-        /// later polls leave the detailed list unchanged, and only the lite list moves on.
+        /// Brings the detailed list up to date; notices are shown only when they are enabled.
         /// </summary>
         private void ProcessNewChangeOrders(Dictionary<long, ChangeOrderLite> oldChangeOrdersLite, Dictionary<long, ChangeOrderLite> newChangeOrdersLite)
         {
-            if (!ToastWindow.GetEnableToastNotifications())
-            {
-                return;
-            }
-
             List<ChangeOrder> oldChangeOrders = new List<ChangeOrder>(m_changeOrderList.Values);
 
             bool listUpdated = UpdateChangeOrderList(oldChangeOrdersLite, newChangeOrdersLite);
-            if (listUpdated)
+            if (listUpdated && ToastWindow.GetEnableToastNotifications())
             {
                 List<ChangeOrder> newChangeOrders = new List<ChangeOrder>(m_changeOrderList.Values);
 

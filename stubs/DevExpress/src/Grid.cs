@@ -1,0 +1,142 @@
+// Stand-in for the DevExpress grid (DevExpress.XtraGrid): a WinForms DataGridView that shows the rows of
+// the data source (an IList) by the columns' field names, and raises the focused-row event.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.XtraGrid.Columns;
+using DevExpress.XtraGrid.Views.Base;
+using DevExpress.XtraGrid.Views.Grid;
+
+namespace DevExpress.XtraGrid
+{
+    public partial class GridControl : UserControl
+    {
+        internal readonly DataGridView View = new DataGridView
+        {
+            Dock = DockStyle.Fill, ReadOnly = true, AllowUserToAddRows = false, AutoGenerateColumns = false,
+            SelectionMode = DataGridViewSelectionMode.FullRowSelect, RowHeadersVisible = false,
+        };
+        BaseView m_mainView;
+        object m_dataSource;
+
+        public GridControl()
+        {
+            Controls.Add(View);
+            View.CurrentCellChanged += (s, e) => (m_mainView as ColumnView)?.SetFocusedFromView(View.CurrentCell?.RowIndex ?? -1);
+        }
+
+        public BaseView MainView
+        {
+            get { return m_mainView; }
+            set { m_mainView = value; if (value != null) value.GridControl = this; RefreshDataSource(); }
+        }
+
+        public object DataSource
+        {
+            get { return m_dataSource; }
+            set { m_dataSource = value; RefreshDataSource(); }
+        }
+
+        public void RefreshDataSource()
+        {
+            var view = m_mainView as ColumnView;
+            View.Columns.Clear();
+            View.Rows.Clear();
+            if (view == null) return;
+            // A view without columns gets one per public property of the rows.
+            var first = (m_dataSource as IList)?.Cast<object>().FirstOrDefault();
+            if (view.Columns.Count == 0 && first != null)
+                foreach (var p in first.GetType().GetProperties()) view.Columns.AddField(p.Name);
+            var shown = view.Columns.Cast<GridColumn>().Where(c => c.Visible && c.VisibleIndex >= 0).OrderBy(c => c.VisibleIndex).ToList();
+            foreach (GridColumn c in shown)
+                View.Columns.Add(c.FieldName ?? c.Name ?? "", c.Caption ?? c.FieldName);
+            for (int r = 0; r < view.RowCount; r++)
+                View.Rows.Add(shown.Select(c => (object)Convert.ToString(view.GetRowCellValue(r, c))).ToArray());
+        }
+    }
+}
+
+namespace DevExpress.XtraGrid.Columns
+{
+    public partial class GridColumn : DevExpress.Data.DataColumnBase
+    {
+        public ColumnView View { get; internal set; }
+    }
+
+    public partial class GridColumnCollection : DevExpress.Data.ColumnCollectionBase<GridColumn>
+    {
+        readonly ColumnView m_view;
+        internal GridColumnCollection(ColumnView view) { m_view = view; }
+        public GridColumn Add(GridColumn column) { column.View = m_view; return AddColumn(column); }
+        public GridColumn AddField(string fieldName) { return Add(new GridColumn { FieldName = fieldName, Caption = fieldName }); }
+    }
+}
+
+namespace DevExpress.XtraGrid.Views.Base
+{
+    public partial class FocusedRowChangedEventArgs : EventArgs
+    {
+        public FocusedRowChangedEventArgs(int prevFocusedRowHandle, int focusedRowHandle) { PrevFocusedRowHandle = prevFocusedRowHandle; FocusedRowHandle = focusedRowHandle; }
+        public int PrevFocusedRowHandle { get; private set; }
+        public int FocusedRowHandle { get; private set; }
+    }
+
+    public delegate void FocusedRowChangedEventHandler(object sender, FocusedRowChangedEventArgs e);
+
+    public partial class BaseView : System.ComponentModel.Component
+    {
+        public GridControl GridControl { get; internal set; }
+        public string Name { get; set; }
+    }
+
+    public partial class ColumnView : BaseView
+    {
+        int m_focused = -1;
+        public ColumnView() { Columns = new GridColumnCollection(this); }
+        public GridColumnCollection Columns { get; private set; }
+        public event FocusedRowChangedEventHandler FocusedRowChanged;
+
+        IList Rows { get { return GridControl?.DataSource as IList; } }
+        public int RowCount { get { return Rows?.Count ?? 0; } }
+        public object GetRow(int rowHandle) { var rows = Rows; return rows != null && rowHandle >= 0 && rowHandle < rows.Count ? rows[rowHandle] : null; }
+
+        public object GetRowCellValue(int rowHandle, GridColumn column)
+        {
+            var row = GetRow(rowHandle);
+            if (row == null || column?.FieldName == null) return null;
+            var prop = row.GetType().GetProperty(column.FieldName);
+            return prop != null ? prop.GetValue(row, null) : null;
+        }
+
+        public object GetRowCellValue(int rowHandle, string fieldName) { return GetRowCellValue(rowHandle, Columns[fieldName] ?? new GridColumn { FieldName = fieldName }); }
+
+        public int FocusedRowHandle
+        {
+            get { return m_focused; }
+            set
+            {
+                if (m_focused == value) return;
+                int prev = m_focused;
+                m_focused = value;
+                var grid = GridControl?.View;
+                if (grid != null && value >= 0 && value < grid.Rows.Count && grid.Columns.Count > 0 && grid.CurrentCell?.RowIndex != value)
+                    grid.CurrentCell = grid.Rows[value].Cells[0];
+                FocusedRowChanged?.Invoke(this, new FocusedRowChangedEventArgs(prev, value));
+            }
+        }
+
+        internal void SetFocusedFromView(int row) { FocusedRowHandle = row; }
+        public void RefreshData() { GridControl?.RefreshDataSource(); }
+    }
+}
+
+namespace DevExpress.XtraGrid.Views.Grid
+{
+    public partial class GridView : ColumnView
+    {
+        public GridView() { }
+        public GridView(GridControl grid) { grid.MainView = this; }
+    }
+}

@@ -1,0 +1,244 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using Connectivity.Common;
+using Connectivity.Explorer.Admin;
+using Connectivity.Explorer.ChangeOrderFW;
+using Connectivity.Explorer.ChangeOrderFW.Admin;
+using Connectivity.Explorer.ChangeOrderObjects;
+using Connectivity.Explorer.Document;
+using Connectivity.Explorer.DocumentPS;
+using Connectivity.Explorer.Framework;
+using Connectivity.Explorer.Item;
+using Connectivity.Request.Common.Currency;
+using Connectivity.Request.Foundation.Currency;
+using Connectivity.Services;
+using Connectivity.Services.ChangeOrder;
+using ExplorerProgram;
+using Xunit;
+using Forms = Autodesk.DataManagement.Client.Framework.Forms;
+
+namespace Tests.ChangeOrder
+{
+    /// <summary>The change-order extension's jobs, run as the explorer program joins them, on its sample data.</summary>
+    [Collection("ChangeOrder")]
+    public class ChangeOrderTests
+    {
+        public ChangeOrderTests()
+        {
+            Startup.LoadExtensions();
+            DialogAnswers.Clear();
+            Forms.Library.Shown.Clear();
+            ToastWindow.Shown.Clear();
+            ToastWindow.SetEnableToastNotifications(true);
+        }
+
+        static ServerStore Store { get { return ServerStore.Current; } }
+        static Connectivity.Services.ChangeOrder.ChangeOrder CO(string number) { return Store.ChangeOrders.First(c => c.Number == number); }
+
+        static bool Run(ExplorerCommand command, string number)
+        {
+            var active = new ControlActiveObject(new Control());
+            active.SelectionSet.Add(new ChangeOrderExplorerObject(CO(number).Copy()));
+            return command.Run(new ExplorerCommandContext(active));
+        }
+
+        [Fact] // J17
+        public void ApproveSignsInAgainAndMovesTheChangeOrderToApproved()
+        {
+            DialogAnswers.Queue<ReauthenticationDialog>(DialogResult.OK, d => d.Password = "admin");
+            DialogAnswers.Queue<CommentActionDialog>(DialogResult.OK, d => d.CommentText = "Approved as drawn.");
+            Assert.True(Run(new ApproveCOCommand(), "CO-000001"));
+            Assert.Equal("Approved", CO("CO-000001").StateName);
+            Assert.Contains(CO("CO-000001").Messages, m => m.Text == "Approved as drawn." && m.CreateUser == "Administrator");
+        }
+
+        [Fact]
+        public void ApproveWithAWrongPasswordChangesNothing()
+        {
+            DialogAnswers.Queue<ReauthenticationDialog>(DialogResult.OK, d => d.Password = "wrong");
+            Run(new ApproveCOCommand(), "CO-000001");
+            Assert.Equal("Review", CO("CO-000001").StateName);
+            Assert.DoesNotContain(CO("CO-000001").Activities, a => a.InProgress);
+        }
+
+        [Fact] // J18
+        public void CancelAfterTheWarningMovesTheChangeOrderToCancelled()
+        {
+            DialogAnswers.Queue<RollbackLifecycleForm>(DialogResult.OK);
+            DialogAnswers.Queue<CommentActionDialog>(DialogResult.OK);
+            Run(new CancelCOCommand(), "CO-000002");
+            Assert.Equal("Cancelled", CO("CO-000002").StateName);
+        }
+
+        [Fact] // slip 6
+        public void DecliningTheCancelWarningLeavesNoActivityInProgress()
+        {
+            DialogAnswers.Queue<RollbackLifecycleForm>(DialogResult.Cancel);
+            Run(new CancelCOCommand(), "CO-000002");
+            Assert.Equal("Check", CO("CO-000002").StateName);
+            Assert.DoesNotContain(CO("CO-000002").Activities, a => a.InProgress);
+        }
+
+        [Fact] // J19
+        public void AllowItemEditUnlocksTheSelectedItemOfTheChangeOrder()
+        {
+            using (var form = new CODetailForm(CO("CO-000001").Copy(), ComponentMode.EDIT_MODE))
+            {
+                form.RecordsTab.Select(form.RecordsTab.Records.First(r => r.Name == "100002"));
+                Assert.True(new AllowItemEditCommand().Run(new ExplorerCommandContext(form)));
+            }
+            var rev = Store.ItemRevisions.First(r => r.Number == "100002");
+            Assert.False(rev.Locked);
+            Assert.True(Store.ItemRevisions.First(r => r.Number == "100001").Locked);
+        }
+
+        [Fact] // J20
+        public void GenerateNumberTakesTheNextNumbersOfTheOnlyScheme()
+        {
+            var command = new ChangeOrderNumberCommand();
+            List<string> schemes;
+            Assert.True(command.GetActiveNumberingSchemes(out schemes));
+            Assert.Equal(new[] { "Change Order Default" }, schemes);
+            string first, second;
+            Assert.True(command.Execute(null, null, out first));
+            command.Execute(null, null, out second);
+            Assert.Equal(new[] { "CO-000003", "CO-000004" }, new[] { first, second });
+        }
+
+        [Fact] // J21
+        public void EditPropertiesWritesTheValueAndRefusesAClosedChangeOrder()
+        {
+            var provider = new COEditPropertyProvider();
+            Dictionary<IEntity, RequestStringInformation> restrictions;
+            var reserved = provider.ReserveEntities(new List<IEntity> { CO("CO-000001").Copy(), CO("CO-000000").Copy() }, out restrictions);
+            Assert.Equal("CO-000000", ((Connectivity.Services.ChangeOrder.ChangeOrder)restrictions.Keys.Single()).Number);
+            var priority = Store.PropertyDefinitions.First(p => p.SystemName == "Priority");
+            List<Connectivity.ClientShared.Doc.Presentation.API.Dialogs.Result> results;
+            Assert.NotNull(provider.UpdateEntity(reserved.Single(), new Dictionary<PropertyDefinition, object> { { priority, "Urgent" } }, false, null, out results));
+            Assert.Equal("Urgent", Store.GetValue(1, priority.Id));
+            Assert.Equal("High", results.Single().OldValue);
+            provider.RemoveReservations(reserved);
+            Assert.Null(CO("CO-000001").EditedBy);
+        }
+
+        [Fact] // slip 11
+        public void TwoRestrictionsOfOneChangeOrderAreReportedOnce()
+        {
+            CO("CO-000000").EditedBy = "Reviewer";
+            Dictionary<IEntity, RequestStringInformation> restrictions;
+            var reserved = new COEditPropertyProvider().ReserveEntities(new List<IEntity> { CO("CO-000000").Copy() }, out restrictions);
+            Assert.Empty(reserved);
+            Assert.Single(restrictions);
+        }
+
+        [Fact] // J22, slip 7
+        public void PrintWritesTheSummaryThroughTheStyleSheet()
+        {
+            DialogAnswers.Queue<PrintCOSummaryDialog>(DialogResult.OK);
+            DialogAnswers.Queue<HtmlPrintForm>(DialogResult.OK);
+            new COPrintUtil(CO("CO-000001").Copy()).Print(null);
+            Assert.Empty(Forms.Library.Shown);
+            string html = HtmlPrintForm.LastHtml;
+            foreach (var text in new[] { "<html>", "CO-000001 Summary", "Stronger bracket", "100001", "Gearbox.iam", "Spec.pdf", "Please review the new plate.", "Approver", "1200" })
+                Assert.Contains(text, html);
+        }
+
+        [Fact]
+        public void PrintWithoutTheStyleSheetTellsTheUser()
+        {
+            System.IO.File.Move(StyleSheet, StyleSheet + ".moved");
+            try { new COPrintUtil(CO("CO-000001").Copy()).Print(null); }
+            finally { System.IO.File.Move(StyleSheet + ".moved", StyleSheet); }
+            Assert.Contains("ECOReport.xslt", Forms.Library.Shown.Single());
+        }
+
+        static string StyleSheet { get { return System.IO.Path.Combine(System.IO.Path.GetDirectoryName(typeof(COPrintUtil).Assembly.Location), "ECOReport.xslt"); } }
+
+        [Fact] // J23
+        public void WorklistShowsAToastForANewChangeOrder()
+        {
+            Jobs.WaitForReload(WorkListManager.Instance, WorkListManager.Instance.Reload);
+            ToastWindow.Shown.Clear();
+            ChangeOrderMgr.Instance.AddChangeOrder("CO-000042", "Urgent fix", "Review", "Administrator");
+            Jobs.WaitForReload(WorkListManager.Instance, WorkListManager.Instance.Reload);
+            Assert.Equal("Change order CO-000042 was added to your worklist.", ToastWindow.Shown.Single().Text);
+            Assert.Contains(WorkListManager.Instance.ChangeOrders.Values, c => c.Number == "CO-000042");
+        }
+
+        [Fact] // slip 8
+        public void WorklistRefreshesWithToastsOff()
+        {
+            Jobs.WaitForReload(WorkListManager.Instance, WorkListManager.Instance.Reload);
+            ToastWindow.Shown.Clear();
+            ToastWindow.SetEnableToastNotifications(false);
+            ChangeOrderMgr.Instance.AddChangeOrder("CO-000043", "Quiet fix", "Review", "Administrator");
+            Jobs.WaitForReload(WorkListManager.Instance, WorkListManager.Instance.Reload);
+            Assert.Empty(ToastWindow.Shown);
+            Assert.Contains(WorkListManager.Instance.ChangeOrders.Values, c => c.Number == "CO-000043");
+        }
+
+        [Fact] // J24
+        public void AdminPagesSetUpTheirControlsAndWriteTheSettings()
+        {
+            using (var page = new ChangeOrderAdminPage())
+            using (var global = new ChangeOrderGlobalAdminPage())
+            {
+                Assert.True(page.Initialize(AdminToolRightsTypeEnum.ARTE_CONFIGURATION));
+                Assert.True(global.Initialize(AdminToolRightsTypeEnum.ARTE_CUSTOMIZATION));
+                Assert.False(global.Initialize(AdminToolRightsTypeEnum.ARTE_NONE));
+                Assert.Equal(AdminToolRightsTypeEnum.ARTE_CUSTOMIZATION, global.AdminTabType);
+                page.Controls.OfType<COEnablementControl>().Single().Box.Checked = false;
+                Assert.False(ItemCOUIEnablementCache.Instance.COEnabled);
+            }
+        }
+
+        [Fact] // J25
+        public void ItemLinkedHotCellNavigatesToTheFilesItem()
+        {
+            var itemLinked = Store.PropertyDefinitions.First(p => p.SystemName == "ItemLinked");
+            var row = new FileVersionExplorerObject(Store.FileVersions.First(v => v.VersionId == 102));
+            var target = new FileAttachmentControl();
+            var handler = new FileAssociatedItemsHotCellHandler();
+            Assert.True(handler.IsHotCell(row, itemLinked, true));
+            Assert.False(handler.IsHotCell(row, itemLinked, false));
+            handler.Navigate(target, row, itemLinked, true);
+            Assert.Equal("100002", ((ItemRevisionExplorerObject)target.NavigatedTo).ItemRevision.Number);
+        }
+
+        [Fact] // slip 9
+        public void ItemLinkedHotCellIgnoresARowThatIsNoFile()
+        {
+            var itemLinked = Store.PropertyDefinitions.First(p => p.SystemName == "ItemLinked");
+            var target = new FileAttachmentControl();
+            new FileAssociatedItemsHotCellHandler().Navigate(target, new ItemRevisionExplorerObject(Store.ItemRevisions[0]), itemLinked, true);
+            Assert.Empty(Forms.Library.Shown);
+            Assert.Null(target.NavigatedTo);
+        }
+
+        [Fact] // J26
+        public void ChangeOrdersLinkedToAFileShowTheFileVersionsRevisionAndState()
+        {
+            var provider = new FileLinkedChangeOrderPropertyProvider();
+            var v1 = Store.FileVersions.First(v => v.Id == 5001);
+            var v2 = Store.FileVersions.First(v => v.Id == 5002);
+            var rows = new List<IExplorerObject> { new FileLinkedChangeOrder(v1, CO("CO-000000").Copy()), new FileLinkedChangeOrder(v2, CO("CO-000001").Copy()) };
+            var results = new Hashtable();
+            provider.GetExplorerObjectProperties(rows, provider.Definitions.Values, results);
+            Assert.Equal("Work in Progress", ((Hashtable)results[rows[0]])["State(Ver)"]);
+            Assert.Equal("Released", ((Hashtable)results[rows[1]])["State(Ver)"]);
+            Assert.Equal("Review", ((Hashtable)results[rows[1]])["StateName"]);
+        }
+
+        [Fact] // J27
+        public void ServiceAccountSignInIsRefusedAndApproveStops()
+        {
+            Assert.Null(new COAutodeskIDUtils().GetServiceAccountID());
+            Store.CurrentUser.AutodeskIdAccount = true;
+            Run(new ApproveCOCommand(), "CO-000001");
+            Assert.Equal("Review", CO("CO-000001").StateName);
+        }
+    }
+}
