@@ -14,6 +14,7 @@ using Connectivity.Explorer.Item.Services;
 using Connectivity.Explorer.Item.Utils;
 using Connectivity.Request.Foundation.Currency;
 using Connectivity.Services;
+using Connectivity.Services.Document;
 using Connectivity.Services.Item;
 using ItemRevision = Connectivity.Services.Item.ItemRevision;
 
@@ -94,6 +95,25 @@ namespace ExplorerProgram
             return "100003 is now at revision " + changed.Revision;
         }
 
+        /// <summary>The files of the gearbox item in its associated-files grid: association, link type and icon key per file.</summary>
+        public static string AssociatedFiles()
+        {
+            var item = ServerStore.Current.ItemRevisions.First(r => r.IterationID == 200);
+            var provider = (FileAssociationObjectType)ExplorerApp.PropertyManager.GetProviderCache(typeof(FileAssociationExplorerObject));
+            var rows = ItemServices.Instance.GetItemFileLinks(null, item).Select(link =>
+            {
+                var version = DocServices.Instance.GetFileVersionsByIterationIds(null, new[] { link.FileIterationID }).Single();
+                bool composition = link.Type != ItemFileLinkType.Attachment;
+                var association = new FileAssociation { FileIterationID = link.FileIterationID, FileName = version.Name, FileVersion = version.VersionNumber,
+                    Type = composition ? FileAssociation.AssociationType.Composition : FileAssociation.AssociationType.Reference, FileLinkType = link.Type };
+                return (IExplorerObject)new FileAssociationExplorerObject(association, new Connectivity.Explorer.Document.FileVersionExplorerObject(version));
+            }).ToList();
+            var defs = provider.InitPropertyList();
+            var keys = new[] { FileAssociationObjectType.PROP_ASSOC_FILE_TYPE_KEY, FileAssociationObjectType.PROP_ASSOC_FILE_LINK_TYPE_KEY, PropertyDefinition.BuiltIn.ENTITY_ICON, PropertyDefinition.BuiltIn.FILEVERSION_CLIENT_FILENAME };
+            var values = provider.GetPropertyValues(null, new PropertyProvider.PropertyRetrievalArguments(rows, keys.Select(k => defs[k] ?? new PropertyDefinition(0, k, k))));
+            return "Files of item " + item.Number + ": " + string.Join("; ", rows.Select(r => string.Join(" ", keys.Select(k => values.GetValue(r, k)))));
+        }
+
         public static string Caches()
         {
             ItemAssignUpdateLinksCache.ClearCache();
@@ -127,7 +147,7 @@ namespace ExplorerProgram
                 { "item-units", () => Units(scripted, owner) }, { "item-category", () => Category(scripted, owner) },
                 { "item-custom-views", () => CustomViews(scripted, owner) }, { "item-goto", GoToItem },
                 { "item-change-category", ChangeCategory }, { "item-change-revision", ChangeRevision },
-                { "item-caches", Caches }, { "item-recent", RecentNumbers }, { "item-skin", Skin },
+                { "item-files", AssociatedFiles }, { "item-caches", Caches }, { "item-recent", RecentNumbers }, { "item-skin", Skin },
             };
         }
     }

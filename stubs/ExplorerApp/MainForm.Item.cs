@@ -7,6 +7,10 @@ namespace ExplorerProgram
     {
         partial void AddItemMenus(MenuStrip menu)
         {
+            // The main view that "go to" focuses: the window's own grid.
+            if (ViewControl == null) ViewControl = new Connectivity.Explorer.Framework.ControlActiveObject(this);
+            // The user's settings objects (recent item numbers) are written back when the window closes.
+            FormClosed += (s, e) => Connectivity.Common.XmlPersister.SaveAll();
             var items = new ToolStripMenuItem("Items");
             foreach (var job in ItemJobs.All(this, false))
             {

@@ -89,6 +89,7 @@ namespace ExplorerProgram
             }
             Jobs.Scripted = true;
             var jobs = Jobs.All(form);
+            foreach (var j in ItemJobs.All(form, true)) jobs[j.Key] = j.Value;
             foreach (var name in args)
             {
                 Func<string> job;

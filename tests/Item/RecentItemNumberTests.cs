@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using Connectivity.Application.VaultBase;
 using Connectivity.Common;
@@ -9,11 +10,13 @@ namespace Tests.Item
 {
     /// <summary>J15: the recent item number lists, most recent first, at most ten, kept per user as XML.</summary>
     [Collection("Item")]
-    public class RecentItemNumberTests
+    public class RecentItemNumberTests : IDisposable
     {
-        public RecentItemNumberTests()
+        public RecentItemNumberTests() { Dispose(); }
+
+        /// <summary>Sign-out drops the lists; without the user's files the next Instance starts empty.</summary>
+        public void Dispose()
         {
-            // Sign-out drops the lists; the next Instance reads the user's file again.
             VaultExplorerAppBase.Instance.SignOut();
             string folder = Path.Combine(ExplorerApp.Application.GetPreferenceLocation(EPreferenceLocationType.LocalUserSettings), "Objects");
             foreach (var name in new[] { "FrequentlyUsedItemNumbers.xml", "FrequentlyComparedItemNumbers.xml" })

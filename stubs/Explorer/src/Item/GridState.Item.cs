@@ -159,6 +159,17 @@ namespace Connectivity.Explorer.Framework
         /// <summary>Width of an icon-only column.</summary>
         public const double ICON_COLUMN_WIDTH = 24;
 
+        /// <summary>Column setup whose images are keyed by cell value; the framework's own setup sees an image list.</summary>
+        public new partial class ColumnMetaData : GridState.ColumnMetaData
+        {
+            ExplorerImageList m_images;
+            public new ExplorerImageList ExplorerImageList
+            {
+                get { return m_images; }
+                set { m_images = value; base.ExplorerImageList = value == null ? null : new System.Windows.Forms.ImageList(); }
+            }
+        }
+
         /// <summary>A layout never saved gets the default columns.</summary>
         public override void Load(string context)
         {

@@ -1,0 +1,15 @@
+// Stand-in for the explorer program's loading of the item extension: the associated-files grid's property
+// provider and explorer object type are registered, as the program does for an extension's object types.
+using Connectivity.Explorer.Framework;
+using Connectivity.Explorer.Item;
+
+namespace ExplorerProgram
+{
+    public static partial class Startup
+    {
+        static partial void LoadItemExtension()
+        {
+            ExplorerApp.PropertyManager.Register(typeof(FileAssociationExplorerObject), new FileAssociationObjectType("Item Files"));
+        }
+    }
+}
