@@ -4,6 +4,7 @@ using System.Windows.Forms;
 
 using Connectivity.Application.VaultBase;
 using Connectivity.Common;
+using Connectivity.Explorer.Framework;
 using Connectivity.Services.Item;
 
 namespace Connectivity.Explorer.Item

@@ -25,6 +25,9 @@ namespace Connectivity.Explorer.Item
 
         public ItemRevision ItemRevision { get; private set; }
 
+        /// <summary>An error that keeps the item from being saved (a circular BOM reference); null when saving is allowed.</summary>
+        public Exception SaveDisabledError { get; set; }
+
         public static bool EditModeDialogExists
         {
             get { return m_openEditModeDialogs > 0; }

@@ -28,6 +28,8 @@ using DevExpress.XtraTreeList.Columns;
 using DevExpress.XtraTreeList.Nodes;
 using DevExpress.XtraTreeList.ViewInfo;
 
+using ViewStyleManager = Connectivity.Explorer.Framework.ViewStyleManager;
+
 namespace Connectivity.Explorer.Item
 {
     public partial class ItemRevBomControl : UserControl, IExportable, IPropertyEditor, IExplorerControl, ActiveControlObject, IPasteProvider, ICommandPlugin, ICustomExpandAll

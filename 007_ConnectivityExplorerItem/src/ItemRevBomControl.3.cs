@@ -13,8 +13,8 @@ using Autodesk.DataManagement.Client.Framework.Vault.Currency.Connections;
 using Autodesk.Connectivity.WebServicesTools;
 
 
-using Connectivity.ChangeOrder.Services;
-using Connectivity.ChangeOrder.Services.Common;
+// The change-order service namespaces (Connectivity.ChangeOrder.Services[.Common]) are not imported: a namespace
+// Connectivity.ChangeOrder would hide the ChangeOrder entity type from the change-order extension; nothing here uses them.
 using Connectivity.Common;
 using Connectivity.Common.BatchPlot;
 using Connectivity.Common.Windows;
@@ -25,7 +25,7 @@ using Connectivity.Explorer.Document.Objects;
 
 using Connectivity.Explorer.Framework;
 using Connectivity.Explorer.Framework.CO;
-using Connectivity.Explorer.Framework.GridDriver;
+using static Connectivity.Explorer.Framework.GridDriver;
 using Connectivity.Explorer.Framework.TreeDriver;
 using Connectivity.Explorer.ManageObjects;
 using Connectivity.Explorer.Package;
@@ -34,7 +34,7 @@ using Connectivity.Explorer.Package.ImportExport;
 using Connectivity.Services.ChangeOrder;
 using Connectivity.Services.Document;
 using Connectivity.Services.Item;
-using Connectivity.Services.Item.BOMLinkAndRevisions;
+using static Connectivity.Services.Item.BOMLinkAndRevisions;
 
 using Connectivity.Services.LifeCyclesAndRevisions;
 using Connectivity.Services.LifeCyclesAndRevisions.StateProperties;
@@ -62,15 +62,8 @@ using Connectivity.ClientShared.Doc.Presentation.API;
 
 namespace Connectivity.Explorer.Item
 {
-   public partial class ItemRevBomControl : UserControl,
-      IExportable,
-      IPropertyEditor,
-      IExplorerControl,
-      ActiveControlObject,
-      IPasteProvider,
-      ICommandPlugin,
-      ICustomExpandAll
-   {
+   public partial class ItemRevBomControl
+    {
       //Add the corresponding filter types to this dictionary
       private void initializeOnOffFilterComboBox()
       {
@@ -832,7 +825,7 @@ namespace Connectivity.Explorer.Item
          // selection.
          if (m_overrideTreeListNode == null)
          {
-            TreeListMultiSelection selectedNodes = this.m_ItemRevBomTreeList.Selection;
+            DevExpress.XtraTreeList.TreeListMultiSelection selectedNodes = this.m_ItemRevBomTreeList.Selection;
             selectedNode = selectedNodes[0];
          }
          else

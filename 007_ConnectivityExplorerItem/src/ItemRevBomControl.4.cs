@@ -28,7 +28,7 @@ using Connectivity.Services.ChangeOrder;
 using Connectivity.Services.Document;
 using Connectivity.Services.Folder;
 using Connectivity.Services.Item;
-using Connectivity.Services.Item.BOMLinkAndRevisions;
+using static Connectivity.Services.Item.BOMLinkAndRevisions;
 using Connectivity.Services.LifeCyclesAndRevisions;
 using Connectivity.Explorer.Admin.Reports;
 
@@ -43,7 +43,7 @@ using DevExpress.XtraGrid.Views.Base;
 
 namespace Connectivity.Explorer.Item
 {
-    public partial class ItemRevBomControl : UserControl, IExportable, IPropertyEditor, IExplorerControl, ActiveControlObject, IPasteProvider, ICommandPlugin, ICustomExpandAll
+    public partial class ItemRevBomControl
     {
         #region Context Menu: Drag n Drop
         private void m_ItemRevBomTreeList_MouseDown(object sender, MouseEventArgs e)
@@ -362,7 +362,7 @@ namespace Connectivity.Explorer.Item
             if (!itemUIObj.IsItemRevision)
                 return true;
             
-            Autodesk.DataManagement.Client.Framework.Vault.Currency.Entities.EntityCategory cat = Connectivity.Explorer.Foundation.FoundationRequestWrapper.GetCategoryFromId(itemUIObj.ItemRevision.ItemRevision.CategoryId);
+            Autodesk.DataManagement.Client.Framework.Vault.Currency.Entities.EntityCategory cat = Connectivity.Explorer.Framework.FoundationRequestWrapper.GetCategoryFromId(itemUIObj.ItemRevision.ItemRevision.CategoryId);
             // Stays false when the property definition or the category cannot be resolved. An
             // unresolvable category therefore rejects the edit with an empty message.
             bool noConstraintViolation = false;
@@ -457,7 +457,7 @@ namespace Connectivity.Explorer.Item
                         propVal = ((DateTime)propVal).Date;
 
                     //get existing value from vault so that data type change/error detection can be ascertained.
-                    PropertyValues vaultPropVals = Connectivity.Explorer.Foundation.FoundationRequestWrapper.GetPropertyValues(
+                    PropertyValues vaultPropVals = Connectivity.Explorer.Framework.FoundationRequestWrapper.GetPropertyValues(
                         new List<IEntity>() { itemOrBOMRow }, 
                         new List<PropertyDefinition>() { propDef });
                     object vaultValue = vaultPropVals.GetValue(itemOrBOMRow, propDef);

@@ -35,7 +35,7 @@ using Connectivity.ClientShared.Doc.Presentation.API.FileBrowser;
 
 namespace Connectivity.Explorer.Item
 {
-    public partial class ItemRevBomControl : UserControl, IExportable, IPropertyEditor, IExplorerControl, ActiveControlObject, IPasteProvider, ICommandPlugin, ICustomExpandAll
+    public partial class ItemRevBomControl
     {
         /// <summary>
         /// Builds the customizer context name from the tree style's context. Any earlier
@@ -615,7 +615,7 @@ namespace Connectivity.Explorer.Item
         /// resetting the target-revision override before repopulating. The reorder and dirty state
         /// are reset either way, because the view now reflects stored data.
         /// </summary>
-        public void RefreshData(ItemRevision ir)
+        public void RefreshData(global::Connectivity.Services.Item.ItemRevision ir)
         {
             if (m_bomUIMgr != null)
             {

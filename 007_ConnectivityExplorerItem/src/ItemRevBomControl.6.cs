@@ -39,7 +39,7 @@ namespace Connectivity.Explorer.Item
     using Connectivity.Common.Windows;
     using DevExpress.Utils.Drawing;
 
-    public partial class ItemRevBomControl : UserControl, IExportable, IPropertyEditor, IExplorerControl, ActiveControlObject, IPasteProvider, ICommandPlugin, ICustomExpandAll
+    public partial class ItemRevBomControl
     {
         private void InitializeComponent()
         {

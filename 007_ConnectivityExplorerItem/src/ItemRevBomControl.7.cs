@@ -26,7 +26,7 @@ using DevExpress.XtraEditors.Calendar;
 using Connectivity.Request.Foundation;
 using Connectivity.Explorer.Foundation;
 using Connectivity.Services.Item;
-using Connectivity.Services.Item.BOMLinkAndRevisions;
+using static Connectivity.Services.Item.BOMLinkAndRevisions;
 using Connectivity.Common.Windows;
 using Connectivity.Request.Foundation.Analysis;
 using Connectivity.Request.Foundation.Currency;
@@ -39,7 +39,7 @@ using Connectivity.Explorer.Document;
 using Connectivity.Explorer.Framework;
 
 using Connectivity.Explorer.Framework.ModelPanel;
-using Connectivity.Explorer.Framework.GridState;
+using static Connectivity.Explorer.Framework.GridState;
 using Connectivity.Explorer.Framework.BrowserPanel;
 using Connectivity.Explorer.Document.Objects;
 using Connectivity.Explorer.ChangeOrderObjects;
@@ -66,14 +66,7 @@ namespace Connectivity.Explorer.Item
     /// commit dates of the iterations of the itemRevisions.  Selecting a date enable the datepicker
     /// control.
     /// </summary>
-    public partial class ItemRevBomControl : UserControl,
-                                                   IExportable,
-                                                   IPropertyEditor,
-                                                   IExplorerControl,
-                                                   ActiveControlObject,
-                                                   IPasteProvider,
-                                                   ICommandPlugin,
-                                                   ICustomExpandAll
+    public partial class ItemRevBomControl
     {
 		/// <summary>
 		/// Runs on the background worker. Builds the next level for each requested key found in the
@@ -679,7 +672,7 @@ namespace Connectivity.Explorer.Item
                 IEntity owner = pDef.IsBOMRowPropDef() ? (IEntity)theUIObject.BomRow : (IEntity)theUIObject.ItemRevision.ItemRevision;
                 // BOM row properties are read from the BOM row and other properties from the item
                 // revision, so the native value matches the entity the property belongs to.
-                PropertyValues propVals = Connectivity.Explorer.Foundation.FoundationRequestWrapper.GetPropertyValues(new List<IEntity>(new IEntity[] { owner }), new List<PropertyDefinition> { pDef });
+                PropertyValues propVals = Connectivity.Explorer.Framework.FoundationRequestWrapper.GetPropertyValues(new List<IEntity>(new IEntity[] { owner }), new List<PropertyDefinition> { pDef });
                 object oNativeValue = propVals.GetValue(owner, pDef);
                 // A cleared value counts as passing when the stored value is also null, even if
                 // the constraint test failed, so that case still goes through conversion.

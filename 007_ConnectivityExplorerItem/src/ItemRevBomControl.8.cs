@@ -49,7 +49,7 @@ using As = Autodesk.DataManagement.Client.Framework;
 
 namespace Connectivity.Explorer.Item
 {
-    public partial class ItemRevBomControl : UserControl, IExportable, IPropertyEditor, ICustomExpandAll
+    public partial class ItemRevBomControl
     {
         public static string OverrideContextName = "BomControl";
 
@@ -313,14 +313,6 @@ namespace Connectivity.Explorer.Item
         #endregion
 
         #region Event Handling
-        public class SelectedRevisionChangedEventArgs : EventArgs
-        {
-            public SelectedRevisionChangedEventArgs(BOMEffectiveRevision effRev)
-            {
-                BOMEffectiveRevision = effRev;
-            }
-            public Connectivity.Services.Item.BOMEffectiveRevision BOMEffectiveRevision { get;private set; }
-        }
         #endregion
         #region BaseBomView classes
 

@@ -35,6 +35,8 @@ using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraPrinting;
 using DevExpress.XtraTreeList.Columns;
 
+using ViewStyleManager = Connectivity.Explorer.Framework.ViewStyleManager;
+
 namespace Connectivity.Explorer.Item
 {
     public partial class ItemRevBomControl
@@ -82,7 +84,7 @@ namespace Connectivity.Explorer.Item
         private ExplorerSelectionContainer m_itemSelectionSet = new ExplorerSelectionContainer();
         private BomSelectionContext m_bomSelectionContext;
         private DateTime m_compareDate = DateTime.Now;
-        private Services.Item.BOMLinkAndRevisions.BOMType m_compareType = Services.Item.BOMLinkAndRevisions.BOMType.ePrimary;
+        private global::Connectivity.Services.Item.BOMLinkAndRevisions.BOMType m_compareType = global::Connectivity.Services.Item.BOMLinkAndRevisions.BOMType.ePrimary;
         private IContextMenuProvider m_contextMenuProvider = null;
         protected bool m_bTreeCellChanging = false;
         private int[] m_iIndentionList;
@@ -143,8 +145,8 @@ namespace Connectivity.Explorer.Item
         private bool m_datePickerBeingSet;
         private ItemRevisionSelectionDropDownControl m_itemRevisionSelectionDropDownControl;
         private DevExpress.XtraGrid.Views.Grid.GridView itemRevisionSelectionDropDownControl1View;
-        private Services.Item.BOMEffectiveRevision m_prevSelectedBomEffRev;
-        private Services.Item.ItemRevision m_prevSelectedItemRevision;
+        private global::Connectivity.Services.Item.BOMEffectiveRevision m_prevSelectedBomEffRev;
+        private global::Connectivity.Services.Item.ItemRevision m_prevSelectedItemRevision;
         private DevExpress.XtraEditors.ImageComboBoxEdit m_onOffRowFilterComboBox;
         private System.Windows.Forms.ImageList m_onOffFilterImageList;
         private BomDropHandler m_bomDropHandler;
@@ -159,7 +161,7 @@ namespace Connectivity.Explorer.Item
         private bool m_isBomNavigationSetUp;
         private List<long> m_savedChildIIDsOrder = new List<long>();
         private DateTime m_currentSelectedValidatedDate = DateTime.Now;
-        private Services.Item.BOMLinkAndRevisions.BOMType m_bomType = Services.Item.BOMLinkAndRevisions.BOMType.ePrimary;
+        private global::Connectivity.Services.Item.BOMLinkAndRevisions.BOMType m_bomType = global::Connectivity.Services.Item.BOMLinkAndRevisions.BOMType.ePrimary;
         private Dictionary<OnOffRowFilterBehavior, int> m_filterValueToIndex = new Dictionary<OnOffRowFilterBehavior, int>();
         protected HashSet<string> m_expandedNodePaths = new HashSet<string>();
         private Dictionary<string, DevExpress.XtraTreeList.Nodes.TreeListNode> m_pathToNode = new Dictionary<string, DevExpress.XtraTreeList.Nodes.TreeListNode>();
@@ -167,7 +169,7 @@ namespace Connectivity.Explorer.Item
         /// <summary>
         /// Do not use Object initializer &amp; Collection initializer as the order of creation is important.
         /// </summary>
-        public List<Services.Item.ItemRevision> ItemRevisionList
+        public List<global::Connectivity.Services.Item.ItemRevision> ItemRevisionList
         {
             set
             {
@@ -195,7 +197,7 @@ namespace Connectivity.Explorer.Item
         /// <summary>
         /// Returns the item iteration in context represented by BomControl
         /// </summary>
-        public Services.Item.ItemRevision ItemRevision
+        public global::Connectivity.Services.Item.ItemRevision ItemRevision
         {
             get { return m_itemDataMgr.GetTargetItemRevision(true); }
         }
@@ -292,7 +294,7 @@ namespace Connectivity.Explorer.Item
         /// never null after executing.
         /// Do not use Object initializer &amp; Collection initializer as the order of creation is important.
         /// </summary>
-        public virtual void Populate(IExplorerDataModel explorerDataModel, ComponentMode mode, Services.Item.ItemRevision itemRevision, bool clearTreeState)
+        public virtual void Populate(IExplorerDataModel explorerDataModel, ComponentMode mode, global::Connectivity.Services.Item.ItemRevision itemRevision, bool clearTreeState)
         {
             // Stays true when the drop-down has no data source, so a control without revision rows
             // still repopulates.
@@ -304,7 +306,7 @@ namespace Connectivity.Explorer.Item
                 // paired with EndUsingCachedBom in the finally block, even when Repopulate throws.
                 m_itemDataMgr.StartUsingCachedBom();
 
-                CurrentlySelectedBOMType = Services.Item.BOMLinkAndRevisions.BOMType.ePrimary;
+                CurrentlySelectedBOMType = global::Connectivity.Services.Item.BOMLinkAndRevisions.BOMType.ePrimary;
                 m_itemRevisionSelectionDropDownControl.ItemRevision = itemRevision;
                 this.m_itemRevisionSelectionDropDownControl.Enabled = !(mode == ComponentMode.NEW_MODE);
                 this.Mode = mode;
@@ -374,12 +376,12 @@ namespace Connectivity.Explorer.Item
                 {
                     this.m_dataModelGrid.PropertyProvider.ReloadDefinitions();
                 }
-                List<Services.Item.ItemRevision> itemRevisions = new List<Services.Item.ItemRevision>();
+                List<global::Connectivity.Services.Item.ItemRevision> itemRevisions = new List<global::Connectivity.Services.Item.ItemRevision>();
                 // An iteration id of zero or less means there is no target revision; an empty list
                 // is then passed to ItemRevisionList, which clears the views.
                 if (m_itemDataMgr.GetCorrectItemIterationId(OverrideContextName) > 0)
                 {
-                    Services.Item.ItemRevision targetItemRevision = m_itemDataMgr.GetCorrectTargetItemRevision(OverrideContextName, true);
+                    global::Connectivity.Services.Item.ItemRevision targetItemRevision = m_itemDataMgr.GetCorrectTargetItemRevision(OverrideContextName, true);
                     m_isEditableVersion = targetItemRevision.IsEditableVersion;
                     m_itemsGridOptions.IsEditableVersion = m_isEditableVersion;
                     m_itemsTreeListOptions.IsEditableVersion = m_isEditableVersion;
@@ -434,6 +436,11 @@ namespace Connectivity.Explorer.Item
         {
             public ItemRevisionSelectionDropDownControl.IDataRow SelectedRow { get; set; }
             public SelectedRevisionChangedEventArgs(ItemRevisionSelectionDropDownControl.IDataRow row) { this.SelectedRow = row; }
+            public SelectedRevisionChangedEventArgs(BOMEffectiveRevision effRev)
+            {
+                BOMEffectiveRevision = effRev;
+            }
+            public Connectivity.Services.Item.BOMEffectiveRevision BOMEffectiveRevision { get;private set; }
         }
 
         public event ViewSelectionEventHandler ViewSelection;
@@ -580,7 +587,7 @@ namespace Connectivity.Explorer.Item
 
         public bool AllowDropOrPaste(bool bLocal)
         {
-            Services.Item.ItemRevision _iteratorTargetItemRevision = m_itemDataMgr.GetCorrectTargetItemRevision(OverrideContextName, true);
+            global::Connectivity.Services.Item.ItemRevision _iteratorTargetItemRevision = m_itemDataMgr.GetCorrectTargetItemRevision(OverrideContextName, true);
 
             // Drops and pastes are accepted only for an existing editable revision in edit or new
             // mode, not while comparing, and local drops are refused while reference designators

@@ -122,6 +122,10 @@ namespace Connectivity.Explorer.Item {
             get { return ResourceManager.GetString("CommitFailureSingleInfoText", resourceCulture); }
         }
 
+        public static string IDS_CLOAKED_ROWS_WARNING {
+            get { return ResourceManager.GetString("IDS_CLOAKED_ROWS_WARNING", resourceCulture); }
+        }
+
         public static string ErrorCircularReferenceDetected {
             get { return ResourceManager.GetString("ErrorCircularReferenceDetected", resourceCulture); }
         }

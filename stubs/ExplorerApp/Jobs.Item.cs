@@ -142,13 +142,20 @@ namespace ExplorerProgram
         /// <summary>The item jobs by the name the command line and the menu use.</summary>
         public static Dictionary<string, Func<string>> All(IWin32Window owner, bool scripted)
         {
-            return new Dictionary<string, Func<string>>
+            var jobs = new Dictionary<string, Func<string>>
             {
                 { "item-units", () => Units(scripted, owner) }, { "item-category", () => Category(scripted, owner) },
                 { "item-custom-views", () => CustomViews(scripted, owner) }, { "item-goto", GoToItem },
                 { "item-change-category", ChangeCategory }, { "item-change-revision", ChangeRevision },
                 { "item-files", AssociatedFiles }, { "item-caches", Caches }, { "item-recent", RecentNumbers }, { "item-skin", Skin },
             };
+            AddBomJobs(jobs, owner, scripted);
+            AddWhereUsedJobs(jobs, owner, scripted);
+            return jobs;
         }
+
+        /// <summary>The BOM tab's jobs (Jobs.Bom.cs) and the where-used tab's (Jobs.WhereUsed.cs).</summary>
+        static partial void AddBomJobs(Dictionary<string, Func<string>> jobs, IWin32Window owner, bool scripted);
+        static partial void AddWhereUsedJobs(Dictionary<string, Func<string>> jobs, IWin32Window owner, bool scripted);
     }
 }

@@ -1,0 +1,140 @@
+// Stand-in for the DevExpress tree list's selection, hit test, options and events (DevExpress.XtraTreeList) as the
+// item extension's where-used tab calls them: the selected nodes, what a point of the list hits, the column-change,
+// cell-value-change and node-image events.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+using DevExpress.XtraTreeList.Columns;
+using DevExpress.XtraTreeList.Nodes;
+
+namespace DevExpress.XtraTreeList
+{
+    public enum HitInfoType { None, Empty, Cell, Row, Button, CheckBox, Column, BehindColumn, RowIndicator }
+    public enum DrawFocusRectStyle { None, RowFocus, CellFocus }
+
+    /// <summary>What a point of the tree list hits: the node and the part of its row.</summary>
+    public partial class TreeListHitInfo
+    {
+        public HitInfoType HitInfoType { get; internal set; }
+        public TreeListNode Node { get; internal set; }
+        public TreeListColumn Column { get; internal set; }
+    }
+
+    public partial class TreeListOptionsSelection
+    {
+        public bool EnableAppearanceFocusedCell { get; set; } = true;
+        public bool MultiSelect { get; set; }
+    }
+
+    public partial class TreeListOptionsView
+    {
+        readonly TreeView m_view;
+        internal TreeListOptionsView(TreeView view) { m_view = view; }
+        public DrawFocusRectStyle FocusRectStyle { get; set; } = DrawFocusRectStyle.CellFocus;
+        /// <summary>A check box before each node.</summary>
+        public bool ShowCheckBoxes { get { return m_view.CheckBoxes; } set { m_view.CheckBoxes = value; } }
+    }
+
+    /// <summary>The selected nodes, in the order they were selected.</summary>
+    public partial class TreeListMultiSelection : IEnumerable<TreeListNode>
+    {
+        readonly List<TreeListNode> m_nodes = new List<TreeListNode>();
+        public int Count { get { return m_nodes.Count; } }
+        public TreeListNode this[int index] { get { return m_nodes[index]; } }
+        public void Add(TreeListNode node) { if (node != null && !m_nodes.Contains(node)) m_nodes.Add(node); }
+        public void Clear() { m_nodes.Clear(); }
+        public bool Contains(TreeListNode node) { return m_nodes.Contains(node); }
+        public IEnumerator<TreeListNode> GetEnumerator() { return m_nodes.GetEnumerator(); }
+        IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
+    }
+
+    public delegate void ColumnChangedEventHandler(object sender, ColumnChangedEventArgs e);
+    public partial class ColumnChangedEventArgs : EventArgs
+    {
+        public ColumnChangedEventArgs(TreeListColumn column) { Column = column; }
+        public TreeListColumn Column { get; private set; }
+    }
+
+    public delegate void CellValueChangedEventHandler(object sender, CellValueChangedEventArgs e);
+    public partial class CellValueChangedEventArgs : NodeEventArgs
+    {
+        public CellValueChangedEventArgs(TreeListColumn column, TreeListNode node, object value) : base(node) { Column = column; Value = value; }
+        public TreeListColumn Column { get; private set; }
+        public object Value { get; private set; }
+    }
+
+    public partial class GetStateImageEventArgs : NodeEventArgs
+    {
+        public GetStateImageEventArgs(TreeListNode node) : base(node) { }
+        public int NodeImageIndex { get; set; }
+    }
+
+    public partial class GetSelectImageEventArgs : GetStateImageEventArgs
+    {
+        public GetSelectImageEventArgs(TreeListNode node) : base(node) { }
+    }
+
+    public partial class TreeList : ISupportInitialize
+    {
+        ImageList m_selectImages;
+        TreeListOptionsView m_optionsView;
+
+        public TreeListMultiSelection Selection { get; } = new TreeListMultiSelection();
+        public TreeListOptionsSelection OptionsSelection { get; } = new TreeListOptionsSelection();
+        public TreeListOptionsView OptionsView { get { return m_optionsView ?? (m_optionsView = new TreeListOptionsView(View)); } }
+        public event ColumnChangedEventHandler ColumnChanged;
+        public event CellValueChangedEventHandler CellValueChanged;
+
+        /// <summary>The node images: the tree view shows them beside each node.</summary>
+        public object SelectImageList
+        {
+            get { return m_selectImages; }
+            set { m_selectImages = value as ImageList; View.ImageList = m_selectImages; }
+        }
+
+        public void BeginInit() { }
+        public void EndInit() { }
+
+        bool m_mouseForwarded;
+
+        /// <summary>Clicks land on the inner tree view; the list's own mouse events pass them on.</summary>
+        public new event MouseEventHandler MouseDown { add { ForwardMouse(); base.MouseDown += value; } remove { base.MouseDown -= value; } }
+        public new event MouseEventHandler MouseUp { add { ForwardMouse(); base.MouseUp += value; } remove { base.MouseUp -= value; } }
+
+        void ForwardMouse()
+        {
+            if (m_mouseForwarded) return;
+            m_mouseForwarded = true;
+            View.MouseDown += (s, e) => OnMouseDown(e);
+            View.MouseUp += (s, e) => OnMouseUp(e);
+        }
+
+        /// <summary>The node and row part at a point of the list: the expand button is Button, the check box CheckBox, the text Cell.</summary>
+        public TreeListHitInfo CalcHitInfo(Point point)
+        {
+            var hit = View.HitTest(point - (Size)View.Location);
+            var info = new TreeListHitInfo { Node = hit.Node?.Tag as TreeListNode };
+            if (info.Node == null) { info.HitInfoType = HitInfoType.Empty; return info; }
+            switch (hit.Location)
+            {
+                case TreeViewHitTestLocations.PlusMinus: info.HitInfoType = HitInfoType.Button; break;
+                case TreeViewHitTestLocations.StateImage: info.HitInfoType = HitInfoType.CheckBox; break;
+                case TreeViewHitTestLocations.Label: info.HitInfoType = HitInfoType.Cell; info.Column = Columns.Count > 0 ? Columns[0] : null; break;
+                default: info.HitInfoType = HitInfoType.Row; break;
+            }
+            return info;
+        }
+    }
+}
+
+namespace DevExpress.XtraTreeList.Nodes
+{
+    public partial class TreeListNode
+    {
+        /// <summary>The node's check box, shown when the list's OptionsView.ShowCheckBoxes is on.</summary>
+        public bool Checked { get { return ViewNode.Checked; } set { ViewNode.Checked = value; } }
+    }
+}
