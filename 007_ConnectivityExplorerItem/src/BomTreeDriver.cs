@@ -51,18 +51,51 @@ namespace Connectivity.Explorer.Item
 
         public void EnableDragDrop() { DragDropEnabled = true; TreeList.AllowDrop = true; }
         public void DisableDragDrop() { DragDropEnabled = false; TreeList.AllowDrop = false; }
-        public void SetDropHandler(BomDropHandler dropHandler) { DropHandler = dropHandler; }
+        /// <summary>The drop handler learns on DragEnter whether the dragged rows come from this tree.</summary>
+        public void SetDropHandler(BomDropHandler dropHandler)
+        {
+            DropHandler = dropHandler;
+            TreeList.DragEnter += (s, e) =>
+            {
+                TreeListNode node = e.Data.GetData(typeof(TreeListNode)) as TreeListNode;
+                dropHandler.LocalDrop = node != null && node.TreeList == TreeList;
+                e.Effect = DragDropEnabled ? DragDropEffects.Move : DragDropEffects.None;
+            };
+        }
         public BomDropHandler DropHandler { get; private set; }
 
+        /// <summary>Raised once the tree shows the rows of the last Apply.</summary>
+        public new event EventHandler PopulateComplete;
+
+        /// <summary>
+        /// Builds the nodes; the population counts as complete (IsPopulating false, PopulateComplete raised) once the
+        /// tree's pending messages have run, after the caller's own work on the new nodes.
+        /// </summary>
         public override void Apply()
         {
             IsPopulating = true;
-            try { base.Apply(); }
-            finally { IsPopulating = false; }
+            RemoveReplacedHeaders();
+            base.Apply();
+            Action complete = () =>
+            {
+                IsPopulating = false;
+                if (PopulateComplete != null) PopulateComplete(this, EventArgs.Empty);
+            };
+            if (TreeList.IsHandleCreated) TreeList.BeginInvoke(complete);
+            else complete();
         }
 
         public void SetFocus(TreeListNode node) { TreeList.FocusedNode = node; }
         public void ReconnectCustomDrawEvents(bool invalidate) { if (invalidate) TreeList.Invalidate(); }
+
+        /// <summary>Adding from a change order, each item row shows a check box with its AddToCO state.</summary>
+        protected override void InitNode(TreeListNode node, IExplorerObject obj)
+        {
+            TreeList.OptionsView.ShowCheckBoxes = Mode == ComponentMode.ADD_FROM_CO_MODE;
+            ItemUIObject row = obj as ItemUIObject;
+            if (Mode == ComponentMode.ADD_FROM_CO_MODE && row != null && row.IsItemRevision)
+                node.Checked = row.ItemRevision.ItemRevision.AddToCO == Connectivity.Services.Item.ItemRevision.AddToCOTypes.CheckedByUser;
+        }
 
         public IExplorerObject GetFocusedObject() { return GetExplorerObjectFromNode(OverrideFocusedNode ?? TreeList.FocusedNode); }
         public List<IExplorerObject> GetSelectedObjects() { return TreeList.Selection.Select(n => GetExplorerObjectFromNode(n)).Where(o => o != null).ToList(); }

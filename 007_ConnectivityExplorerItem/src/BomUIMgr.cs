@@ -82,6 +82,9 @@ namespace Connectivity.Explorer.Item
             foreach (ItemIterationDependency link in links)
             {
                 ItemRevision child = itemDataMgr.GetItemRevisionByIterationID(link.ChildItemIterationID);
+                // Adding from a change order: a row starts unchecked; an item a change order holds already cannot be added.
+                if (mode == ComponentMode.ADD_FROM_CO_MODE)
+                    child.AddToCO = child.ControlledByChangeOrder ? ItemRevision.AddToCOTypes.Disabled : ItemRevision.AddToCOTypes.UncheckedByUser;
                 children.Add(new ItemUIObject(child, link, row));
             }
             row.SetChildren(children);
@@ -110,6 +113,7 @@ namespace Connectivity.Explorer.Item
         {
             m_flatRows = null;
             if (allLevels) foreach (ItemUIObject root in m_roots) LoadAll(root);
+            Raise(new DataChangedEventArgs(DataChangedEventArgs.DataChangedType.SETITEMREV) { AddedItems = new List<ItemUIObject>(m_roots) });
         }
 
         /// <summary>
@@ -121,15 +125,18 @@ namespace Connectivity.Explorer.Item
             if (ShowSingleLevel)
             {
                 m_flatRows = AllRows(false).ToList();
-                return;
             }
-            var parts = new List<ItemUIObject>();
-            foreach (ItemUIObject root in m_roots)
+            else
             {
-                LoadAll(root);
-                AddParts(root, 1, parts);
+                var parts = new List<ItemUIObject>();
+                foreach (ItemUIObject root in m_roots)
+                {
+                    LoadAll(root);
+                    AddParts(root, 1, parts);
+                }
+                m_flatRows = parts;
             }
-            m_flatRows = parts;
+            Raise(new DataChangedEventArgs(DataChangedEventArgs.DataChangedType.SETITEMREV) { AddedItems = new List<ItemUIObject>(m_roots) });
         }
 
         private void AddParts(ItemUIObject row, double quantity, List<ItemUIObject> parts)

@@ -23,7 +23,7 @@ namespace Connectivity.Explorer.Item
             new PropertyDefinition(1005, "ItemQty_BomRow", "Quantity", PropertyDefinition.EDataType.Numeric),
             new PropertyDefinition(1006, "PositionNumber_BomRow", "Position Number"),
             new PropertyDefinition(1007, "ItemBomOrder_BomRow", "Order", PropertyDefinition.EDataType.Numeric),
-            new PropertyDefinition(1008, "Included_BomRow", "Included", PropertyDefinition.EDataType.Bool),
+            new PropertyDefinition(1008, "ItemIncluded_BomRow", "Included", PropertyDefinition.EDataType.Bool),
             new PropertyDefinition(1009, "RefDes_BomRow", "Reference Designators"),
         };
 
@@ -31,8 +31,10 @@ namespace Connectivity.Explorer.Item
 
         public ItemBomObjectType()
         {
-            PropertyProvider = new BomPropertyProvider(this, "ItemBom", s_definitions);
-            PartsOnlyPropertyProvider = new BomPropertyProvider(this, "ItemBomPartsOnly", s_definitions.Where(d => d.SystemName != "ItemBomOrder_BomRow"));
+            // The item's own user-defined properties follow the BOM columns.
+            List<PropertyDefinition> itemProperties = Connectivity.Services.Item.ItemServices.Instance.GetItemPropertyDefinitions(Connectivity.Application.VaultBase.ConnectionManager.Instance.Connection);
+            PropertyProvider = new BomPropertyProvider(this, "ItemBom", s_definitions.Concat(itemProperties));
+            PartsOnlyPropertyProvider = new BomPropertyProvider(this, "ItemBomPartsOnly", s_definitions.Where(d => d.SystemName != "ItemBomOrder_BomRow").Concat(itemProperties));
         }
 
         /// <summary>The name the view's settings are kept under.</summary>
@@ -62,9 +64,15 @@ namespace Connectivity.Explorer.Item
                 case "ItemQty_BomRow": return row.GetQuantity(m_itemDataMgr);
                 case "PositionNumber_BomRow": return row.GetPositionNumber(m_itemDataMgr);
                 case "ItemBomOrder_BomRow": return row.GetBomOrder(m_itemDataMgr);
-                case "Included_BomRow": return row.GetIsIncludedInBOM(m_itemDataMgr);
+                case "ItemIncluded_BomRow": return row.GetIsIncludedInBOM(m_itemDataMgr);
                 case "RefDes_BomRow": return row.BomRow == null ? null : row.BomRow.ReferenceDesignators;
-                default: return null;
+                default:
+                    PropertyDefinition def = FoundationRequestWrapper.GetPropertyDefinition(systemName);
+                    if (def == null) return null;
+                    object changed;
+                    if (m_itemDataMgr != null && m_itemDataMgr.TryGetUncommittedPropValueChange(row, def, out changed)) return changed;
+                    IEntity item = row.ItemRevision.ItemRevision;
+                    return FoundationRequestWrapper.GetPropertyValues(new[] { item }, new[] { def }).GetValue(item, def);
             }
         }
 

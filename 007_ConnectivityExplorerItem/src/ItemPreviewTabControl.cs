@@ -15,6 +15,8 @@ namespace Connectivity.Explorer.Item
             BomControl = bomControl;
             BomDiffNavigator = new BomDiffNavigator { Dock = DockStyle.Top, Visible = false, BomControl = bomControl };
             bomControl.Dock = DockStyle.Fill;
+            // The BOM control asks its own Parent (not the WinForms parent) for the tab that shows its messages.
+            bomControl.Parent = this;
             Controls.Add(bomControl);
             Controls.Add(m_popupMsg);
             Controls.Add(BomDiffNavigator);

@@ -134,6 +134,23 @@ namespace DevExpress.XtraTreeList
             };
             View.AfterExpand += (s, e) => { var node = e.Node.Tag as TreeListNode; if (node != null) AfterExpand?.Invoke(this, new NodeEventArgs(node)); };
             View.AfterCollapse += (s, e) => { var node = e.Node.Tag as TreeListNode; if (node != null) AfterCollapse?.Invoke(this, new NodeEventArgs(node)); };
+            // A node dragged with the mouse is carried as the TreeListNode; drops on the view are the list's.
+            View.AllowDrop = true;
+            View.ItemDrag += (s, e) => { if (AllowDrop && (e.Item as TreeNode)?.Tag is TreeListNode node) View.DoDragDrop(new DataObject(typeof(TreeListNode).FullName, node), DragDropEffects.Move); };
+            View.DragEnter += (s, e) => OnDragEnter(e);
+            View.DragOver += (s, e) => OnDragOver(e);
+            View.DragDrop += (s, e) => OnDragDrop(e);
+        }
+
+        /// <summary>Drops one node on another as the mouse does: DragEnter and DragDrop at the target's screen point.</summary>
+        public void DropNode(TreeListNode source, TreeListNode target)
+        {
+            HookExpandEvents();
+            var bounds = target.ViewNode.Bounds;
+            var point = View.PointToScreen(new System.Drawing.Point(bounds.X + bounds.Width / 2, bounds.Y + bounds.Height / 2));
+            var data = new DataObject(typeof(TreeListNode).FullName, source);
+            OnDragEnter(new DragEventArgs(data, 0, point.X, point.Y, DragDropEffects.Move, DragDropEffects.Move));
+            OnDragDrop(new DragEventArgs(data, 0, point.X, point.Y, DragDropEffects.Move, DragDropEffects.Move));
         }
 
         protected override void OnCreateControl() { base.OnCreateControl(); HookExpandEvents(); }
@@ -147,12 +164,18 @@ namespace DevExpress.XtraTreeList
             var validate = new DevExpress.XtraEditors.Controls.BaseContainerValidateEditorEventArgs(value);
             FocusedNode = node;
             FocusedColumn = column;
+            Selection.Clear();
+            Selection.Add(node);
             ValidatingEditor?.Invoke(this, validate);
+            EditorErrorText = validate.Valid ? null : validate.ErrorText;
             if (!validate.Valid) return;
             node.SetValue(column, validate.Value);
             CellValueChanged?.Invoke(this, args);
             HiddenEditor?.Invoke(this, EventArgs.Empty);
         }
+
+        /// <summary>The error the editor showed for the last refused value; null after an accepted one.</summary>
+        public string EditorErrorText { get; private set; }
 
         public void ClearSorting() { foreach (TreeListColumn c in Columns) c.SortOrder = SortOrder.None; }
         public void ClearSelection() { Selection.Clear(); }
@@ -175,7 +198,8 @@ namespace DevExpress.XtraTreeList
         }
 
         public TreeListNode GetNodeByVisibleIndex(int index) { var v = VisibleNodes(); return index >= 0 && index < v.Count ? v[index] : null; }
-        public int GetNodeIndex(TreeListNode node) { return GetNodeList().IndexOf(node); }
+        /// <summary>The node's index among its siblings.</summary>
+        public int GetNodeIndex(TreeListNode node) { return (node.ParentNode == null ? Nodes : node.ParentNode.Nodes).IndexOf(node); }
         public int TopVisibleNodeIndex { get; set; }
 
         public TreeListNode MoveFirst() { var first = Nodes.Count > 0 ? Nodes[0] : null; FocusedNode = first; return first; }

@@ -15,6 +15,12 @@ namespace Connectivity.Explorer.Framework
             return AddObject(new TreeListHeader(name), parentCookie, image);
         }
 
+        /// <summary>Drops the placeholder header rows of rows whose children have been added since.</summary>
+        protected void RemoveReplacedHeaders()
+        {
+            m_rows.RemoveAll(r => r.Object is TreeListHeader && m_rows.Any(o => o.ParentCookie == r.ParentCookie && !(o.Object is TreeListHeader)));
+        }
+
         /// <summary>The node of each row's cookie: Apply appends each row's node after the earlier rows of the same parent.</summary>
         Dictionary<long, TreeListNode> NodesByCookie()
         {

@@ -125,9 +125,13 @@ namespace Connectivity.Services.Item
             return tip != null && Server.Store.BomLinks.Where(l => l.ParentItemIterationID == tip.IterationID).Any(l => UsesMaster(l.ChildItemMasterID, masterId, seen));
         }
 
+        /// <summary>The user-defined item properties.</summary>
+        public List<Connectivity.Request.Foundation.Currency.PropertyDefinition> GetItemPropertyDefinitions(object connection) { return Server.Store.ItemPropertyDefinitions; }
+
         /// <summary>The revisions of an item master, newest first, each with its creation date.</summary>
         public List<BOMEffectiveRevision> GetEffectiveRevisions(object connection, long masterId)
         {
+            var sample = Server.Store.BomLinks;
             return Server.Store.ItemRevisions.Where(r => r.MasterID == masterId).OrderByDescending(r => r.IterationID)
                 .Select(r => new BOMEffectiveRevision { ItemIterationId = r.IterationID, RevisionDisplay = r.RevisionLabel, EffectiveDate = r.CreateDate }).ToList();
         }
@@ -189,6 +193,12 @@ namespace Connectivity.Services
     public partial class ServerStore
     {
         List<PropertyConstraint> m_constraints;
+        /// <summary>The item properties the BOM views show as columns.</summary>
+        public List<PropertyDefinition> ItemPropertyDefinitions
+        {
+            get { var c = PropertyConstraints; return PropertyDefinitions.Where(p => p.Id == 30).ToList(); }
+        }
+
         /// <summary>The item property Weight (id 30) and its rule in the category Part: not below 0. The shaft weighs 1.5.</summary>
         public List<PropertyConstraint> PropertyConstraints
         {

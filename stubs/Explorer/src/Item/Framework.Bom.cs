@@ -302,12 +302,8 @@ namespace Connectivity.Explorer.Item
     /// <summary>Shows the errors of item edits (a restriction the server answered with) to the user.</summary>
     public static partial class ItemRestrictionUtility
     {
-        /// <summary>The errors shown, newest last, with the operation code that caused them.</summary>
-        public static List<string> Shown { get; } = new List<string>();
-
         public static void HandleException(Exception ex, long operation)
         {
-            Shown.Add(operation + ": " + ex.Message);
             Autodesk.DataManagement.Client.Framework.Forms.Library.ShowError(ex, null);
         }
 
@@ -315,7 +311,6 @@ namespace Connectivity.Explorer.Item
         public static void HandleItemUIObjectToMultiSelectionOperationFailuresException(Exception ex, string titleSingular, string infoSingular,
             string titlePlural, string infoPlural, string info2, string listHeader)
         {
-            Shown.Add(ex.Message);
             Autodesk.DataManagement.Client.Framework.Forms.Library.ShowError(ex, ex.Message.Contains("\n") ? titlePlural : titleSingular);
         }
     }
