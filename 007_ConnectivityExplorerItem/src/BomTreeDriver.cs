@@ -30,7 +30,13 @@ namespace Connectivity.Explorer.Item
             SetContext(provider, null, true);
             treeList.CellValueChanged += (s, e) => { if (CellValueChanged != null) CellValueChanged(this, e); };
             treeList.MouseUp += (s, e) => { if (MouseUp != null) MouseUp(this, e); };
-            FocusChanged += (s, o) => { if (SelectionChanged != null) SelectionChanged(this, EventArgs.Empty); };
+            // The BOM control builds its own context menus and toggles on mouse-up; the selection set holds the selected rows.
+            EnableExplorerObjectMenus = false;
+            FocusChanged += (s, o) =>
+            {
+                foreach (IExplorerObject selected in GetSelectedObjects()) SelectionSet.Add(selected);
+                if (SelectionChanged != null) SelectionChanged(this, EventArgs.Empty);
+            };
         }
 
         public ItemDataMgr ItemDataMgr { get; set; }

@@ -294,6 +294,37 @@ namespace Connectivity.Explorer.Item
             Raise(new DataChangedEventArgs(DataChangedEventArgs.DataChangedType.CHANGEBOMORDER) { ModifiedItems = new List<ItemUIObject> { row.Parent }, AddedItems = new List<ItemUIObject>(siblings) });
         }
 
+        /// <summary>Adds items to the BOM of an item row (a paste): one new row each, quantity 1, after the last row, with the next position number.</summary>
+        public void AddItems(IExplorerObject parentObject, IEnumerable<ItemRevision> items)
+        {
+            ItemUIObject parent = parentObject as ItemUIObject;
+            if (parent == null || !parent.IsItemRevision) return;
+            if (parent.GetChildren() == null)
+            {
+                List<ItemIterationDependency> refDesLinks;
+                CreateChildrenTree(ItemDataMgr, Mode, parent, DateTime.Now, BOMType.Primary, BOMViewEditOptions.BillOfMaterial, out refDesLinks);
+            }
+            List<ItemUIObject> children = parent.GetChildren();
+            var added = new List<ItemUIObject>();
+            foreach (ItemRevision item in items)
+            {
+                int position = children.Select(c => { int p; return int.TryParse(c.BomRow.PositionNumber, out p) ? p : 0; }).DefaultIfEmpty(0).Max() + 1;
+                var link = new ItemIterationDependency
+                {
+                    ChildItemMasterID = item.MasterID, ChildItemIterationID = item.IterationID, BOMOrder = children.Count + 1, PositionNumber = position.ToString(),
+                    CldHasCldren = ItemServices.Instance.GetBomLinks(Connection, item.IterationID).Count > 0
+                };
+                var row = new ItemUIObject(item, link, parent);
+                children.Add(row);
+                added.Add(row);
+            }
+            try { Save(new[] { parent }); }
+            catch { children.RemoveAll(added.Contains); throw; }
+            Links.AddRange(added.Select(r => r.BomRow));
+            if (Parent != null) Parent.AddTreeRows(parent, added);
+            Raise(new DataChangedEventArgs(DataChangedEventArgs.DataChangedType.ADDITEM) { ModifiedItems = new List<ItemUIObject> { parent }, AddedItems = added });
+        }
+
         /// <summary>Includes or excludes the selected rows from the BOM.</summary>
         public void SetIncluded(ExplorerSelectionSet selection, bool included)
         {
@@ -310,7 +341,7 @@ namespace Connectivity.Explorer.Item
                 }
             }
             if (failures.Count > 0) throw new ItemUIObjectToMultiSelectionOperationFailuresException(failures);
-            Raise(new DataChangedEventArgs(DataChangedEventArgs.DataChangedType.CHANGEINCLUDED) { ModifiedItems = rows });
+            Raise(new DataChangedEventArgs(DataChangedEventArgs.DataChangedType.CHANGEINCLUDED) { AddedItems = rows });
         }
 
         /// <summary>Writes the BOM of each parent row back to the item service.</summary>

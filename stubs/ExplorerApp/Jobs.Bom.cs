@@ -3,7 +3,6 @@
 // item, and drives it as a user would: views, revision, cell edits, compare, export and the change-order check mode.
 using System;
 using System.Collections.Generic;
-using System.Data;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
@@ -31,6 +30,7 @@ namespace ExplorerProgram
             jobs["item-bom-compare"] = () => InBomForm("BOM compare", scripted, owner, BomCompare);
             jobs["item-bom-export"] = () => InBomForm("BOM export", scripted, owner, BomExport);
             jobs["item-bom-add-from-co"] = () => InBomForm("Add from change order", scripted, owner, BomAddFromChangeOrder);
+            jobs["item-bom-paste"] = () => InBomForm("BOM paste", scripted, owner, BomPaste);
         }
 
         /// <summary>Runs a BOM job in a window of its own: shown and closed again in a scripted run, else left open for the user.</summary>
@@ -90,6 +90,26 @@ namespace ExplorerProgram
             Settle();
         }
 
+        /// <summary>Clicks a cell of the tree as the mouse does (down, then up, on the column's text in the row).</summary>
+        public static void ClickBomCell(ItemPreviewTabControl tab, TreeListNode node, string fieldName)
+        {
+            var tree = BomTree(tab);
+            var view = tree.Controls.OfType<TreeView>().Single();
+            var bounds = FindViewNode(view.Nodes, node).Bounds;
+            int y = bounds.Top + bounds.Height / 2;
+            int x = Enumerable.Range(bounds.Left, bounds.Width).First(i => tree.CalcHitInfo(new System.Drawing.Point(i, y)).Column?.FieldName == fieldName);
+            foreach (var handler in new[] { "OnMouseDown", "OnMouseUp" })
+                typeof(Control).GetMethod(handler, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .Invoke(view, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
+            Settle();
+        }
+
+        static TreeNode FindViewNode(TreeNodeCollection nodes, TreeListNode node)
+        {
+            foreach (TreeNode n in nodes) { if (n.Tag == node) return n; var found = FindViewNode(n.Nodes, node); if (found != null) return found; }
+            return null;
+        }
+
         /// <summary>Picks an entry of one of the tab's choosers (revision, structure view, row filter).</summary>
         public static void Choose(ItemPreviewTabControl tab, string comboName, int index)
         {
@@ -103,7 +123,7 @@ namespace ExplorerProgram
         /// <summary>A row is shown when every row above it is expanded.</summary>
         static bool Shown(TreeListNode node) { return node.ParentNode == null || (node.ParentNode.Expanded && Shown(node.ParentNode)); }
 
-        /// <summary>The shown view: the tree as indented lines, or the grid's rows; then the status line and the warning bar.</summary>
+        /// <summary>The shown view: the tree as indented lines, or the grid's rows as it shows them; then the status line and the warning bar.</summary>
         public static string DescribeBom(ItemPreviewTabControl tab)
         {
             var text = new StringBuilder();
@@ -116,10 +136,11 @@ namespace ExplorerProgram
                     text.Append(new string(' ', 2 + 2 * node.Level) + (tree.OptionsView.ShowCheckBoxes ? (node.Checked ? "[x] " : "[ ] ") : "")
                         + string.Join(" | ", tree.Columns.Cast<TreeListColumn>().Select(c => node.GetDisplayText(c))) + Environment.NewLine);
             }
-            else if (grid.DataSource is DataView rows)
+            else
             {
-                text.Append("  " + string.Join(" | ", rows.Table.Columns.Cast<DataColumn>().Select(c => c.Caption)) + Environment.NewLine);
-                foreach (DataRowView row in rows) text.Append("  " + string.Join(" | ", row.Row.ItemArray) + Environment.NewLine);
+                var shown = grid.Controls.OfType<DataGridView>().Single();
+                text.Append("  " + string.Join(" | ", shown.Columns.Cast<DataGridViewColumn>().Select(c => c.HeaderText)) + Environment.NewLine);
+                foreach (DataGridViewRow row in shown.Rows) text.Append("  " + string.Join(" | ", row.Cells.Cast<DataGridViewCell>().Select(c => c.Value)) + Environment.NewLine);
             }
             var status = Descendants(tab).OfType<Label>().FirstOrDefault(l => l.Name == "m_statusLabel");
             if (status != null && status.Text.Length > 0) text.Append("  status: " + status.Text + Environment.NewLine);
@@ -147,7 +168,7 @@ namespace ExplorerProgram
 
         /// <summary>
         /// J2: edits the BOM of 100001 revision B: the shaft's quantity to 5 and position to 7, the bracket dragged onto the
-        /// shaft's place (refused until the rows are sorted by BOM order),
+        /// shaft's place (refused until the rows are sorted by BOM order), the bracket excluded by a click on its Included cell,
         /// then a weight of -2 for the shaft (refused by the category's rule) and a quantity of "x" (refused); the saved BOM.
         /// </summary>
         public static string BomEdit(Form form)
@@ -166,6 +187,7 @@ namespace ExplorerProgram
             tree.Columns["ItemBomOrder_BomRow"].SortOrder = SortOrder.Ascending;
             tree.DropNode(BomRow(tab, "100002"), BomRow(tab, "100003"));
             Settle();
+            ClickBomCell(tab, BomRow(tab, "100002"), "ItemIncluded_BomRow");
             EditBomCell(tab, BomRow(tab, "100003"), "Weight", "-2");
             var refused = BomTree(tab).EditorErrorText;
             EditBomCell(tab, BomRow(tab, "100003"), "ItemQty_BomRow", "x");
@@ -174,6 +196,39 @@ namespace ExplorerProgram
             text.Append("refused: " + reorderRefused + Environment.NewLine);
             text.Append("refused: " + refused + Environment.NewLine);
             text.Append("saved: " + string.Join(", ", Connectivity.Services.Item.ItemServices.Instance.GetBomLinks(null, item.IterationID)
+                .Select(l => l.BOMOrder + ". " + ServerStore.Current.ItemRevisions.First(r => r.IterationID == l.ChildItemIterationID).Number + " x" + l.Quantity + " pos " + l.PositionNumber + (l.IsIncluded ? "" : " excluded"))));
+            return text.ToString();
+        }
+
+        /// <summary>The program's Paste command on the BOM tab: offered when the tab allows it, done by the tab's paste handler into its BOM.</summary>
+        public static bool PasteIntoBom(ItemRevBomControl control)
+        {
+            if (!control.IsEnabled(CommandProviderSet.ProviderType.CurrentPosition) || !control.AllowDropOrPaste(false)) return false;
+            ((ItemPasteHandler)control.CommandProviders.PasteProvider.PasteHandler).Paste(control.BomEditor);
+            Settle();
+            return true;
+        }
+
+        /// <summary>J2 paste: the bracket's row copied and pasted onto the shaft of 100001 revision B; then the gearbox pasted there (refused: circular).</summary>
+        public static string BomPaste(Form form)
+        {
+            var item = Tip("100001");
+            var tab = OpenBom(item, ComponentMode.EDIT_MODE, form);
+            ExpandAll(tab);
+            var bracket = (ItemUIObject)BomRow(tab, "100002").Tag;
+            ItemPasteHandler.Clipboard.Clear();
+            ItemPasteHandler.Clipboard.Add(bracket.ItemRevision.ItemRevision);
+            ClickBomCell(tab, BomRow(tab, "100003"), "Number");
+            bool pasted = PasteIntoBom(tab.BomControl);
+            var focused = (ItemUIObject)BomTree(tab).FocusedNode.Tag;
+            var text = new StringBuilder("Pasted " + bracket.Name + " onto 100003: " + pasted + ", focused row " + focused.Name + " under " + focused.Parent.Name + Environment.NewLine + DescribeBom(tab));
+            ItemPasteHandler.Clipboard.Clear();
+            ItemPasteHandler.Clipboard.Add(item);
+            ClickBomCell(tab, BomRow(tab, "100003"), "Number");
+            PasteIntoBom(tab.BomControl);
+            text.Append("refused: " + Autodesk.DataManagement.Client.Framework.Forms.Library.Shown.LastOrDefault() + Environment.NewLine);
+            var shaft = ServerStore.Current.ItemRevisions.First(r => r.Number == "100003");
+            text.Append("saved BOM of 100003: " + string.Join(", ", Connectivity.Services.Item.ItemServices.Instance.GetBomLinks(null, shaft.IterationID)
                 .Select(l => l.BOMOrder + ". " + ServerStore.Current.ItemRevisions.First(r => r.IterationID == l.ChildItemIterationID).Number + " x" + l.Quantity + " pos " + l.PositionNumber)));
             return text.ToString();
         }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using Connectivity.Explorer.Framework;
@@ -61,6 +60,21 @@ namespace Tests.Item
 
             public void Edit(TreeListNode node, string field, object value) { Tree.EditCell(node, Tree.Columns[field], value); Settle(); }
 
+            /// <summary>Clicks a row's cell as the mouse does: down and up on the column's text in the row.</summary>
+            public void Click(TreeListNode node, string field)
+            {
+                var view = Tree.Controls.OfType<TreeView>().Single();
+                var bounds = ViewNodes(view.Nodes).Single(n => n.Tag == node).Bounds;
+                int y = bounds.Top + bounds.Height / 2;
+                int x = Enumerable.Range(bounds.Left, bounds.Width).First(i => Tree.CalcHitInfo(new System.Drawing.Point(i, y)).Column?.FieldName == field);
+                foreach (var handler in new[] { "OnMouseDown", "OnMouseUp" })
+                    typeof(Control).GetMethod(handler, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                        .Invoke(view, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
+                Settle();
+            }
+
+            static IEnumerable<TreeNode> ViewNodes(TreeNodeCollection nodes) { return nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(ViewNodes(n.Nodes))); }
+
             public void Choose(string comboName, int index)
             {
                 object combo = typeof(ItemRevBomControl).GetField(comboName, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Control);
@@ -69,10 +83,11 @@ namespace Tests.Item
                 Settle();
             }
 
+            /// <summary>The list's rows as the grid shows them: number and quantity.</summary>
             public List<string> GridRows()
             {
-                var view = (DataView)All(Tab).OfType<DevExpress.XtraGrid.GridControl>().Single().DataSource;
-                return view.Cast<DataRowView>().Select(r => r["Number"] + " x" + r["ItemQty_BomRow"]).ToList();
+                var shown = All(Tab).OfType<DevExpress.XtraGrid.GridControl>().Single().Controls.OfType<DataGridView>().Single();
+                return shown.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["Number"].Value + " x" + r.Cells["ItemQty_BomRow"].Value).ToList();
             }
 
             public void Dispose() { Form.Close(); Form.Dispose(); }
@@ -127,6 +142,54 @@ namespace Tests.Item
                 bom.Edit(bom.Row("100003"), "ItemQty_BomRow", "x");
                 Assert.Equal(Resource.IDS_INVALID_BOM_QTY_MSG, bom.Tree.EditorErrorText);
                 Assert.Equal(5, ItemServices.Instance.GetBomLinks(null, 210).Single(l => l.ChildItemMasterID == 22).Quantity);
+            }
+        }
+
+        [Fact]
+        public void BomEditing_AClickOnTheIncludedCellExcludesAndIncludesTheRow_AClickElsewhereDoesNot()
+        {
+            using (var bom = new Bom(210, ComponentMode.EDIT_MODE))
+            {
+                Func<bool> bracketIncluded = () => ItemServices.Instance.GetBomLinks(null, 210).Single(l => l.ChildItemMasterID == 21).IsIncluded;
+                bom.Click(bom.Row("100002"), "Number");
+                Assert.True(bracketIncluded());
+                bom.Click(bom.Row("100002"), "ItemIncluded_BomRow");
+                Assert.False(bracketIncluded());
+                Assert.Equal("False", bom.Row("100002").GetDisplayText("ItemIncluded_BomRow"));
+                Assert.True(ItemServices.Instance.GetBomLinks(null, 210).Single(l => l.ChildItemMasterID == 22).IsIncluded);
+                bom.Click(bom.Row("100002"), "ItemIncluded_BomRow");
+                Assert.True(bracketIncluded());
+            }
+        }
+
+        [Fact]
+        public void BomPaste_AddsTheCopiedItemUnderTheSelectedRow_AndRefusesACircularPaste()
+        {
+            using (var bom = new Bom(210, ComponentMode.EDIT_MODE))
+            {
+                if (ExplorerApp.Instance.ExtHandlerManager.GetCommandHandler("item.paste", "", "")[0] == null)
+                    ExplorerApp.Instance.ExtHandlerManager.RegisterCommandHandler("item.paste", new ItemPasteHandler());
+                Action<ItemRevision> paste = copied =>
+                {
+                    ItemPasteHandler.Clipboard.Clear();
+                    ItemPasteHandler.Clipboard.Add(copied);
+                    bom.Click(bom.Row("100003"), "Number");
+                    Assert.True(bom.Control.IsEnabled(CommandProviderSet.ProviderType.CurrentPosition) && bom.Control.AllowDropOrPaste(false));
+                    ((ItemPasteHandler)bom.Control.CommandProviders.PasteProvider.PasteHandler).Paste(bom.Control.BomEditor);
+                    Bom.Settle();
+                };
+                Func<string> saved = () => string.Join(", ", ItemServices.Instance.GetBomLinks(null, 202).Select(l => l.ChildItemMasterID + " x" + l.Quantity + " #" + l.BOMOrder + " pos " + l.PositionNumber));
+
+                paste(ItemServices.Instance.GetItemRevisionByIterationId(null, 201));
+                Assert.Equal("21 x4 #1 pos 1, 21 x1 #2 pos 2", saved());
+                var added = (ItemUIObject)bom.Tree.FocusedNode.Tag;
+                Assert.Equal("100003", added.Parent.Name);
+                Assert.Equal(new[] { "x4", "x1" }, bom.Row("100003").Nodes.Cast<TreeListNode>().Select(n => "x" + n.GetDisplayText("ItemQty_BomRow")));
+
+                paste(ItemServices.Instance.GetItemRevisionByIterationId(null, 210));
+                Assert.Contains("circular", Autodesk.DataManagement.Client.Framework.Forms.Library.Shown.Last());
+                Assert.Equal("21 x4 #1 pos 1, 21 x1 #2 pos 2", saved());
+                Assert.Equal(2, bom.Row("100003").Nodes.Count);
             }
         }
 

@@ -1,8 +1,9 @@
 // Stand-in for the DevExpress grid (DevExpress.XtraGrid): a WinForms DataGridView that shows the rows of
-// the data source (an IList) by the columns' field names, and raises the focused-row event.
+// the data source (an IList of objects, a DataView or a DataTable) by the columns' field names, and raises the focused-row event.
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraGrid.Columns;
@@ -39,15 +40,20 @@ namespace DevExpress.XtraGrid
             set { m_dataSource = value; RefreshDataSource(); }
         }
 
+        /// <summary>The rows shown: the data source's list, or a DataTable's default view.</summary>
+        internal IList DataSourceRows { get { return (m_dataSource as DataTable)?.DefaultView ?? m_dataSource as IList; } }
+
         public void RefreshDataSource()
         {
             var view = m_mainView as ColumnView;
             View.Columns.Clear();
             View.Rows.Clear();
             if (view == null) return;
-            // A view without columns gets one per public property of the rows.
-            var first = (m_dataSource as IList)?.Cast<object>().FirstOrDefault();
-            if (view.Columns.Count == 0 && first != null)
+            // A view without columns gets one per column of a data row, or per public property of the rows.
+            var first = DataSourceRows?.Cast<object>().FirstOrDefault();
+            if (view.Columns.Count == 0 && first is DataRowView dataRow)
+                foreach (DataColumn c in dataRow.Row.Table.Columns) view.Columns.AddField(c.ColumnName);
+            else if (view.Columns.Count == 0 && first != null)
                 foreach (var p in first.GetType().GetProperties()) view.Columns.AddField(p.Name);
             var shown = view.Columns.Cast<GridColumn>().Where(c => c.Visible && c.VisibleIndex >= 0).OrderBy(c => c.VisibleIndex).ToList();
             foreach (GridColumn c in shown)
@@ -98,7 +104,7 @@ namespace DevExpress.XtraGrid.Views.Base
         public GridColumnCollection Columns { get; private set; }
         public event FocusedRowChangedEventHandler FocusedRowChanged;
 
-        IList Rows { get { return GridControl?.DataSource as IList; } }
+        IList Rows { get { return GridControl?.DataSourceRows; } }
         public int RowCount { get { return Rows?.Count ?? 0; } }
         public object GetRow(int rowHandle) { var rows = Rows; return rows != null && rowHandle >= 0 && rowHandle < rows.Count ? rows[rowHandle] : null; }
 
@@ -106,6 +112,7 @@ namespace DevExpress.XtraGrid.Views.Base
         {
             var row = GetRow(rowHandle);
             if (row == null || column?.FieldName == null) return null;
+            if (row is DataRowView dataRow) return dataRow.Row.Table.Columns.Contains(column.FieldName) ? dataRow[column.FieldName] : null;
             var prop = row.GetType().GetProperty(column.FieldName);
             return prop != null ? prop.GetValue(row, null) : null;
         }

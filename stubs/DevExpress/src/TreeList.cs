@@ -30,7 +30,11 @@ namespace DevExpress.XtraTreeList
             Columns = new TreeListColumnCollection(this);
             Nodes = new TreeListNodes(this, null);
             Controls.Add(View);
-            View.AfterSelect += (s, e) => FocusedNode = e.Node?.Tag as TreeListNode;
+            View.AfterSelect += (s, e) =>
+            {
+                if (e.Action != TreeViewAction.Unknown) SelectByUser(e.Node?.Tag as TreeListNode);
+                FocusedNode = e.Node?.Tag as TreeListNode;
+            };
         }
 
         public TreeListColumnCollection Columns { get; private set; }
@@ -153,7 +157,7 @@ namespace DevExpress.XtraTreeList.Nodes
 
         internal string DisplayText
         {
-            get { return string.Join(" | ", TreeList.Columns.Cast<TreeListColumn>().Where(c => c.Visible).Select(c => GetDisplayText(c))); }
+            get { return string.Join(" | ", VisibleColumns.Select(c => GetDisplayText(c))); }
         }
 
         TreeListColumn Column(object column)

@@ -34,13 +34,18 @@ namespace DevExpress.XtraGrid.Views.Base
     {
         public event CellValueChangedEventHandler CellValueChanged;
 
-        /// <summary>Writes a cell (the row object's property of the column's field name) and raises CellValueChanged.</summary>
+        /// <summary>Writes a cell (the data row's column, or the row object's property, of the column's field name) and raises CellValueChanged.</summary>
         public void SetRowCellValue(int rowHandle, GridColumn column, object value)
         {
             var row = GetRow(rowHandle);
-            var prop = row?.GetType().GetProperty(column.FieldName);
-            if (prop == null || !prop.CanWrite) return;
-            prop.SetValue(row, value, null);
+            if (row is System.Data.DataRowView dataRow && dataRow.Row.Table.Columns.Contains(column.FieldName))
+                dataRow[column.FieldName] = value ?? DBNull.Value;
+            else
+            {
+                var prop = row?.GetType().GetProperty(column.FieldName);
+                if (prop == null || !prop.CanWrite) return;
+                prop.SetValue(row, value, null);
+            }
             CellValueChanged?.Invoke(this, new CellValueChangedEventArgs(rowHandle, column, value));
             GridControl?.RefreshDataSource();
         }

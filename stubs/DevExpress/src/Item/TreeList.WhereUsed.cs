@@ -6,6 +6,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraTreeList.Columns;
 using DevExpress.XtraTreeList.Nodes;
@@ -43,7 +44,8 @@ namespace DevExpress.XtraTreeList
     {
         readonly List<TreeListNode> m_nodes = new List<TreeListNode>();
         public int Count { get { return m_nodes.Count; } }
-        public TreeListNode this[int index] { get { return m_nodes[index]; } }
+        /// <summary>The selected node at an index; null past the end (an empty selection has no first node).</summary>
+        public TreeListNode this[int index] { get { return index >= 0 && index < m_nodes.Count ? m_nodes[index] : null; } }
         public void Add(TreeListNode node) { if (node != null && !m_nodes.Contains(node)) m_nodes.Add(node); }
         public void Clear() { m_nodes.Clear(); }
         public bool Contains(TreeListNode node) { return m_nodes.Contains(node); }
@@ -122,10 +124,39 @@ namespace DevExpress.XtraTreeList
             {
                 case TreeViewHitTestLocations.PlusMinus: info.HitInfoType = HitInfoType.Button; break;
                 case TreeViewHitTestLocations.StateImage: info.HitInfoType = HitInfoType.CheckBox; break;
-                case TreeViewHitTestLocations.Label: info.HitInfoType = HitInfoType.Cell; info.Column = Columns.Count > 0 ? Columns[0] : null; break;
+                case TreeViewHitTestLocations.Label: info.HitInfoType = HitInfoType.Cell; info.Column = ColumnAt(hit.Node, point.X - View.Location.X); break;
                 default: info.HitInfoType = HitInfoType.Row; break;
             }
             return info;
+        }
+
+        /// <summary>
+        /// The column under x of a node's label: the label shows the visible columns' texts left to right, joined by " | ";
+        /// each column takes its text and the separator after it, scaled to the label's drawn width.
+        /// </summary>
+        TreeListColumn ColumnAt(TreeNode viewNode, int x)
+        {
+            var node = (TreeListNode)viewNode.Tag;
+            var columns = node.VisibleColumns;
+            if (columns.Count == 0) return null;
+            var font = viewNode.NodeFont ?? View.Font;
+            double scale = viewNode.Bounds.Width / (double)Math.Max(1, TextRenderer.MeasureText(node.DisplayText, font).Width);
+            string text = string.Empty;
+            for (int i = 0; i < columns.Count - 1; i++)
+            {
+                text += node.GetDisplayText(columns[i]) + " |";
+                if (x < viewNode.Bounds.Left + TextRenderer.MeasureText(text, font).Width * scale) return columns[i];
+                text += " ";
+            }
+            return columns[columns.Count - 1];
+        }
+
+        /// <summary>A row the user clicks or moves to becomes the selection; with Control held in a multi-select list it is added.</summary>
+        void SelectByUser(TreeListNode node)
+        {
+            if (node == null) return;
+            if (!OptionsSelection.MultiSelect || ModifierKeys != Keys.Control) Selection.Clear();
+            Selection.Add(node);
         }
     }
 }
@@ -136,5 +167,7 @@ namespace DevExpress.XtraTreeList.Nodes
     {
         /// <summary>The node's check box, shown when the list's OptionsView.ShowCheckBoxes is on.</summary>
         public bool Checked { get { return ViewNode.Checked; } set { ViewNode.Checked = value; } }
+        /// <summary>The columns the node's label shows, in the order it shows them.</summary>
+        internal List<TreeListColumn> VisibleColumns { get { return TreeList.Columns.Cast<TreeListColumn>().Where(c => c.Visible).ToList(); } }
     }
 }

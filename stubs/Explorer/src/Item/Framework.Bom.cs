@@ -12,7 +12,11 @@ using System.Windows.Forms;
 namespace Connectivity.Explorer.Framework
 {
     public partial interface IPropertyEditor { }
-    public partial interface IPasteProvider { }
+    /// <summary>A control that pastes: the handler that pastes into it, with its destination set.</summary>
+    public partial interface IPasteProvider
+    {
+        IPasteHandler PasteHandler { get; }
+    }
 
     /// <summary>Pastes copied objects into a destination (the BOM rows under the selected one).</summary>
     public partial interface IPasteHandler
@@ -24,7 +28,12 @@ namespace Connectivity.Explorer.Framework
     public partial interface ICustomExpandAll { }
     public partial interface IContextMenuProvider { }
     public partial interface ICommandPlugin { }
-    public partial interface IBomEditor { }
+    /// <summary>Edits a BOM view's structure for the program's commands.</summary>
+    public partial interface IBomEditor
+    {
+        /// <summary>Adds items to the BOM of a row.</summary>
+        void AddItems(IExplorerObject parent, IEnumerable<Connectivity.Services.Item.ItemRevision> items);
+    }
 
     public partial class CommandProviderSet
     {
