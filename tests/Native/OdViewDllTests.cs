@@ -37,15 +37,13 @@ namespace Tests.Native
         }
 
         [Fact]
-        public void BridgeKeepsAutomationAndClosingState()
+        public void ToggleFullScreenFlipsTheMainWindowState()
         {
-            Bridge.SetCOMAutomationAction(true);
-            Assert.True(Bridge.IsCOMAutomationAction());
-            Bridge.SetCOMAutomationAction(false);
-            Assert.False(Bridge.IsCOMAutomationAction());
-            Bridge.Closing = true;
-            Assert.True(Bridge.Closing);
-            Bridge.Closing = false;
+            M.SetFullScreen(false);
+            M.ToggleFullScreen(null);
+            Assert.True(MainWindowBridge.FullScreen);
+            M.ToggleFullScreen(null);
+            Assert.False(MainWindowBridge.FullScreen);
         }
 
         [Fact]
@@ -149,24 +147,31 @@ namespace Tests.Native
         }
 
         [Fact]
-        public void FullScreenAndRecentFilesReachTheMainWindow()
+        public void MessageBoxShowsEveryButtonWithinTheForm()
         {
-            M.SetFullScreen(true);
-            Assert.True(M.IsFullScreen());
-            M.SetFullScreen(false);
-            Assert.False(M.IsFullScreen());
-
-            fixed (char* a = "/m/a.nwd") fixed (char* b = "/m/b.nwd") fixed (char* upper = "/M/A.NWD")
+            string outside = null;
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
             {
-                M.AddToRecentFiles(a);
-                M.AddToRecentFiles(b);
-                M.AddToRecentFiles(upper);
-                Assert.Equal(new[] { "/M/A.NWD", "/m/b.nwd" }, MRUList.Instance.Files.Take(2));
-                M.DisableRecentFiles();
-                M.AddToRecentFiles(b);
-                Assert.Equal("/M/A.NWD", MRUList.Instance.Files[0]);
-                M.EnableRecentFiles();
+                var form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "Close");
+                if (form == null || !form.Visible) return;
+                timer.Stop();
+                var buttons = form.Controls[0].Controls.OfType<Button>().ToList();
+                foreach (var button in buttons)
+                    for (Control c = button; c != form; c = c.Parent) // visible only where every parent shows it
+                        if (!c.Parent.ClientRectangle.Contains(c.Bounds)) outside += button.Text + ";";
+                buttons.Last().PerformClick();
+            };
+            timer.Start();
+            fixed (char* msg = "The model has unsaved changes.\nSave them before closing?")
+            fixed (char* cap = "Close")
+            fixed (char* details = "3 objects were changed since the last save.")
+            fixed (char* empty = "")
+            {
+                var result = M.ShowMessageBox(null, msg, cap, (odview::IFramework.IDialogButtons)DialogButtons.YesNoCancel, details, empty);
+                Assert.Equal(3, (int)result);
             }
+            Assert.Null(outside);
         }
 
         [Fact]

@@ -41,7 +41,7 @@ namespace Autodesk.Pelvotor.Gui
             using (var form = new Form { Text = caption, FormBorderStyle = FormBorderStyle.FixedDialog, AutoSize = true })
             {
                 var text = string.IsNullOrEmpty(details) ? message : message + "\n\n" + details;
-                var flow = new FlowLayoutPanel { Dock = DockStyle.Fill, AutoSize = true, FlowDirection = FlowDirection.TopDown };
+                var flow = new FlowLayoutPanel { AutoSize = true, WrapContents = false, FlowDirection = FlowDirection.TopDown };
                 flow.Controls.Add(new Label { Text = text, AutoSize = true });
                 var labels = ButtonTexts(buttons, button1, button2, button3);
                 int pressed = 0;
@@ -54,6 +54,7 @@ namespace Autodesk.Pelvotor.Gui
                     if ((int)defaultButton == index)
                         form.AcceptButton = b;
                 }
+                flow.Size = flow.PreferredSize;
                 form.Controls.Add(flow);
                 form.ShowDialog();
                 return pressed;
