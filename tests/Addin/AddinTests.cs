@@ -261,7 +261,7 @@ namespace Tests.Addin
         }
 
         [Fact]
-        public void Download_BringsChildrenAndKeepsLocallyChangedCopies()
+        public void Download_BringsChildrenReadOnlyChecksOutTheListedFileAndKeepsLocallyChangedCopies()
         {
             Start();
             CheckInAll();
@@ -270,13 +270,56 @@ namespace Tests.Addin
             File.SetAttributes(_scenario.Part2, FileAttributes.Normal);
             File.WriteAllText(_scenario.Part2, "changed\n");
             var main = new LocalFile(_scenario.Main);
+            var list = new DownloadList(new[] { (IFile)main }, new[] { Status(_scenario.Main).RemoteFile });
+            list.Options.Action = DownloadOptions.Actions.CheckOut;
 
-            var result = new Download { DataProvider = new DownloadList(new[] { (IFile)main }, new[] { Status(_scenario.Main).RemoteFile }) }.Execute();
+            var result = new Download { DataProvider = list }.Execute();
 
             Assert.True(result);
             Assert.Equal("part one\n", File.ReadAllText(_scenario.Part1));
+            Assert.True(File.GetAttributes(_scenario.Part1).HasFlag(FileAttributes.ReadOnly));
+            Assert.True(Status(_scenario.Main).CanParticipateUndoCheckOut);
+            Assert.False(File.GetAttributes(_scenario.Main).HasFlag(FileAttributes.ReadOnly));
             Assert.Equal("changed\n", File.ReadAllText(_scenario.Part2));
             Assert.Equal(new[] { _scenario.Main }, result.ProcessedFiles.Select(s => s.File.FullPathName));
+        }
+
+        static string[] Snapshot(string folder) => Directory.GetFiles(folder, "*", SearchOption.AllDirectories).OrderBy(f => f)
+            .Select(f => f + " " + Convert.ToBase64String(File.ReadAllBytes(f))).ToArray();
+
+        [Fact]
+        public void Example_RunsTheJobsOnTheUsersOwnAssemblyAndDeletesNoneOfIt()
+        {
+            var root = Path.Combine(Path.GetTempPath(), "TestsAddin", Guid.NewGuid().ToString("N"));
+            var work = Path.Combine(root, "work");
+            Directory.CreateDirectory(Path.Combine(work, "Housing"));
+            File.WriteAllText(Path.Combine(work, "Gearbox.asm"), "ref Housing/Case.prt\nref Shaft.prt\ngearbox\n");
+            File.WriteAllBytes(Path.Combine(work, "Housing", "Case.prt"), new byte[] { 0xff, 0xfe, 0, 1, 2 });
+            File.WriteAllText(Path.Combine(work, "Shaft.prt"), "shaft\n");
+            File.WriteAllText(Path.Combine(work, "notes.txt"), "not a part\n");
+            var before = Snapshot(work);
+            Framework.Entry.ActiveDataController.Disconnect(false);
+
+            Assert.Equal(0, Program.Main(new[] { root }));
+
+            Assert.Equal(before, Snapshot(work).Where(f => !f.Contains(".localmeta")));
+            var session = new FileStore(Path.Combine(root, "server")).Login(Scenario.Vault, Scenario.User, Scenario.Password);
+            Assert.Equal(new[] { "$/Housing/Case.prt", "$/Shaft.prt" }, session.GetLatest("$/Gearbox.asm").Children.Select(c => c.Path));
+            Assert.Null(session.GetLatest("$/Main.asm"));
+            Assert.True(File.GetAttributes(Path.Combine(work, "Housing", "Case.prt")).HasFlag(FileAttributes.ReadOnly));
+        }
+
+        [Fact]
+        public void Example_RefusesAFolderWhoseFilesItWouldOverwrite()
+        {
+            var root = Path.Combine(Path.GetTempPath(), "TestsAddin", Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(root, "work"));
+            File.WriteAllText(Path.Combine(root, "work", "Main.asm"), "no references\n");
+
+            Assert.Equal(2, Program.Main(new[] { root }));
+
+            Assert.Equal("no references\n", File.ReadAllText(Path.Combine(root, "work", "Main.asm")));
+            Assert.False(Directory.Exists(Path.Combine(root, "server")));
         }
 
         [Fact]

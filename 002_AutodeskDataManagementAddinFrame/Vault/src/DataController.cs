@@ -271,9 +271,13 @@ namespace Autodesk.DataManagement.Addin.Vault
             return latest;
         }
 
+        /// <summary>Writes the version to the local file, read-only unless the file is checked out to this user.</summary>
         private void DownloadVersion(IFile file, StoredFile version)
         {
             _session.Download(version, file.FullPathName);
+            var attributes = File.GetAttributes(file.FullPathName);
+            File.SetAttributes(file.FullPathName, _session.GetLatest(version.Path)?.CheckedOutBy == _session.UserName
+                ? attributes & ~FileAttributes.ReadOnly : attributes | FileAttributes.ReadOnly);
             WriteMeta(file, version.Version, version.Checksum);
         }
 
