@@ -329,7 +329,11 @@ namespace Autodesk.Pelvotor.FileTools
 			{
 				if (actual_output_files.Contains(input_file.ToLower()))
 				{
-					OutputInInputReason = archly;
+					// {0} names the output file or folder, {1} the matched input file, or its folder
+					// when the output is a folder, so the fake a.nwd is never shown
+					OutputInInputReason = OutputType == NWTask.OutputType.Dir
+						? String.Format(archly, OutputDirectory, Path.GetDirectoryName(input_file))
+						: String.Format(archly, OutputFile, input_file);
 					return true;
 				}
 			}

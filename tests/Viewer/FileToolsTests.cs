@@ -50,6 +50,17 @@ namespace Tests.Viewer
             vm.FileInputList.Add("/data/*.nwd");
             Assert.True(vm.OutputInInput());
             Assert.Equal(Strings.filetools_do_not_use_nwd_specs_if_output_dir_is_input_dir, vm.OutputInInputReason);
+
+            // an output folder whose .nwd files the inputs would load: the reason names the folder, not a made-up file
+            vm.SameDirAsSourceFiles = false;
+            vm.OutputDirectory = "/data/out";
+            vm.FileInputList.Add("/data/out/*.*");
+            Assert.True(vm.OutputInInput());
+            Assert.Equal(string.Format(Strings.filetools_output_is_input_dir, "/data/out", "/data/out"), vm.OutputInInputReason);
+            vm.OutputSingleFile = true;
+            vm.OutputFile = "/data/all.nwd";
+            Assert.True(vm.OutputInInput());
+            Assert.Equal(string.Format(Strings.filetools_output_is_input_file, "/data/all.nwd", "/data/all.nwd"), vm.OutputInInputReason);
         }
 
         [Fact]
@@ -87,29 +98,60 @@ namespace Tests.Viewer
             File.Delete(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "TaskScheduler", taken + ".task"));
         }
 
-        [Fact]
-        public void SetLanguages_LoadsTheFirstAvailableLanguageFolder()
+        // Runs the job in a fresh domain (the language folders are listed once per domain) based in appBase.
+        static object InFreshDomain(string appBase, CrossAppDomainDelegate job)
         {
-            string dir = Path.Combine(Path.GetDirectoryName(typeof(Strings).Assembly.Location), "de-DE");
-            Directory.CreateDirectory(dir);
-            File.WriteAllText(Path.Combine(dir, "filetools_log.name"), "\nfinished =\nFertig\n");
-            File.WriteAllText(Path.Combine(dir, "filetools_gui.name"), "\nfiletools_title =\nStapelwerkzeug\n");
-            // a fresh domain, as the language folders are listed once per process
-            var domain = AppDomain.CreateDomain("lang", null, AppDomain.CurrentDomain.SetupInformation);
+            var domain = AppDomain.CreateDomain("lang", null, new AppDomainSetup { ApplicationBase = appBase });
             try
             {
-                domain.DoCallBack(() =>
-                {
-                    bool loaded = Strings.SetLanguages(new[] { "fr-FR", "de" });
-                    AppDomain.CurrentDomain.SetData("r", loaded + " " + Strings.Language + " " + Strings.finished + " " + Strings.filetools_title);
-                });
-                Assert.Equal("True de-DE Fertig Stapelwerkzeug", domain.GetData("r"));
+                domain.DoCallBack(job);
+                return domain.GetData("r");
             }
             finally
             {
                 AppDomain.Unload(domain);
-                Directory.Delete(dir, true);
             }
+        }
+
+        [Fact]
+        public void SetLanguages_LoadsTheFirstAvailableLanguageFolder()
+        {
+            // a copy of the plug-in in a temp folder, with its own de-DE beside it
+            string bin = Path.Combine(Path.GetTempPath(), "lang-" + Guid.NewGuid().ToString("N"));
+            string dir = Path.Combine(bin, "de-DE");
+            Directory.CreateDirectory(dir);
+            foreach (var assembly in new[] { typeof(Strings).Assembly, typeof(FileToolsTests).Assembly })
+                File.Copy(assembly.Location, Path.Combine(bin, Path.GetFileName(assembly.Location)));
+            File.WriteAllText(Path.Combine(dir, "filetools_log.name"), "\nfinished =\nFertig\n");
+            File.WriteAllText(Path.Combine(dir, "filetools_gui.name"), "\nfiletools_title =\nStapelwerkzeug\n");
+            try
+            {
+                Assert.Equal("True de-DE Fertig Stapelwerkzeug", InFreshDomain(bin, () =>
+                {
+                    bool loaded = Strings.SetLanguages(new[] { "fr-FR", "de" });
+                    AppDomain.CurrentDomain.SetData("r", loaded + " " + Strings.Language + " " + Strings.finished + " " + Strings.filetools_title);
+                }));
+            }
+            finally
+            {
+                Directory.Delete(bin, true);
+            }
+        }
+
+        [Fact]
+        public void SetLanguages_ShippedEnglishHoldsEveryKeyWithItsFallbackText()
+        {
+            string bin = Path.GetDirectoryName(typeof(Strings).Assembly.Location);
+            Assert.Equal("True en-US ", InFreshDomain(bin, () =>
+            {
+                var texts = typeof(Strings).GetProperties(BindingFlags.Public | BindingFlags.Static).Where(p => p.Name != "Language").ToList();
+                var fallbacks = texts.Select(p => (string)p.GetValue(null)).ToList();
+                bool loaded = Strings.SetLanguages(new string[0]);
+                // a missing key throws here; loaded texts have '&' as '_' and no outer blanks, except the schedule dialog's
+                var differ = texts.Where((p, i) => (string)p.GetValue(null) !=
+                    (p.Name.StartsWith("filetools_schedule") ? fallbacks[i] : fallbacks[i].Replace("&", "_").Trim()));
+                AppDomain.CurrentDomain.SetData("r", loaded + " " + Strings.Language + " " + string.Join(",", differ.Select(p => p.Name)));
+            }));
         }
 
         [Fact]
@@ -133,9 +175,10 @@ namespace Tests.Viewer
                 key.SetValue("Path", bin);
             try
             {
+                Assert.True(Strings.SetLanguages(new string[0])); // as FileBatchingUIPlugin.Execute does before the window
                 var exec = RunnerCLI.Build(info, new NWTask { m_input_source_file = "in.txt", m_output_type = NWTask.OutputType.SameDirAsSource });
                 Assert.Equal(Path.Combine(bin, "Roamer.exe"), exec.ExePath);
-                Assert.Equal(new[] { "-ExecuteAddInPlugin", "FileBatching.Plugin.Pelvotor", "//i", "\"in.txt\"", "//osd", "-lang " + Strings.Language, "-NoGui", "-Exit" }, exec.Args);
+                Assert.Equal(new[] { "-ExecuteAddInPlugin", "FileBatching.Plugin.Pelvotor", "//i", "\"in.txt\"", "//osd", "-lang en-US", "-NoGui", "-Exit" }, exec.Args);
             }
             finally
             {

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Reflection.Emit;
 using Autodesk.Pelvotor.Api.Resolver;
@@ -30,6 +31,9 @@ namespace Tests.Viewer
         {
             var wrong = MakeInstall(22);
             var right = MakeInstall(23);
+            // the keys this test makes: each one on the way that is not there yet
+            var made = new[] { "Software", @"Software\Autodesk", @"Software\Autodesk\Pelvotor API Runtime", Root, Root + @"\Pelvotor Manage", Root + @"\Pelvotor Simulate" }
+                .Where(name => { using (var key = Registry.LocalMachine.OpenSubKey(name)) return key == null; }).ToList();
             try
             {
                 using (var key = Registry.LocalMachine.CreateSubKey(Root + @"\Pelvotor Manage"))
@@ -44,7 +48,8 @@ namespace Tests.Viewer
             }
             finally
             {
-                Registry.LocalMachine.DeleteSubKeyTree(@"Software\Autodesk\Pelvotor API Runtime", false);
+                foreach (string name in made)
+                    Registry.LocalMachine.DeleteSubKeyTree(name, false);
                 Directory.Delete(wrong, true);
                 Directory.Delete(right, true);
             }
