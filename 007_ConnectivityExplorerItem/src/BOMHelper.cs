@@ -22,21 +22,22 @@ namespace Connectivity.Explorer.Item
             BOMViewEditOptions viewOptions, bool includeLockedParents, bool recursive)
         {
             var root = new ItemRevisionAndUsage { ItemRevision = itemRevision };
-            AddParents(root, includeLockedParents, recursive, new HashSet<long> { itemRevision.MasterID });
+            AddParents(itemDataMgr, root, includeLockedParents, recursive, new HashSet<long> { itemRevision.MasterID });
             return root;
         }
 
-        private static void AddParents(ItemRevisionAndUsage node, bool includeLockedParents, bool recursive, HashSet<long> path)
+        /// <summary>A revision met twice is one object, the data manager's, so that a mark on it shows on each of its rows.</summary>
+        private static void AddParents(ItemDataMgr itemDataMgr, ItemRevisionAndUsage node, bool includeLockedParents, bool recursive, HashSet<long> path)
         {
             foreach (ItemRevision parent in ItemServices.Instance.GetParentItemRevisions(ConnectionManager.Instance.Connection, node.ItemRevision.MasterID))
             {
                 if ((!includeLockedParents && parent.Locked) || path.Contains(parent.MasterID)) continue;
-                var child = new ItemRevisionAndUsage { ItemRevision = parent };
+                var child = new ItemRevisionAndUsage { ItemRevision = itemDataMgr.GetItemRevisionByIterationID(parent.IterationID) };
                 node.Children.Add(child);
                 if (recursive)
                 {
                     path.Add(parent.MasterID);
-                    AddParents(child, includeLockedParents, true, path);
+                    AddParents(itemDataMgr, child, includeLockedParents, true, path);
                     path.Remove(parent.MasterID);
                 }
             }

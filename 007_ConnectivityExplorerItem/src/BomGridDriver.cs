@@ -63,14 +63,14 @@ namespace Connectivity.Explorer.Item
         public void ClearObjects() { m_rows.Clear(); }
         public void AddObjects(IEnumerable<IExplorerObject> objects) { m_rows.AddRange(objects); }
 
-        /// <summary>The data row of each row object, as the last Apply made them.</summary>
-        public Dictionary<DataRow, IExplorerObject> RowsToExplorerObjects { get; private set; } = new Dictionary<DataRow, IExplorerObject>();
-        public Dictionary<IExplorerObject, object> ExplorerObjectsToRows { get; private set; } = new Dictionary<IExplorerObject, object>();
+        /// <summary>The data row of each row object, as the last Apply made them; Apply refills these same dictionaries.</summary>
+        public Dictionary<DataRow, IExplorerObject> RowsToExplorerObjects { get; } = new Dictionary<DataRow, IExplorerObject>();
+        public Dictionary<IExplorerObject, object> ExplorerObjectsToRows { get; } = new Dictionary<IExplorerObject, object>();
         public DataTable Table { get; private set; }
-        public IExplorerObject GetRowExplorerObject(int rowHandle) { return rowHandle >= 0 && rowHandle < m_rows.Count ? m_rows[rowHandle] : null; }
+        public IExplorerObject GetRowExplorerObject(int rowHandle) { int i = ((ColumnView)Grid.MainView).GetDataSourceRowIndex(rowHandle); return i >= 0 && i < m_rows.Count ? m_rows[i] : null; }
         public IExplorerObject GetFocusedObject() { return GetRowExplorerObject(OverrideFocusRowHandle >= 0 ? OverrideFocusRowHandle : ((ColumnView)Grid.MainView).FocusedRowHandle); }
         public List<IExplorerObject> GetSelectedObjects() { var o = GetFocusedObject(); return o == null ? new List<IExplorerObject>() : new List<IExplorerObject> { o }; }
-        public void SetFocus(IExplorerObject obj) { ((ColumnView)Grid.MainView).FocusedRowHandle = m_rows.IndexOf(obj); }
+        public void SetFocus(IExplorerObject obj) { var view = (ColumnView)Grid.MainView; view.FocusedRowHandle = view.GetRowHandle(m_rows.IndexOf(obj)); }
         public void SetSelection(IExplorerObject obj, SetSelectionCallback callback)
         {
             SetFocus(obj);
@@ -93,8 +93,8 @@ namespace Connectivity.Explorer.Item
             foreach (PropertyDefinition def in definitions) table.Columns.Add(def.SystemName, typeof(object)).Caption = def.DisplayName;
             PropertyProvider.PropertyRetrievalValues values = m_rows.Count == 0 || PropertyProvider == null ? null
                 : PropertyProvider.GetPropertyValues(new PropertyProvider.PropertyRetrievalArguments(m_rows, definitions));
-            RowsToExplorerObjects = new Dictionary<DataRow, IExplorerObject>();
-            ExplorerObjectsToRows = new Dictionary<IExplorerObject, object>();
+            RowsToExplorerObjects.Clear();
+            ExplorerObjectsToRows.Clear();
             foreach (IExplorerObject obj in m_rows)
             {
                 DataRow row = table.NewRow();

@@ -30,6 +30,7 @@ namespace Connectivity.Explorer.Item
             SetContext(provider, null, true);
             treeList.CellValueChanged += (s, e) => { if (CellValueChanged != null) CellValueChanged(this, e); };
             treeList.MouseUp += (s, e) => { if (MouseUp != null) MouseUp(this, e); };
+            treeList.FilterNode += (s, e) => e.Node.Visible = !((BomTreeCustomizer)Customizer).ShouldFilterNode(e.Node);
             // The BOM control builds its own context menus and toggles on mouse-up; the selection set holds the selected rows.
             EnableExplorerObjectMenus = false;
             FocusChanged += (s, o) =>

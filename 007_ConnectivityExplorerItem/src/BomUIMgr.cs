@@ -42,23 +42,36 @@ namespace Connectivity.Explorer.Item
         private List<ItemUIObject> m_flatRows;
 
         private object Connection { get { return ConnectionManager.Instance.Connection; } }
+        /// <summary>The BOM date and type the rows are read for: the BOM control's, else today's primary BOM.</summary>
+        private DateTime BomDate { get { return Parent != null ? Parent.CurrentlySelectedBOMDate : DateTime.Now; } }
+        private BOMType BomType { get { return Parent != null ? Parent.CurrentlySelectedBOMType : BOMType.Primary; } }
+        /// <summary>The BOM the roots' rows were read as: the date counts for the active BOM only.</summary>
+        private Tuple<DateTime?, BOMType> ReadAs { get { return Tuple.Create(BomType == BOMType.Active ? BomDate : (DateTime?)null, BomType); } }
+        private Tuple<DateTime?, BOMType> m_readAs;
 
         /// <summary>The root rows with their first level; with <paramref name="allLevels"/> (the tree) the whole structure.</summary>
         public void SetRootItemRevisionList(List<ItemRevision> itemRevisions, bool allLevels, bool keepCompare)
         {
-            Links = new List<ItemIterationDependency>();
             m_roots = new List<ItemUIObject>();
             foreach (ItemRevision itemRevision in itemRevisions ?? new List<ItemRevision>())
-            {
-                var root = new ItemUIObject(itemRevision, new ItemIterationDependency { ChildItemIterationID = itemRevision.IterationID, ChildItemMasterID = itemRevision.MasterID, CldHasCldren = true }, null);
-                m_roots.Add(root);
-                List<ItemIterationDependency> refDesLinks;
-                CreateChildrenTree(ItemDataMgr, Mode, root, DateTime.Now, BOMType.Primary, BOMViewEditOptions.BillOfMaterial, out refDesLinks);
-                if (allLevels) LoadAll(root);
-            }
+                m_roots.Add(new ItemUIObject(itemRevision, new ItemIterationDependency { ChildItemIterationID = itemRevision.IterationID, ChildItemMasterID = itemRevision.MasterID, CldHasCldren = true }, null));
+            ReadRoots(allLevels);
             if (keepCompare && m_compareToItemRev != null) Compare();
             else m_compareToItemRev = null;
             Raise(new DataChangedEventArgs(DataChangedEventArgs.DataChangedType.SETITEMREV) { AddedItems = new List<ItemUIObject>(m_roots) });
+        }
+
+        /// <summary>Reads the roots' first level (with <paramref name="allLevels"/> every level) as the BOM of the current date and type.</summary>
+        private void ReadRoots(bool allLevels)
+        {
+            m_readAs = ReadAs;
+            Links = new List<ItemIterationDependency>();
+            foreach (ItemUIObject root in m_roots)
+            {
+                List<ItemIterationDependency> refDesLinks;
+                CreateChildrenTree(ItemDataMgr, Mode, root, BomDate, BomType, BOMViewEditOptions.BillOfMaterial, out refDesLinks);
+                if (allLevels) LoadAll(root);
+            }
         }
 
         private void LoadAll(ItemUIObject row)
@@ -68,16 +81,20 @@ namespace Connectivity.Explorer.Item
                 if (child.BomRow.CldHasCldren && child.GetChildren() == null)
                 {
                     List<ItemIterationDependency> refDesLinks;
-                    CreateChildrenTree(ItemDataMgr, Mode, child, DateTime.Now, BOMType.Primary, BOMViewEditOptions.BillOfMaterial, out refDesLinks);
+                    CreateChildrenTree(ItemDataMgr, Mode, child, BomDate, BomType, BOMViewEditOptions.BillOfMaterial, out refDesLinks);
                 }
                 LoadAll(child);
             }
         }
 
-        /// <summary>Reads the child rows of a row from its item's BOM; the links that carry reference designators come back apart.</summary>
+        /// <summary>
+        /// Reads the child rows of a row from its item's BOM: the active BOM as it stood on the date (each child the iteration
+        /// current then), the primary and tip BOMs with each child's newest iteration. The links that carry reference
+        /// designators come back apart.
+        /// </summary>
         public void CreateChildrenTree(ItemDataMgr itemDataMgr, ComponentMode mode, ItemUIObject row, DateTime date, BOMType bomType, BOMViewEditOptions options, out List<ItemIterationDependency> refDesignatorLinks)
         {
-            List<ItemIterationDependency> links = ItemServices.Instance.GetBomLinks(Connection, row.ItemRevision.ItemRevision.IterationID);
+            List<ItemIterationDependency> links = ItemServices.Instance.GetBomLinks(Connection, row.ItemRevision.ItemRevision.IterationID, bomType == BOMType.Active ? date : (DateTime?)null);
             var children = new List<ItemUIObject>();
             foreach (ItemIterationDependency link in links)
             {
@@ -108,9 +125,10 @@ namespace Connectivity.Explorer.Item
             }
         }
 
-        /// <summary>The tree view's rows: every level is read.</summary>
+        /// <summary>The tree view's rows: every level is read (the first again when the BOM date or type changed).</summary>
         public void GenerateTree(bool allLevels)
         {
+            if (!Equals(m_readAs, ReadAs)) ReadRoots(false);
             m_flatRows = null;
             if (allLevels) foreach (ItemUIObject root in m_roots) LoadAll(root);
             Raise(new DataChangedEventArgs(DataChangedEventArgs.DataChangedType.SETITEMREV) { AddedItems = new List<ItemUIObject>(m_roots) });
@@ -122,6 +140,7 @@ namespace Connectivity.Explorer.Item
         /// </summary>
         public void GenerateFlatlist()
         {
+            if (!Equals(m_readAs, ReadAs)) ReadRoots(false);
             if (ShowSingleLevel)
             {
                 m_flatRows = AllRows(false).ToList();
@@ -265,7 +284,7 @@ namespace Connectivity.Explorer.Item
 
         public void SetQuantity(List<ItemUIObject> rows, double quantity)
         {
-            if (quantity <= 0) throw new ArgumentOutOfRangeException("quantity", quantity, "A BOM quantity must be above zero.");
+            if (quantity < 0) throw new ArgumentOutOfRangeException("quantity", quantity, "A BOM quantity cannot be negative.");
             foreach (ItemUIObject row in rows) row.BomRow.Quantity = quantity;
             Save(rows.Select(r => r.Parent));
             Raise(new DataChangedEventArgs(DataChangedEventArgs.DataChangedType.CHANGEQTY) { AddedItems = new List<ItemUIObject>(rows) });
@@ -302,7 +321,7 @@ namespace Connectivity.Explorer.Item
             if (parent.GetChildren() == null)
             {
                 List<ItemIterationDependency> refDesLinks;
-                CreateChildrenTree(ItemDataMgr, Mode, parent, DateTime.Now, BOMType.Primary, BOMViewEditOptions.BillOfMaterial, out refDesLinks);
+                CreateChildrenTree(ItemDataMgr, Mode, parent, BomDate, BomType, BOMViewEditOptions.BillOfMaterial, out refDesLinks);
             }
             List<ItemUIObject> children = parent.GetChildren();
             var added = new List<ItemUIObject>();

@@ -670,10 +670,10 @@ namespace Connectivity.Explorer.Item
             {
                 DevExpress.XtraTreeList.TreeListHitInfo tli = m_ItemRevWhereUsedTreeList.CalcHitInfo(new System.Drawing.Point(e.X, e.Y));
 
-                // In change-order mode a left click on the node's check box cycles AddToCO
+                // In change-order mode a left click on the node's check button cycles AddToCO
                 // between SELECT and NONSELECT. Any other value, such as INVALID, is left as it
                 // is. The selection is then cleared so the click only toggles the check.
-                if (e.Button == MouseButtons.Left && tli.HitInfoType == DevExpress.XtraTreeList.HitInfoType.CheckBox)
+                if (e.Button == MouseButtons.Left && tli.HitInfoType == DevExpress.XtraTreeList.HitInfoType.Button)// button is check mark.
                 {
                     DevExpress.XtraTreeList.Nodes.TreeListNode treeListNode = tli.Node;
                     if (treeListNode != null)

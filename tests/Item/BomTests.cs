@@ -50,10 +50,11 @@ namespace Tests.Item
                 Settle();
             }
 
-            /// <summary>The shown rows: number, quantity and the levels above them.</summary>
+            /// <summary>The shown rows (those in the tree view): number, quantity and the levels above them.</summary>
             public List<string> Rows()
             {
-                return Tree.GetNodeList().Where(n => n.Tag is ItemUIObject).Select(n => new string('.', n.Level) + n.GetDisplayText("Number") + " x" + n.GetDisplayText("ItemQty_BomRow")).ToList();
+                return ViewNodes(Tree.Controls.OfType<TreeView>().Single().Nodes).Select(v => (TreeListNode)v.Tag).Where(n => n.Tag is ItemUIObject)
+                    .Select(n => new string('.', n.Level) + n.GetDisplayText("Number") + " x" + n.GetDisplayText("ItemQty_BomRow")).ToList();
             }
 
             public TreeListNode Row(string number) { return Tree.GetNodeList().First(n => n.Tag is ItemUIObject r && r.Name == number && n.Level == 1); }
@@ -163,6 +164,61 @@ namespace Tests.Item
         }
 
         [Fact]
+        public void OnOffFilter_HidesTheRowsTheChosenFilterRefuses_InTheTreeAndTheSingleLevelList()
+        {
+            using (var bom = new Bom(210, ComponentMode.EDIT_MODE))
+            {
+                bom.Click(bom.Row("100002"), "ItemIncluded_BomRow");
+                try
+                {
+                    bom.Choose("m_onOffRowFilterComboBox", 1);
+                    Assert.Equal(new[] { "100001 x1", ".100003 x3", "..100002 x4" }, bom.Rows());
+                    bom.Choose("m_onOffRowFilterComboBox", 2);
+                    Assert.Equal(new[] { "100001 x1", ".100002 x2" }, bom.Rows());
+                    bom.Choose("m_structureComboBox", 1);
+                    Assert.Equal(new[] { "100002 x2" }, bom.GridRows());
+                    bom.Choose("m_onOffRowFilterComboBox", 1);
+                    Assert.Equal(new[] { "100003 x3" }, bom.GridRows());
+                }
+                finally { bom.Choose("m_onOffRowFilterComboBox", 0); }
+                Assert.Equal(new[] { "100003 x3", "100002 x2" }, bom.GridRows());
+            }
+        }
+
+        [Fact]
+        public void BomEditing_SavesAQuantityOfZero()
+        {
+            using (var bom = new Bom(210, ComponentMode.EDIT_MODE))
+            {
+                bom.Edit(bom.Row("100003"), "ItemQty_BomRow", "0");
+                Assert.Null(bom.Tree.EditorErrorText);
+                Assert.Equal(new[] { "100001 x1", ".100003 x0", "..100002 x4", ".100002 x2" }, bom.Rows());
+                Assert.Equal(0, ItemServices.Instance.GetBomLinks(null, 210).Single(l => l.ChildItemMasterID == 22).Quantity);
+            }
+        }
+
+        [Fact]
+        public void BomDate_ShowsAnOlderRevisionsBomAsItStoodOnThePickedDate()
+        {
+            using (var bom = new Bom(210, ComponentMode.PREVIEW_MODE))
+            {
+                // A second iteration of the shaft, made on 1 December, holds six brackets instead of four.
+                ServerStore.Current.ItemRevisions.Add(new ItemRevision { IterationID = 9500, MasterID = 22, RevisionId = 302, Number = "100003", Title = "Shaft", RevisionLabel = "A", VersionNumber = 2, CreateDate = new DateTime(2026, 12, 1) });
+                ServerStore.Current.BomLinks.Add(new ItemIterationDependency { Id = 9501, ParentItemIterationID = 9500, ChildItemMasterID = 21, Quantity = 6, PositionNumber = "1", BOMOrder = 1 });
+                bom.Choose("m_itemRevisionSelectionDropDownControl", 1);
+                bom.ExpandAll();
+                Assert.Equal(new[] { "100001 x1", ".100003 x2", "..100002 x4" }, bom.Rows());
+                var picker = All(bom.Tab).OfType<DateEdit>().Single().Controls.OfType<DateTimePicker>().Single();
+                picker.Value = new DateTime(2026, 12, 5);
+                bom.ExpandAll();
+                Assert.Equal(new[] { "100001 x1", ".100003 x2", "..100002 x6" }, bom.Rows());
+                picker.Value = new DateTime(2026, 11, 30);
+                bom.ExpandAll();
+                Assert.Equal(new[] { "100001 x1", ".100003 x2", "..100002 x4" }, bom.Rows());
+            }
+        }
+
+        [Fact]
         public void BomPaste_AddsTheCopiedItemUnderTheSelectedRow_AndRefusesACircularPaste()
         {
             using (var bom = new Bom(210, ComponentMode.EDIT_MODE))
@@ -220,6 +276,33 @@ namespace Tests.Item
                 buttons["m_btnPrev"].PerformClick();
                 Assert.Equal(string.Format(Resource.IDS_BOMDIFF_NUM, 0, 2), count.Text);
                 Assert.False(buttons["m_btnFirst"].Enabled);
+            }
+        }
+
+        [Fact]
+        public void BomCompare_InTheSingleLevelList_NextFocusesEachDifferentRow()
+        {
+            using (var bom = new Bom(210, ComponentMode.PREVIEW_MODE))
+            {
+                var revA = ItemServices.Instance.GetItemRevisionByIterationId(null, 200);
+                bom.Choose("m_structureComboBox", 1);
+                bom.Tab.BomDiffNavigator.BaseItemRevision = ItemServices.Instance.GetItemRevisionByIterationId(null, 210);
+                bom.Tab.BomDiffNavigator.SetCompareToItemRev(revA);
+                bom.Tab.SetBomDiffNavVisibility(true);
+                bom.Control.SetCompareToItemRev(revA, revA.CreateDate, BOMLinkAndRevisions.BOMType.Active);
+                Bom.Settle();
+                var next = All(bom.Tab.BomDiffNavigator).OfType<SimpleButton>().Single(b => b.Name == "m_btnNext");
+                var count = All(bom.Tab.BomDiffNavigator).OfType<LabelControl>().Single(l => l.Name == "m_lblDiffCount");
+                var view = (DevExpress.XtraGrid.Views.Grid.GridView)All(bom.Tab).OfType<DevExpress.XtraGrid.GridControl>().Single().MainView;
+                var focused = new List<string>();
+                foreach (int position in new[] { 1, 2 })
+                {
+                    next.PerformClick();
+                    Bom.Settle();
+                    Assert.Equal(string.Format(Resource.IDS_BOMDIFF_NUM, position, 2), count.Text);
+                    focused.Add(Convert.ToString(view.GetDataRow(view.FocusedRowHandle)["Number"]));
+                }
+                Assert.Equal(new[] { "100003", "100002" }, focused);
             }
         }
 

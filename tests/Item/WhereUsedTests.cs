@@ -7,6 +7,7 @@ using Connectivity.Services;
 using Connectivity.Services.Item;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
+using ExplorerProgram;
 using Xunit;
 
 namespace Tests.Item
@@ -65,6 +66,19 @@ namespace Tests.Item
                 Assert.True(hasChecked && hasUnchecked);
                 control.Deactivate();
             }
+        }
+
+        [Fact]
+        public void AddFromChangeOrderJob_ThenWhereUsedJob_ShowsOnlyTheWhereUsedTicks()
+        {
+            Startup.LoadExtensions();
+            var jobs = ItemJobs.All(null, true);
+            Assert.Contains("checked: 100003", jobs["item-bom-add-from-co"]());
+            string whereUsed = jobs["item-where-used"]();
+            string addParents = whereUsed.Substring(whereUsed.IndexOf("Add parents"));
+            Assert.Contains("[ ] 100003 |", addParents);
+            Assert.DoesNotContain("[x] 100003", addParents);
+            Assert.Contains("[x] 100001 |", addParents);
         }
 
         /// <summary>Clicks a part (check box or expand button) of a direct parent's row as the mouse does.</summary>

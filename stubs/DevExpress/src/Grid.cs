@@ -1,5 +1,6 @@
 // Stand-in for the DevExpress grid (DevExpress.XtraGrid): a WinForms DataGridView that shows the rows of
-// the data source (an IList of objects, a DataView or a DataTable) by the columns' field names, and raises the focused-row event.
+// the data source (an IList of objects, a DataView or a DataTable) that the view's row filter keeps, by the columns'
+// field names, and raises the focused-row event.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -21,11 +22,12 @@ namespace DevExpress.XtraGrid
         };
         BaseView m_mainView;
         object m_dataSource;
+        bool m_refreshing;
 
         public GridControl()
         {
             Controls.Add(View);
-            View.CurrentCellChanged += (s, e) => (m_mainView as ColumnView)?.SetFocusedFromView(View.CurrentCell?.RowIndex ?? -1);
+            View.CurrentCellChanged += (s, e) => { if (!m_refreshing) (m_mainView as ColumnView)?.SetFocusedFromView(View.CurrentCell?.RowIndex ?? -1); };
         }
 
         public BaseView MainView
@@ -43,12 +45,21 @@ namespace DevExpress.XtraGrid
         /// <summary>The rows shown: the data source's list, or a DataTable's default view.</summary>
         internal IList DataSourceRows { get { return (m_dataSource as DataTable)?.DefaultView ?? m_dataSource as IList; } }
 
+        /// <summary>Shows the rows again; the focused row handle stays focused.</summary>
         public void RefreshDataSource()
+        {
+            m_refreshing = true;
+            try { ShowRows(); }
+            finally { m_refreshing = false; }
+        }
+
+        void ShowRows()
         {
             var view = m_mainView as ColumnView;
             View.Columns.Clear();
             View.Rows.Clear();
             if (view == null) return;
+            view.FilterRows();
             // A view without columns gets one per column of a data row, or per public property of the rows.
             var first = DataSourceRows?.Cast<object>().FirstOrDefault();
             if (view.Columns.Count == 0 && first is DataRowView dataRow)
@@ -60,6 +71,8 @@ namespace DevExpress.XtraGrid
                 View.Columns.Add(c.FieldName ?? c.Name ?? "", c.Caption ?? c.FieldName);
             for (int r = 0; r < view.RowCount; r++)
                 View.Rows.Add(shown.Select(c => (object)Convert.ToString(view.GetRowCellValue(r, c))).ToArray());
+            if (view.FocusedRowHandle >= 0 && view.FocusedRowHandle < View.Rows.Count && View.Columns.Count > 0)
+                View.CurrentCell = View.Rows[view.FocusedRowHandle].Cells[0];
         }
     }
 }
@@ -105,8 +118,26 @@ namespace DevExpress.XtraGrid.Views.Base
         public event FocusedRowChangedEventHandler FocusedRowChanged;
 
         IList Rows { get { return GridControl?.DataSourceRows; } }
-        public int RowCount { get { return Rows?.Count ?? 0; } }
-        public object GetRow(int rowHandle) { var rows = Rows; return rows != null && rowHandle >= 0 && rowHandle < rows.Count ? rows[rowHandle] : null; }
+        /// <summary>The list source rows the row filter kept, in order; null until it has run (then every row shows).</summary>
+        List<int> m_shownRows;
+        public int RowCount { get { return m_shownRows?.Count ?? Rows?.Count ?? 0; } }
+        public object GetRow(int rowHandle) { int source = GetDataSourceRowIndex(rowHandle); var rows = Rows; return rows != null && source >= 0 && source < rows.Count ? rows[source] : null; }
+        /// <summary>The list source row a row handle shows; -1 for none.</summary>
+        public int GetDataSourceRowIndex(int rowHandle) { return m_shownRows == null ? rowHandle : rowHandle >= 0 && rowHandle < m_shownRows.Count ? m_shownRows[rowHandle] : -1; }
+        /// <summary>The row handle of a list source row; -1 for a row the filter hides.</summary>
+        public int GetRowHandle(int listSourceRow) { return m_shownRows == null ? listSourceRow : m_shownRows.IndexOf(listSourceRow); }
+
+        /// <summary>Asks about every list source row (all of them reachable by handle meanwhile) and keeps the rows shown.</summary>
+        internal void FilterRows()
+        {
+            m_shownRows = null;
+            var shown = new List<int>();
+            for (int i = 0; i < RowCount; i++) if (IsRowShown(i)) shown.Add(i);
+            m_shownRows = shown;
+        }
+
+        /// <summary>Whether a list source row shows; without a row filter every row does.</summary>
+        protected virtual bool IsRowShown(int listSourceRow) { return true; }
 
         public object GetRowCellValue(int rowHandle, GridColumn column)
         {

@@ -1,5 +1,5 @@
 // Stand-in for the DevExpress tree list (DevExpress.XtraTreeList): a WinForms TreeView that shows each
-// node's column values as one line; nodes keep their values per column and raise the focus events.
+// node's column values as one line (the nodes the filter keeps); nodes keep their values per column and raise the focus events.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -68,7 +68,7 @@ namespace DevExpress.XtraTreeList
 
         public void ClearNodes() { Nodes.Clear(); FocusedNode = null; }
         public void BeginUpdate() { m_updating++; View.BeginUpdate(); }
-        public void EndUpdate() { if (m_updating > 0) m_updating--; View.EndUpdate(); RefreshText(); }
+        public void EndUpdate() { if (m_updating > 0) m_updating--; View.EndUpdate(); FilterNodes(); }
         public void ExpandAll() { View.ExpandAll(); foreach (var n in GetNodeList()) n.Expanded = true; }
 
         /// <summary>All nodes, depth first.</summary>
@@ -125,7 +125,23 @@ namespace DevExpress.XtraTreeList.Nodes
         public TreeListNode ParentNode { get; internal set; }
         public TreeListNodes Nodes { get; private set; }
         public object Tag { get; set; }
-        public bool Visible { get; set; } = true;
+        bool m_visible = true;
+
+        /// <summary>A hidden node leaves the tree view with the nodes below it; shown again, it goes back to its place.</summary>
+        public bool Visible
+        {
+            get { return m_visible; }
+            set
+            {
+                if (m_visible == value) return;
+                m_visible = value;
+                var siblings = ParentNode == null ? TreeList.Nodes : ParentNode.Nodes;
+                if (siblings.IndexOf(this) < 0) return;
+                if (!value) { ViewNode.Remove(); return; }
+                int place = siblings.Cast<TreeListNode>().TakeWhile(n => n != this).Count(n => n.Visible);
+                (ParentNode == null ? TreeList.View.Nodes : ParentNode.ViewNode.Nodes).Insert(place, ViewNode);
+            }
+        }
         public int Level { get { return ParentNode == null ? 0 : ParentNode.Level + 1; } }
         public TreeListNode FirstNode { get { return Nodes.Count > 0 ? Nodes[0] : null; } }
         public TreeListNode RootNode { get { return ParentNode == null ? this : ParentNode.RootNode; } }
@@ -185,7 +201,7 @@ namespace DevExpress.XtraTreeList.Nodes
         {
             m_nodes.Add(node);
             node.ParentNode = m_parent;
-            (m_parent == null ? m_owner.View.Nodes : m_parent.ViewNode.Nodes).Add(node.ViewNode);
+            if (node.Visible) (m_parent == null ? m_owner.View.Nodes : m_parent.ViewNode.Nodes).Add(node.ViewNode);
         }
 
         public void Remove(TreeListNode node) { m_nodes.Remove(node); node.ViewNode.Remove(); }

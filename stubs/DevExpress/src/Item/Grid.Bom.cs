@@ -54,11 +54,18 @@ namespace DevExpress.XtraGrid.Views.Grid
         public event EventHandler ColumnChanged;
         public event RowFilterEventHandler CustomRowFilter;
         public int DataRowCount { get { return RowCount; } }
-        public int GetRowHandle(int listSourceRow) { return listSourceRow; }
         /// <summary>The data row of a row handle when the source is a DataTable's view.</summary>
         public DataRow GetDataRow(int rowHandle) { return (GetRow(rowHandle) as DataRowView)?.Row; }
         public int[] GetSelectedRows() { return FocusedRowHandle >= 0 ? new[] { FocusedRowHandle } : new int[0]; }
         public void ClearSorting() { SortInfo.Clear(); }
+
+        /// <summary>CustomRowFilter decides a row it handles; a row it leaves unhandled shows.</summary>
+        protected override bool IsRowShown(int listSourceRow)
+        {
+            var args = new RowFilterEventArgs(listSourceRow);
+            CustomRowFilter?.Invoke(this, args);
+            return !args.Handled || args.Visible;
+        }
     }
 }
 

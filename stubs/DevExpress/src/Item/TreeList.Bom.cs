@@ -1,5 +1,5 @@
 // Stand-in for the DevExpress tree list, grid and tooltip events the BOM tab handles (DevExpress.XtraTreeList,
-// DevExpress.XtraGrid.Views.Base, DevExpress.Utils): node, expand, custom-draw, row-filter and tooltip events.
+// DevExpress.XtraGrid.Views.Base, DevExpress.Utils): node, expand, custom-draw, node-filter, row-filter and tooltip events.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -179,7 +179,16 @@ namespace DevExpress.XtraTreeList
 
         public void ClearSorting() { foreach (TreeListColumn c in Columns) c.SortOrder = SortOrder.None; }
         public void ClearSelection() { Selection.Clear(); }
-        public void FilterNodes() { RefreshText(); }
+        /// <summary>Raised for each node when the nodes are filtered: the handler sets the node's Visible.</summary>
+        public event NodeEventHandler FilterNode;
+
+        /// <summary>Filters every node (as EndUpdate does once the nodes are built), then shows their texts.</summary>
+        public void FilterNodes()
+        {
+            if (m_updating > 0) return;
+            foreach (var node in GetNodeList()) FilterNode?.Invoke(this, new NodeEventArgs(node));
+            RefreshText();
+        }
 
         public TreeListColumn GetSortColumn(int index)
         {

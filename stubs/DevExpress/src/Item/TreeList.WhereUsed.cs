@@ -114,7 +114,10 @@ namespace DevExpress.XtraTreeList
             View.MouseUp += (s, e) => OnMouseUp(e);
         }
 
-        /// <summary>The node and row part at a point of the list: the expand button is Button, the check box CheckBox, the text Cell.</summary>
+        /// <summary>What a click on a node's check mark is: its check Button.</summary>
+        protected virtual HitInfoType CheckMarkHitInfoType { get { return HitInfoType.Button; } }
+
+        /// <summary>The node and row part at a point of the list: the check mark is CheckMarkHitInfoType, the text Cell, the rest of the row Row.</summary>
         public TreeListHitInfo CalcHitInfo(Point point)
         {
             var hit = View.HitTest(point - (Size)View.Location);
@@ -122,8 +125,7 @@ namespace DevExpress.XtraTreeList
             if (info.Node == null) { info.HitInfoType = HitInfoType.Empty; return info; }
             switch (hit.Location)
             {
-                case TreeViewHitTestLocations.PlusMinus: info.HitInfoType = HitInfoType.Button; break;
-                case TreeViewHitTestLocations.StateImage: info.HitInfoType = HitInfoType.CheckBox; break;
+                case TreeViewHitTestLocations.StateImage: info.HitInfoType = CheckMarkHitInfoType; break;
                 case TreeViewHitTestLocations.Label: info.HitInfoType = HitInfoType.Cell; info.Column = ColumnAt(hit.Node, point.X - View.Location.X); break;
                 default: info.HitInfoType = HitInfoType.Row; break;
             }

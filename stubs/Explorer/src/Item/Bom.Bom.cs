@@ -86,15 +86,20 @@ namespace Connectivity.Services.Item
 
     public partial class ItemServices
     {
-        /// <summary>The BOM rows of a parent iteration, in their order (copies).</summary>
-        public List<ItemIterationDependency> GetBomLinks(object connection, long parentIterationId)
+        /// <summary>
+        /// The BOM rows of a parent iteration, in their order (copies). Each child is its newest iteration, or with a date the
+        /// iteration current on that date (the last created by then); a child with no iteration by then is left out.
+        /// </summary>
+        public List<ItemIterationDependency> GetBomLinks(object connection, long parentIterationId, DateTime? date = null)
         {
             var links = Server.Store.BomLinks.Where(l => l.ParentItemIterationID == parentIterationId).OrderBy(l => l.BOMOrder).Select(l => l.Copy()).ToList();
-            foreach (var l in links)
+            foreach (var l in links.ToList())
             {
-                var tip = GetTipItemRevision(connection, l.ChildItemMasterID, true);
-                l.ChildItemIterationID = tip.IterationID;
-                l.CldHasCldren = Server.Store.BomLinks.Any(c => c.ParentItemIterationID == tip.IterationID);
+                var child = date == null ? GetTipItemRevision(connection, l.ChildItemMasterID, true)
+                    : Server.Store.ItemRevisions.Where(r => r.MasterID == l.ChildItemMasterID && r.CreateDate <= date).OrderBy(r => r.CreateDate).ThenBy(r => r.IterationID).LastOrDefault();
+                if (child == null) { links.Remove(l); continue; }
+                l.ChildItemIterationID = child.IterationID;
+                l.CldHasCldren = Server.Store.BomLinks.Any(c => c.ParentItemIterationID == child.IterationID);
             }
             return links;
         }
@@ -141,7 +146,7 @@ namespace Connectivity.Services.Item
         {
             var s = Server.Store;
             return s.BomLinks.Where(l => l.ChildItemMasterID == childMasterId).Select(l => l.ParentItemIterationID).Distinct()
-                .Select(id => s.ItemRevisions.First(r => r.IterationID == id))
+                .Select(id => s.ItemRevisions.First(r => r.IterationID == id).Copy())
                 .Where(r => GetTipItemRevision(null, r.MasterID, true).IterationID == r.IterationID).ToList();
         }
     }

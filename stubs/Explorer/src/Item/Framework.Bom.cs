@@ -296,8 +296,11 @@ namespace Connectivity.Services.Item
 
 namespace Autodesk.DataManagement.Client.Framework.Forms.Controls
 {
-    /// <summary>The client library's tree list (a DevExpress tree list with the library's look).</summary>
-    public partial class CustomTreeList : DevExpress.XtraTreeList.TreeList { }
+    /// <summary>The client library's tree list (a DevExpress tree list with the library's look); it tells a click on a node's check box as CheckBox.</summary>
+    public partial class CustomTreeList : DevExpress.XtraTreeList.TreeList
+    {
+        protected override DevExpress.XtraTreeList.HitInfoType CheckMarkHitInfoType { get { return DevExpress.XtraTreeList.HitInfoType.CheckBox; } }
+    }
 }
 
 namespace Connectivity.Explorer.Item

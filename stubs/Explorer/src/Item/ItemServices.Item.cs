@@ -1,6 +1,6 @@
 // Stand-in for the explorer program's item server service (Connectivity.Services.Item.ItemServices, MetricMgr)
 // as the item extension calls it: units of measure, the item link and BOM grouping settings, item revisions
-// by iteration, reservations and revision changes, all in the in-memory ServerStore.
+// by iteration (copies, as a server sends them), reservations and revision changes, all in the in-memory ServerStore.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -83,6 +83,8 @@ namespace Connectivity.Services.Item
         {
             get { var tip = ItemServices.Instance.GetTipItemRevision(null, MasterID, true); return tip != null && tip.IterationID == IterationID; }
         }
+        /// <summary>The client's own copy of a stored revision: what the client marks on it (AddToCO) stays with the client.</summary>
+        public ItemRevision Copy() { return (ItemRevision)MemberwiseClone(); }
     }
 
     public partial class ItemCategoryInfo { public long CategoryId { get; set; } }
@@ -136,13 +138,13 @@ namespace Connectivity.Services.Item
 
         public ItemRevision GetItemRevisionByIterationId(object connection, long iterationId)
         {
-            return Server.Store.ItemRevisions.FirstOrDefault(r => r.IterationID == iterationId);
+            return Server.Store.ItemRevisions.FirstOrDefault(r => r.IterationID == iterationId)?.Copy();
         }
 
         /// <summary>The newest iteration of an item master.</summary>
         public ItemRevision GetTipItemRevision(object connection, long masterId, bool includeCloaked)
         {
-            return Server.Store.ItemRevisions.Where(r => r.MasterID == masterId && (includeCloaked || !r.Cloaked)).OrderBy(r => r.IterationID).LastOrDefault();
+            return Server.Store.ItemRevisions.Where(r => r.MasterID == masterId && (includeCloaked || !r.Cloaked)).OrderBy(r => r.IterationID).LastOrDefault()?.Copy();
         }
 
         public bool IsItemReserved(object connection, long masterId) { return Server.Store.ReservedItemMasterIds.Contains(masterId); }
