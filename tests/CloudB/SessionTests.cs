@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net;
 using System.Threading.Tasks;
+using Autodesk.Bim360.Glue.Entities.V3;
 using Autodesk.Bim360.Glue.Rest.Client;
 using Autodesk.Bim360.Glue.Rest.Client.Endpoints;
 using Autodesk.Bim360.Glue.Rest.Client.Endpoints.V2;
@@ -108,6 +110,15 @@ namespace Tests.CloudB
             Assert.Equal(2, payloads.Count);
             Assert.Equal(2, timings.Count);
             Assert.Contains("auth_token", System.Text.Encoding.UTF8.GetString(payloads[0]));
+
+            // Chunks go through SendNoResponse, which must release each response.
+            var data = Glue.Data(3500);
+            var projectId = projects.Single().id;
+            var upload = Task.Run(async () => await client.v3_create_single_model_commit(projectId, await Glue.Upload(data, 1000,
+                (chunk, stream) => client.v3_create_single_model(projectId, new create_single_model { model_name = "debug.nwd" }, chunk, stream),
+                (id, chunk, stream) => client.v3_create_single_model_chunk(projectId, id, chunk, stream))));
+            Assert.True(upload.Wait(TimeSpan.FromSeconds(20)), "chunk uploads hang on the connection limit");
+            Assert.Equal(data, Glue.ReadAll(await client.model_download(upload.Result.model_id, upload.Result.model_version_id)));
         }
     }
 }

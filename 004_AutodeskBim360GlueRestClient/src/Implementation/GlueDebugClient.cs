@@ -39,9 +39,11 @@ namespace Autodesk.Bim360.Glue.Rest.Client.Implementation
                                                           CancellationToken token = new CancellationToken())
         {
             // Bypasses buffering and events; the debug response has a null payload.
-            var response = await glueClient.Send(glueRequest, token)
-                                           .ConfigureAwait(false);
-            return new DebugClientResponse(null, response.StatusCode, response.Headers, response.ContentHeaders);
+            using (var response = await glueClient.Send(glueRequest, token)
+                                                  .ConfigureAwait(false))
+            {
+                return new DebugClientResponse(null, response.StatusCode, response.Headers, response.ContentHeaders);
+            }
         }
         
         public async Task<IClientResponse> Send(IClientRequest glueRequest,
