@@ -259,12 +259,18 @@ namespace GlueServer
                     return;
                 }
                 case "GET merged_models/{id}/clash_sets":
-                    FindModel(account, Guid.Parse(r[1]), true);
-                    SendJson(response, new JArray());
+                    SendJson(response, new JArray(ClashSets(FindModel(account, Guid.Parse(r[1]), true)).Select(set => set.Item1)));
                     return;
                 case "GET merged_models/{id}/clash_sets/{id}/clashes":
-                    FindModel(account, Guid.Parse(r[1]), true);
-                    throw new HttpError(404, "Clash set " + r[3] + " not found");
+                {
+                    var set = ClashSets(FindModel(account, Guid.Parse(r[1]), true)).FirstOrDefault(s => (Guid)s.Item1["id"] == Guid.Parse(r[3]));
+                    if (set == null)
+                    {
+                        throw new HttpError(404, "Clash set " + r[3] + " not found");
+                    }
+                    Send(response, 200, "text/plain", Encoding.UTF8.GetBytes(string.Join("\n", Lines(set.Item2.Versions.Last()).Intersect(Lines(set.Item3.Versions.Last())))));
+                    return;
+                }
                 case "GET field/{id}/properties/{id}":
                 {
                     var model = FindModel(account, Guid.Parse(r[1]));
@@ -305,9 +311,7 @@ namespace GlueServer
                 }
                 case "GET legacy/merged_models/{id}/single_models":
                 {
-                    var merged = FindByVersion(account, Guid.Parse(r[2]));
-                    var text = merged.Definition == null ? "" : merged.Definition.ToString();
-                    SendJson(response, new JArray(models.Where(m => !m.Merged && m.ProjectId == merged.ProjectId && m.Versions.Count > 0 && (text.Contains(m.Id.ToString()) || m.Versions.Any(v => text.Contains(v.Id.ToString())))).Select(m => ModelJson(m, m.Versions.Last()))));
+                    SendJson(response, new JArray(SubModels(FindByVersion(account, Guid.Parse(r[2]))).Select(m => ModelJson(m, m.Versions.Last()))));
                     return;
                 }
                 case "GET legacy/single_models/{id}/merged_models":
@@ -387,6 +391,45 @@ namespace GlueServer
                 throw new HttpError(404, "Folder " + folderId + " not found");
             }
             return folder;
+        }
+
+        /// <summary>The single models that the merged model's definition names by model or version id.</summary>
+        private List<Model> SubModels(Model merged)
+        {
+            var text = merged.Definition == null ? "" : merged.Definition.ToString();
+            return models.Where(m => !m.Merged && m.ProjectId == merged.ProjectId && m.Versions.Count > 0 && (text.Contains(m.Id.ToString()) || m.Versions.Any(v => text.Contains(v.Id.ToString())))).ToList();
+        }
+
+        /// <summary>
+        /// One clash set for each pair of the merged model's sub-models (the set id is kept per
+        /// pair), with the two models it compares.
+        /// </summary>
+        private List<Tuple<JObject, Model, Model>> ClashSets(Model merged)
+        {
+            var subModels = SubModels(merged);
+            var sets = new List<Tuple<JObject, Model, Model>>();
+            for (var i = 0; i < subModels.Count; i++)
+            {
+                for (var j = i + 1; j < subModels.Count; j++)
+                {
+                    Model first = subModels[i], second = subModels[j];
+                    var key = Tuple.Create(merged.Id, first.Id, second.Id);
+                    Guid id;
+                    if (!clashSetIds.TryGetValue(key, out id))
+                    {
+                        clashSetIds[key] = id = Guid.NewGuid();
+                    }
+                    Version one = first.Versions.Last(), two = second.Versions.Last();
+                    var set = new JObject
+                    {
+                        ["id"] = id, ["path1"] = first.Name, ["path2"] = second.Name,
+                        ["dod_model_1"] = first.Id, ["dod_model_version_1"] = one.Id, ["dod_model_2"] = second.Id, ["dod_model_version_2"] = two.Id,
+                        ["last_modified"] = one.Date > two.Date ? one.Date : two.Date, ["abus_project_id"] = merged.ProjectId,
+                    };
+                    sets.Add(Tuple.Create(set, first, second));
+                }
+            }
+            return sets;
         }
 
         private static JObject ModelJson(Model model, Version version)

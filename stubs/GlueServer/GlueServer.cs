@@ -1,7 +1,9 @@
 // Stand-in for the Glue REST server (V2 and V3 routes) that the 004 REST client calls.
 // An HttpListener on 127.0.0.1:62763 keeping accounts, sessions, projects, folders, models,
 // versions and uploads in memory. V2 calls are checked against the API key and secret handed to
-// the constructor, V3 session calls against the auth token and signature headers.
+// the constructor, V3 session calls against the auth token and signature headers. Clash sets (one
+// per pair of a merged model's sub-models; clashes are the lines both hold) and saved views (lines
+// "view <name>") are computed from the uploaded text.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -33,6 +35,7 @@ namespace GlueServer
         private readonly List<JObject> folders = new List<JObject>();
         private readonly List<Model> models = new List<Model>();
         private readonly Dictionary<Guid, Upload> uploads = new Dictionary<Guid, Upload>();
+        private readonly Dictionary<Tuple<Guid, Guid, Guid>, Guid> clashSetIds = new Dictionary<Tuple<Guid, Guid, Guid>, Guid>();
 
         public GlueRestServer(string apiKey, string apiSecret, int port = 62763)
         {
@@ -272,11 +275,22 @@ namespace GlueServer
                     {
                         var model = FindModel(session.Account, ParseGuid(form["model_id"]));
                         var version = model.Versions.Last();
-                        SendJson(response, new JObject { ["model_id"] = model.Id, ["model_version"] = version.Number, ["model_version_id"] = version.Id, ["model_name"] = model.Name, ["view_tree"] = new JArray(), ["is_merged_model"] = model.Merged ? 1 : 0 });
+                        SendJson(response, new JObject { ["model_id"] = model.Id, ["model_version"] = version.Number, ["model_version_id"] = version.Id, ["model_name"] = model.Name, ["view_tree"] = new JArray(Views(model)), ["is_merged_model"] = model.Merged ? 1 : 0 });
                         return;
                     }
                     case "model/v2/view_info.json":
-                        throw new HttpError(404, "View " + form["view_id"] + " not found");
+                    {
+                        var viewId = ParseGuid(form["view_id"]).ToString();
+                        var model = AccountModels(session.Account).FirstOrDefault(m => Views(m).Any(v => (string)v["object_id"] == viewId));
+                        if (model == null)
+                        {
+                            throw new HttpError(404, "View " + viewId + " not found");
+                        }
+                        var view = Views(model).First(v => (string)v["object_id"] == viewId);
+                        view["view_info"] = new JObject { ["view_id"] = viewId, ["view_name"] = view["name"], ["model_id"] = model.Id };
+                        SendJson(response, view);
+                        return;
+                    }
                 }
             }
             throw new HttpError(404, "Unknown route " + route);
@@ -289,10 +303,32 @@ namespace GlueServer
 
         private static string UserId(Account account, string login)
         {
+            return HashId(account.Id + "/" + login).ToString();
+        }
+
+        private static Guid HashId(string text)
+        {
             using (var md5 = MD5.Create())
             {
-                return new Guid(md5.ComputeHash(Encoding.UTF8.GetBytes(account.Id + "/" + login))).ToString();
+                return new Guid(md5.ComputeHash(Encoding.UTF8.GetBytes(text)));
             }
+        }
+
+        /// <summary>The non-blank lines of a version (uploaded models are text, one item a line).</summary>
+        private static List<string> Lines(Version version)
+        {
+            return Encoding.UTF8.GetString(version.Data).Split('\n').Select(l => l.TrimEnd('\r')).Where(l => l.Trim().Length > 0).ToList();
+        }
+
+        /// <summary>
+        /// The saved views of a model: the lines "view &lt;name&gt;" of its latest version, as view
+        /// tree nodes; a view's id comes from the model id and the view name.
+        /// </summary>
+        private static List<JObject> Views(Model model)
+        {
+            var version = model.Versions.Last();
+            return Lines(version).Where(l => l.StartsWith("view ")).Select(l => l.Substring(5).Trim()).Where(n => n.Length > 0).Distinct()
+                .Select(n => new JObject { ["type"] = "VIEW", ["name"] = n, ["object_id"] = HashId(model.Id + "/view/" + n).ToString(), ["model_version_id"] = version.Id, ["created_date"] = version.Date.ToString("o") }).ToList();
         }
 
         private static JObject V2Project(JObject project)
@@ -365,9 +401,14 @@ namespace GlueServer
             return project;
         }
 
+        private IEnumerable<Model> AccountModels(Account account)
+        {
+            return models.Where(m => projects.Any(p => (Guid)p["project_id"] == m.ProjectId && (Guid)p["account_id"] == account.Id));
+        }
+
         private Model FindModel(Account account, Guid id, bool? merged = null)
         {
-            var model = models.FirstOrDefault(m => m.Id == id && (merged == null || m.Merged == merged) && projects.Any(p => (Guid)p["project_id"] == m.ProjectId && (Guid)p["account_id"] == account.Id));
+            var model = AccountModels(account).FirstOrDefault(m => m.Id == id && (merged == null || m.Merged == merged));
             if (model == null)
             {
                 throw new HttpError(404, "Model " + id + " not found");

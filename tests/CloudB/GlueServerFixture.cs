@@ -80,6 +80,15 @@ namespace Tests.CloudB
             }
         }
 
+        /// <summary>Uploads the lines as a new single model in chunks of 64 bytes.</summary>
+        public static async Task<single_model_info_detailed> TextModel(IGlueClient client, Guid projectId, string name, params string[] lines)
+        {
+            var data = System.Text.Encoding.UTF8.GetBytes(string.Join("\n", lines));
+            return await client.v3_create_single_model_commit(projectId, await Upload(data, 64,
+                (chunk, stream) => client.v3_create_single_model(projectId, new create_single_model { model_name = name }, chunk, stream),
+                (id, chunk, stream) => client.v3_create_single_model_chunk(projectId, id, chunk, stream)));
+        }
+
         public static byte[] ReadAll(Stream stream)
         {
             using (stream)

@@ -58,5 +58,22 @@ namespace Tests.CloudB
             var missing = await Assert.ThrowsAsync<GlueRestException>(() => client.v2_model_view_info(Guid.NewGuid(), null));
             Assert.Equal(HttpStatusCode.NotFound, missing.StatusCode);
         }
+
+        [Fact]
+        public async Task ViewTree_ListsTheViewLinesAndViewInfoFindsOne()
+        {
+            var client = await Glue.LoggedIn();
+            var projectId = await Glue.ProjectId(client);
+            var model = await Glue.TextModel(client, projectId, "hall.nwd", "wall 1", "view Entrance", "review notes", "view  Roof ", "view Entrance");
+
+            var tree = await client.v2_model_view_tree(model.model_id, false, false, false);
+            Assert.Equal(new[] { "Entrance", "Roof" }, tree.view_tree.Select(v => v.name));
+            Assert.All(tree.view_tree, v => Assert.Equal("VIEW", v.type));
+            var roof = await client.v2_model_view_info(Guid.Parse(tree.view_tree[1].object_id), null);
+            Assert.Equal("Roof", roof.name);
+            Assert.Equal("Roof", roof.view_info.view_name);
+            Assert.Equal(model.model_id.ToString(), roof.view_info.model_id);
+            Assert.Equal(model.model_version_id.ToString(), roof.model_version_id);
+        }
     }
 }

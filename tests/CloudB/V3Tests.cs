@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
+using System.Text;
 using System.Threading.Tasks;
+using Autodesk.Bim360.Entities.Glue.V1;
 using Autodesk.Bim360.Glue.Entities.V3;
 using Autodesk.Bim360.Glue.Rest.Client;
 using Autodesk.Bim360.Glue.Rest.Client.Endpoints;
@@ -117,6 +119,26 @@ namespace Tests.CloudB
             Assert.Empty(await client.v3_clash_sets(merged.model_id));
             var missing = await Assert.ThrowsAsync<GlueRestException>(() => client.v3_clashes(merged.model_id, Guid.NewGuid()));
             Assert.Equal(HttpStatusCode.NotFound, missing.StatusCode);
+        }
+
+        [Fact]
+        public async Task ClashSets_OnePerSubModelPairWithTheSharedLines()
+        {
+            var client = await Glue.LoggedIn();
+            var projectId = await Glue.ProjectId(client);
+            var walls = await Glue.TextModel(client, projectId, "walls.nwd", "wall 1", "duct 7", "beam 3", "wall 2");
+            var ducts = await Glue.TextModel(client, projectId, "ducts.nwd", "duct 6", "beam 3", "duct 7");
+            var pipes = await Glue.TextModel(client, projectId, "pipes.nwd", "pipe 1");
+            var definition = new RestMergedModel { WorldUnits = Autodesk.Bim360.Entities.Viewer.UnitType.Meter, Models = new[] { walls, ducts, pipes }.Select(m => new RestModelInstance { InstanceId = Guid.NewGuid(), ModelId = m.model_id, VersionId = m.model_version_id }).ToList() };
+            var merged = await client.v3_create_merged_model(projectId, new create_merged_model { model_name = "site.nwf", merged_model_definition = definition });
+
+            var sets = await client.v3_clash_sets(merged.model_id);
+            Assert.Equal(new[] { "walls.nwd/ducts.nwd", "walls.nwd/pipes.nwd", "ducts.nwd/pipes.nwd" }, sets.Select(c => c.path1 + "/" + c.path2));
+            var set = sets[0];
+            Assert.Equal(new[] { walls.model_version_id, ducts.model_version_id }, new[] { set.dod_model_version_1, set.dod_model_version_2 });
+            Assert.Equal(set.id, (await client.v3_clash_sets(merged.model_id))[0].id);
+            Assert.Equal("duct 7\nbeam 3", Encoding.UTF8.GetString(Glue.ReadAll(await client.v3_clashes(merged.model_id, set.id))));
+            Assert.Equal("", Encoding.UTF8.GetString(Glue.ReadAll(await client.v3_clashes(merged.model_id, sets[1].id))));
         }
     }
 }
