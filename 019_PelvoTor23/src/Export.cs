@@ -531,7 +531,10 @@ namespace PelvoTor23
                 using (var context = new ExportContext(document, null, groups, scene, false, false))
                 {
                     if (disableInstancing) context.DisableInstancing();
-                    new CustomExporter(document, context).Export(views.First());
+                    if (views.Count == 0)
+                        ExporterStates.AddWarning("No 3D view to export", null);
+                    else
+                        new CustomExporter(document, context).Export(views.First());
                 }
                 foreach (var room in document.Elements.OfType<SpatialElement>().TakeWhile(r => progress.GetKeepGoing()))
                 {

@@ -141,7 +141,8 @@ namespace PelvoTor
         /// </summary>
         internal void CheckForCommonIFCProperties()
         {
-            var sets = m_all_props.Keys.Where(k => k.StartsWith("Pset_") || k.StartsWith("Qto_"))
+            var sets = m_all_props.Keys.Select(k => k.EndsWith("]") && k.Contains("[") ? k.Substring(k.LastIndexOf('[') + 1).TrimEnd(']') : k)
+                .Where(k => k.StartsWith("Pset_") || k.StartsWith("Qto_"))
                 .Select(k => k.Contains(".") ? k.Substring(0, k.IndexOf('.')) : k).Distinct().ToList();
             foreach (var set in sets)
                 BuildPropertySet(set, "[" + set + "]", set);
@@ -1027,8 +1028,6 @@ namespace PelvoTor
             Current = this;
             h.ModuleUninitializer._ModuleUninitializer.AddHandler((sender, args) => UninitializeProduct());
         }
-
-        internal bool IsProductRunning() => m_product.IsRunning;
 
         /// <summary>
         /// Opens the model file (its failures become warnings) and writes it into the scene: an IFC

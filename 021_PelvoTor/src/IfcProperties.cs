@@ -207,8 +207,8 @@ namespace PelvoTor
     }
 
     /// <summary>
-    /// Groups nodes per container value, creating the set on first use with the given type and
-    /// name.
+    /// Groups nodes per selection set, keyed by the set's full path (as SelectionSetBuilder keys
+    /// them), creating the set on first use with the given type and name.
     /// </summary>
     void RecordSetItem (
       string container,

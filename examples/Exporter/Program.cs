@@ -26,7 +26,7 @@ static class Program
 
         Console.WriteLine("== PelvoTor23: the document's 3D view");
         foreach (var w in PelvoTor23.Exporter.Export(Document.Load(model), output + "23.json", new ConsoleProgress()))
-            Console.Write("warning: " + w.GetMessage());
+            Console.WriteLine("warning: " + w.GetMessage().TrimEnd());
         Show(output + "23.json");
         PelvoTor23.Exporter.Unload();
 

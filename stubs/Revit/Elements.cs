@@ -340,7 +340,8 @@ namespace Autodesk.Revit.DB
         {
             if (!m_links.TryGetValue(link.Id.Value, out Document d))
             {
-                d = Load(Path.Combine(Path.GetDirectoryName(PathName), link.m_data.Value<string>("link")), true);
+                var path = Path.Combine(Path.GetDirectoryName(PathName), link.m_data.Value<string>("link"));
+                d = File.Exists(path) ? Load(path, true) : null;
                 m_links.Add(link.Id.Value, d);
             }
             return d;

@@ -152,7 +152,8 @@ namespace Autodesk.Revit.DB
                 if (m_context.IsCanceled()) return false;
                 if (m_context.OnElementBegin(element.Id) == RenderNodeAction.Proceed)
                 {
-                    if (element is RevitLinkInstance link)
+                    // A link whose file is gone stays unloaded: it has no document and only its own (empty) geometry.
+                    if (element is RevitLinkInstance link && link.GetLinkDocument() != null)
                     {
                         var node = new LinkNode(link.GetLinkDocument(), Document.TransformOf(element.m_data["transform"]));
                         if (m_context.OnLinkBegin(node) == RenderNodeAction.Proceed && !WalkDocument(node.GetDocument()))

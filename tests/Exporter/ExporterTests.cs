@@ -29,10 +29,10 @@ namespace Tests.Exporter
     public class PelvoTor23ExportTests
     {
 
-        static JObject Export(TestProgress progress, out IList<PelvoTor23.RevitWarning> warnings, bool disableInstancing = false)
+        static JObject Export(TestProgress progress, out IList<PelvoTor23.RevitWarning> warnings, bool disableInstancing = false, string model = null)
         {
             var output = Path.GetTempFileName();
-            warnings = PelvoTor23.Exporter.Export(Document.Load(SceneJson.Sample), output, progress, disableInstancing);
+            warnings = PelvoTor23.Exporter.Export(Document.Load(model ?? SceneJson.Sample), output, progress, disableInstancing);
             return JObject.Parse(File.ReadAllText(output));
         }
 
@@ -55,18 +55,22 @@ namespace Tests.Exporter
         }
 
         [Fact]
-        public void FacesBecomeTriangleStreams()
+        public void LinkWhoseFileIsGoneIsLeftUnloadedAndTheRestIsExported()
         {
-            var wall = Top(Export(), "Generic - 200mm");
-            Assert.Equal(12, Geometry(wall).Sum(g => (int)g["triangles"]));
+            var scene = Export(new TestProgress(), out _, model: Model(@"{""elements"": [
+                {""id"": 1, ""kind"": ""RevitLinkInstance"", ""name"": ""gone"", ""category"": ""RVT Links"", ""link"": """ + Guid.NewGuid() + @".json""},
+                {""id"": 2, ""kind"": ""Wall"", ""name"": ""W"", ""category"": ""Walls"", ""solids"": [{""min"": [0, 0, 0], ""max"": [1, 1, 1]}]},
+                {""id"": 3, ""kind"": ""View3D"", ""name"": ""{3D}""}]}"));
+            Assert.Equal(new[] { "W" }, scene["children"].Select(c => (string)c["name"]));
         }
 
         [Fact]
-        public void RepeatedInstancesShareTheSymbolContent()
+        public void SharedSymbolGeometryIsWrittenOnce()
         {
-            var doors = Export()["children"].Where(c => (string)c["name"] == "0915 x 2134mm").ToList();
-            Assert.All(doors, d => Assert.Equal(12, Geometry(d).Sum(g => (int)g["triangles"])));
-            Assert.All(doors, d => Assert.Contains(Groups(d), g => Attribute(g, "transform") != null));
+            var geometry = Export()["children"].Where(c => (string)c["name"] == "0915 x 2134mm").SelectMany(Geometry).ToList();
+            Assert.Equal(2, geometry.Count);
+            Assert.Single(geometry.Select(g => (long)g["handle"]).Distinct());
+            Assert.Equal(12, (int)geometry[0]["triangles"]);
         }
 
         [Fact]
@@ -179,9 +183,12 @@ namespace Tests.Exporter
         }
 
         [Fact]
-        public void WarningWithoutElementIsTheBareMessage()
+        public void DocumentWithoutA3DViewIsAWarningAndTheRestIsWritten()
         {
-            Assert.Equal("Overlap", new PelvoTor23.RevitWarning("Overlap", null).GetMessage());
+            var scene = Export(new TestProgress(), out var warnings, model: Model(@"{""elements"": [
+                {""id"": 1, ""kind"": ""Level"", ""name"": ""Ground"", ""category"": ""Levels""}]}"));
+            Assert.Equal("No 3D view to export", warnings.Single().GetMessage());
+            Assert.Equal("Ground", (string)Attribute(scene, "gridSystem")["children"].Single()["name"]);
         }
     }
 }

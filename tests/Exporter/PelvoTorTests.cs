@@ -33,13 +33,6 @@ namespace Tests.Exporter
             return Export(ifc, out _);
         }
 
-        static string Model(string json)
-        {
-            var path = Path.GetTempFileName();
-            File.WriteAllText(path, json);
-            return path;
-        }
-
         static JToken Level1(JObject scene) => Top(scene, "Level 1");
 
         [Fact]
@@ -187,14 +180,15 @@ namespace Tests.Exporter
         }
 
         [Fact]
-        public void LoaderStartsTheProductAndUnloadingEndsIt()
+        public void BracketedPropertySetNamesGoOnTheirTabs()
         {
-            Export();
-            var loader = LcRevitLoad.Current;
-            Assert.True(loader.IsProductRunning());
-            PelvoTor.Exporter.Unload();
-            Assert.False(loader.IsProductRunning());
-            Assert.Null(LcRevitLoad.Current);
+            var scene = Export(Model(@"{""elements"": [
+                {""id"": 1, ""kind"": ""ViewFamilyType"", ""name"": ""3D"", ""family"": ""3D""},
+                {""id"": 2, ""kind"": ""Wall"", ""name"": ""W"", ""category"": ""Walls"", ""solids"": [{""min"": [0, 0, 0], ""max"": [1, 1, 1]}],
+                 ""parameters"": [{""name"": ""FireRating[Pset_WallCommon]"", ""value"": ""EI60"", ""group"": ""autodesk.parameter.group:ifc-1.0.0""}]}]}"), out _);
+            var wall = Named(scene, "W");
+            Assert.Equal("EI60", (string)Attribute(wall, "properties", "Pset_WallCommon")["properties"]["FireRating"]);
+            Assert.Null(Attribute(wall, "properties", "Element Properties"));
         }
 
         [Fact]

@@ -21,6 +21,14 @@ namespace Tests.Exporter
 
         public static JToken Named(JToken node, string name) => Groups(node).First(g => (string)g["name"] == name);
 
+        /// <summary>A model file of the given text.</summary>
+        public static string Model(string json)
+        {
+            var path = Path.GetTempFileName();
+            File.WriteAllText(path, json);
+            return path;
+        }
+
         /// <summary>What an action prints to the console.</summary>
         public static string Printed(Action action)
         {
