@@ -43,7 +43,8 @@ namespace Tests.Viewer
         [Fact]
         public void OutputInInput_SameFolderOutputMatchedByAnInputSpec_GivesTheReason()
         {
-            var vm = new SettingsVM(new Info()) { OutputSingleFile = false, SameDirAsSourceFiles = true };
+            var info = new Info();
+            var vm = new SettingsVM(info) { OutputSingleFile = false, SameDirAsSourceFiles = true };
             vm.FileInputList.Clear();
             vm.FileInputList.Add("/data/*.dwg");
             Assert.False(vm.OutputInInput());
@@ -61,6 +62,8 @@ namespace Tests.Viewer
             vm.OutputFile = "/data/all.nwd";
             Assert.True(vm.OutputInInput());
             Assert.Equal(string.Format(Strings.filetools_output_is_input_file, "/data/all.nwd", "/data/all.nwd"), vm.OutputInInputReason);
+            string settings = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Autodesk", "Pelvotor " + info.ReleaseYear);
+            if (Directory.Exists(settings)) Directory.Delete(settings, true);
         }
 
         [Fact]
