@@ -157,8 +157,9 @@ namespace Connectivity.Explorer.ChangeOrderFW
             }
             catch (Exception)
             {
-                // On failure the detailed list is emptied and the lite list keeps the last baseline.
+                // On failure the detailed list is emptied; the next pass loads it again in full, without notices.
                 m_changeOrderList = new Dictionary<long, ChangeOrder>();
+                m_changeOrdersLoaded = false;
                 return;
             }
             finally

@@ -145,15 +145,25 @@ namespace ExplorerProgram
                        + global.Label + ": " + global.Initialize(AdminToolRightsTypeEnum.ARTE_CUSTOMIZATION) + ", " + global.Controls.Count + " controls" + Errors();
         }
 
+        /// <summary>Reads "ItemLinked" of every file version from the server and follows each hot cell.</summary>
         public static string HotCell()
         {
             var handler = new FileAssociatedItemsHotCellHandler();
             var itemLinked = Store.PropertyDefinitions.First(p => p.SystemName == "ItemLinked");
-            var row = new FileVersionExplorerObject(Store.FileVersions.First(v => v.VersionId == 102));
-            var target = new FileAttachmentControl();
-            string tip = handler.GetHotCellToolTip(row, itemLinked, true, row.Label);
-            if (handler.IsHotCell(row, itemLinked, true)) handler.Navigate(target, row, itemLinked, true);
-            return row.Label + " -> " + (target.NavigatedTo == null ? "(nothing)" : target.NavigatedTo.Label) + "; tooltip: " + tip.Replace("\n", " / ") + Errors();
+            var versions = Store.FileVersions.Cast<IEntity>().ToList();
+            var values = FoundationRequestWrapper.GetPropertyValues(versions, new[] { itemLinked });
+            var lines = new List<string>();
+            foreach (FileVersion fv in versions)
+            {
+                var row = new FileVersionExplorerObject(fv);
+                object value = values.GetValue(fv, itemLinked);
+                var target = new FileAttachmentControl();
+                string tip = handler.GetHotCellToolTip(row, itemLinked, value, row.Label);
+                bool hot = handler.IsHotCell(row, itemLinked, value);
+                if (hot) handler.Navigate(target, row, itemLinked, value);
+                lines.Add(fv + ": ItemLinked " + value + (hot ? " -> " + (target.NavigatedTo == null ? "(nothing)" : target.NavigatedTo.Label) + "; tooltip: " + tip.Replace("\n", " / ") : ""));
+            }
+            return string.Join("\n", lines) + Errors();
         }
 
         public static string FileLinkedChangeOrders()

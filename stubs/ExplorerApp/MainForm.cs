@@ -1,5 +1,5 @@
-// Stand-in for the explorer program's main window: the change orders of the sample server in a grid, a
-// menu that runs each job of the extensions, and a log of what they did.
+// Stand-in for the explorer program's main window: the change orders and the file versions (with their
+// "ItemLinked" value) of the sample server in grids, a menu that runs each job of the extensions, and a log of what they did.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -19,6 +19,8 @@ namespace ExplorerProgram
         readonly MenuStrip m_menu = new MenuStrip();
         readonly GridControl m_grid = new GridControl { Dock = DockStyle.Top, Height = 160 };
         readonly GridView m_view = new GridView();
+        readonly GridControl m_files = new GridControl { Dock = DockStyle.Top, Height = 130 };
+        readonly GridView m_fileView = new GridView();
         readonly TextBox m_log = new TextBox { Dock = DockStyle.Fill, Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Vertical };
 
         partial void AddItemMenus(MenuStrip menu);
@@ -30,7 +32,10 @@ namespace ExplorerProgram
             ExplorerApp.Application.ExplorerForm = this;
             foreach (var field in new[] { "Number", "Title", "StateName", "EditedBy" }) m_view.Columns.AddField(field);
             m_grid.MainView = m_view;
+            foreach (var field in new[] { "Name", "VersionNumber", "Revision", "ItemLinked" }) m_fileView.Columns.AddField(field);
+            m_files.MainView = m_fileView;
             Controls.Add(m_log);
+            Controls.Add(m_files);
             Controls.Add(m_grid);
             Controls.Add(m_menu);
             MainMenuStrip = m_menu;
@@ -53,7 +58,7 @@ namespace ExplorerProgram
 
         void Log(string text) { m_log.AppendText(text.Replace("\n", Environment.NewLine) + Environment.NewLine); Refresh(null, null); }
 
-        void Refresh(object sender, EventArgs e) { m_grid.DataSource = ServerStore.Current.ChangeOrders.ToList(); }
+        void Refresh(object sender, EventArgs e) { m_grid.DataSource = ServerStore.Current.ChangeOrders.ToList(); m_files.DataSource = ServerStore.Current.FileVersions.ToList(); }
 
         void ShowAdmin()
         {

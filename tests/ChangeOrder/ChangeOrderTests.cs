@@ -147,15 +147,28 @@ namespace Tests.ChangeOrder
         }
 
         [Fact]
-        public void PrintWithoutTheStyleSheetTellsTheUser()
+        public void PrintWithAMissingStyleSheetTellsTheUser()
         {
-            System.IO.File.Move(StyleSheet, StyleSheet + ".moved");
-            try { new COPrintUtil(CO("CO-000001").Copy()).Print(null); }
-            finally { System.IO.File.Move(StyleSheet + ".moved", StyleSheet); }
-            Assert.Contains("ECOReport.xslt", Forms.Library.Shown.Single());
+            // The setting points at a missing file, in a configuration the test makes for a domain of its own.
+            string config = System.IO.Path.GetTempFileName(), missing = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid() + ".xslt");
+            System.IO.File.WriteAllText(config, "<configuration><appSettings><add key=\"ECOReportStyleSheet\" value=\"" + missing + "\" /></appSettings></configuration>");
+            var setup = new AppDomainSetup { ApplicationBase = System.IO.Path.GetDirectoryName(typeof(ChangeOrderTests).Assembly.Location), ConfigurationFile = config };
+            var domain = AppDomain.CreateDomain("print", null, setup);
+            try
+            {
+                domain.DoCallBack(PrintChangeOrder);
+                Assert.Contains(missing, ((string[])domain.GetData("shown")).Single());
+            }
+            finally { AppDomain.Unload(domain); System.IO.File.Delete(config); }
         }
 
-        static string StyleSheet { get { return System.IO.Path.Combine(System.IO.Path.GetDirectoryName(typeof(COPrintUtil).Assembly.Location), "ECOReport.xslt"); } }
+        static void PrintChangeOrder()
+        {
+            Startup.LoadExtensions();
+            DialogAnswers.Queue<PrintCOSummaryDialog>(DialogResult.Cancel);
+            new COPrintUtil(CO("CO-000001").Copy()).Print(null);
+            AppDomain.CurrentDomain.SetData("shown", Forms.Library.Shown.ToArray());
+        }
 
         [Fact] // J23
         public void WorklistShowsAToastForANewChangeOrder()
@@ -180,6 +193,21 @@ namespace Tests.ChangeOrder
             Assert.Contains(WorkListManager.Instance.ChangeOrders.Values, c => c.Number == "CO-000043");
         }
 
+        [Fact] // issue 21
+        public void WorklistComesBackWithoutToastsAfterAFailedPoll()
+        {
+            var manager = WorkListManager.Instance;
+            Jobs.WaitForReload(manager, manager.Reload);
+            Store.Fail = true;
+            Jobs.WaitForReload(manager, manager.Reload);
+            Assert.Empty(manager.ChangeOrders);
+            Store.Fail = false;
+            ToastWindow.Shown.Clear();
+            Jobs.WaitForReload(manager, manager.Reload);
+            Assert.Equal(new[] { "CO-000001", "CO-000002" }, manager.ChangeOrders.Values.Select(c => c.Number).OrderBy(n => n));
+            Assert.Empty(ToastWindow.Shown);
+        }
+
         [Fact] // J24
         public void AdminPagesSetUpTheirControlsAndWriteTheSettings()
         {
@@ -196,16 +224,18 @@ namespace Tests.ChangeOrder
         }
 
         [Fact] // J25
-        public void ItemLinkedHotCellNavigatesToTheFilesItem()
+        public void ItemLinkedHotCellIsOnExactlyTheLinkedFilesAndNavigatesToTheItem()
         {
+            Store.ItemFileLinks.Add(new Connectivity.Services.Item.ItemFileLink { ItemIterationID = 202, FileIterationID = 111, Type = Connectivity.Services.Item.ItemFileLinkType.Secondary });
             var itemLinked = Store.PropertyDefinitions.First(p => p.SystemName == "ItemLinked");
-            var row = new FileVersionExplorerObject(Store.FileVersions.First(v => v.VersionId == 102));
-            var target = new FileAttachmentControl();
+            var values = FoundationRequestWrapper.GetPropertyValues(Store.FileVersions, new[] { itemLinked });
             var handler = new FileAssociatedItemsHotCellHandler();
-            Assert.True(handler.IsHotCell(row, itemLinked, true));
-            Assert.False(handler.IsHotCell(row, itemLinked, false));
-            handler.Navigate(target, row, itemLinked, true);
-            Assert.Equal("100002", ((ItemRevisionExplorerObject)target.NavigatedTo).ItemRevision.Number);
+            var hot = Store.FileVersions.Where(v => handler.IsHotCell(new FileVersionExplorerObject(v), itemLinked, values.GetValue(v, itemLinked)));
+            Assert.Equal(Store.ItemFileLinks.Select(l => l.FileIterationID).Distinct().OrderBy(id => id), hot.Select(v => v.VersionId).OrderBy(id => id));
+            var row = new FileVersionExplorerObject(Store.FileVersions.First(v => v.VersionId == 111));
+            var target = new FileAttachmentControl();
+            handler.Navigate(target, row, itemLinked, values.GetValue(row.FileVersion, itemLinked));
+            Assert.Equal("100003", ((ItemRevisionExplorerObject)target.NavigatedTo).ItemRevision.Number);
         }
 
         [Fact] // slip 9
