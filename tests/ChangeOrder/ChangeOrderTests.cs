@@ -231,7 +231,7 @@ namespace Tests.ChangeOrder
             var values = FoundationRequestWrapper.GetPropertyValues(Store.FileVersions, new[] { itemLinked });
             var handler = new FileAssociatedItemsHotCellHandler();
             var hot = Store.FileVersions.Where(v => handler.IsHotCell(new FileVersionExplorerObject(v), itemLinked, values.GetValue(v, itemLinked)));
-            Assert.Equal(Store.ItemFileLinks.Select(l => l.FileIterationID).Distinct().OrderBy(id => id), hot.Select(v => v.VersionId).OrderBy(id => id));
+            Assert.Equal(Store.ItemFileLinks.Where(l => l.Type != Connectivity.Services.Item.ItemFileLinkType.Attachment).Select(l => l.FileIterationID).Distinct().OrderBy(id => id), hot.Select(v => v.VersionId).OrderBy(id => id));
             var row = new FileVersionExplorerObject(Store.FileVersions.First(v => v.VersionId == 111));
             var target = new FileAttachmentControl();
             handler.Navigate(target, row, itemLinked, values.GetValue(row.FileVersion, itemLinked));

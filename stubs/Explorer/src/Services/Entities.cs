@@ -26,8 +26,8 @@ namespace Connectivity.Services.Document
         public string Revision { get; set; }
         public string LifecycleState { get; set; }
         public string Name { get { return File?.Name; } }
-        /// <summary>The "ItemLinked" property: whether an item links this version, by the store's item-file links.</summary>
-        public bool ItemLinked { get { return ServerStore.Current.ItemFileLinks.Exists(l => l.FileIterationID == VersionId); } }
+        /// <summary>The "ItemLinked" property: whether an item links this version as its primary or secondary file (an attachment is no link).</summary>
+        public bool ItemLinked { get { return ServerStore.Current.ItemFileLinks.Exists(l => l.FileIterationID == VersionId && (l.Type == Item.ItemFileLinkType.Primary || l.Type == Item.ItemFileLinkType.Secondary)); } }
         public long EntityIterationId { get { return VersionId; } }
         public long EntityMasterId { get { return File?.Id ?? 0; } }
         public string EntityName { get { return Name; } }
