@@ -58,9 +58,10 @@ namespace DataManagementAddin
             var assemblies = Directory.GetFiles(folder, "*.asm", SearchOption.AllDirectories)
                 .OrderBy(f => f, StringComparer.Ordinal)
                 .Select(f => (IFile)new Framework.Services.File(f))
-                .Where(f => host.GetDirectChildren(f).Count > 0 && host.GetDirectChildren(f).All(c => c.Exists))
+                .Select(f => new { File = f, Children = host.GetDirectChildren(f) })
+                .Where(a => a.Children.Count > 0 && a.Children.All(c => c.Exists))
                 .ToList();
-            return assemblies.FirstOrDefault(a => !assemblies.Any(o => host.GetDirectChildren(o).Contains(a)))?.FullPathName;
+            return assemblies.FirstOrDefault(a => !assemblies.Any(o => o.Children.Contains(a.File)))?.File.FullPathName;
         }
 
         /// <summary>Makes Main.asm and Parts/Part1.prt, Part2.prt; refuses when any of them is already there.</summary>

@@ -281,14 +281,15 @@ namespace GlueServer
                     case "model/v2/view_info.json":
                     {
                         var viewId = ParseGuid(form["view_id"]).ToString();
-                        var model = AccountModels(session.Account).FirstOrDefault(m => Views(m).Any(v => (string)v["object_id"] == viewId));
-                        if (model == null)
+                        var found = AccountModels(session.Account)
+                            .Select(m => new { Model = m, View = Views(m).FirstOrDefault(v => (string)v["object_id"] == viewId) })
+                            .FirstOrDefault(f => f.View != null);
+                        if (found == null)
                         {
                             throw new HttpError(404, "View " + viewId + " not found");
                         }
-                        var view = Views(model).First(v => (string)v["object_id"] == viewId);
-                        view["view_info"] = new JObject { ["view_id"] = viewId, ["view_name"] = view["name"], ["model_id"] = model.Id };
-                        SendJson(response, view);
+                        found.View["view_info"] = new JObject { ["view_id"] = viewId, ["view_name"] = found.View["name"], ["model_id"] = found.Model.Id };
+                        SendJson(response, found.View);
                         return;
                     }
                 }
