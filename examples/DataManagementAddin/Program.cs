@@ -153,13 +153,14 @@ namespace DataManagementAddin
             if (!undone)
                 File.WriteAllBytes(part1, checkedIn);
 
-            // Part1 is taken away (a copy made here stays) and Part2 is changed locally.
+            // Part1 is taken away (a copy made here stays) and Part2 is changed locally; Part2 is read
+            // first, as it is Part1 itself in a one-part assembly.
+            var part2Bytes = File.ReadAllBytes(part2);
+            var part2Attributes = File.GetAttributes(part2);
             var part1Copy = Path.GetTempFileName();
             File.Copy(part1, part1Copy, true);
             File.SetAttributes(part1, FileAttributes.Normal);
             File.Delete(part1);
-            var part2Bytes = File.ReadAllBytes(part2);
-            var part2Attributes = File.GetAttributes(part2);
             if (part2 != part1)
             {
                 File.SetAttributes(part2, FileAttributes.Normal);

@@ -287,13 +287,15 @@ namespace Tests.Addin
         static string[] Snapshot(string folder) => Directory.GetFiles(folder, "*", SearchOption.AllDirectories).OrderBy(f => f)
             .Select(f => f + " " + Convert.ToBase64String(File.ReadAllBytes(f))).ToArray();
 
-        [Fact]
-        public void Example_RunsTheJobsOnTheUsersOwnAssemblyAndDeletesNoneOfIt()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)] // its one part is both the part taken away and the part changed
+        public void Example_RunsTheJobsOnTheUsersOwnAssemblyAndDeletesNoneOfIt(bool onePart)
         {
             var root = Path.Combine(Path.GetTempPath(), "TestsAddin", Guid.NewGuid().ToString("N"));
             var work = Path.Combine(root, "work");
             Directory.CreateDirectory(Path.Combine(work, "Housing"));
-            File.WriteAllText(Path.Combine(work, "Gearbox.asm"), "ref Housing/Case.prt\nref Shaft.prt\ngearbox\n");
+            File.WriteAllText(Path.Combine(work, "Gearbox.asm"), onePart ? "ref Housing/Case.prt\ngearbox\n" : "ref Housing/Case.prt\nref Shaft.prt\ngearbox\n");
             File.WriteAllBytes(Path.Combine(work, "Housing", "Case.prt"), new byte[] { 0xff, 0xfe, 0, 1, 2 });
             File.WriteAllText(Path.Combine(work, "Shaft.prt"), "shaft\n");
             File.WriteAllText(Path.Combine(work, "notes.txt"), "not a part\n");
@@ -304,7 +306,7 @@ namespace Tests.Addin
 
             Assert.Equal(before, Snapshot(work).Where(f => !f.Contains(".localmeta")));
             var session = new FileStore(Path.Combine(root, "server")).Login(Scenario.Vault, Scenario.User, Scenario.Password);
-            Assert.Equal(new[] { "$/Housing/Case.prt", "$/Shaft.prt" }, session.GetLatest("$/Gearbox.asm").Children.Select(c => c.Path));
+            Assert.Equal(onePart ? new[] { "$/Housing/Case.prt" } : new[] { "$/Housing/Case.prt", "$/Shaft.prt" }, session.GetLatest("$/Gearbox.asm").Children.Select(c => c.Path));
             Assert.Null(session.GetLatest("$/Main.asm"));
             Assert.True(File.GetAttributes(Path.Combine(work, "Housing", "Case.prt")).HasFlag(FileAttributes.ReadOnly));
         }
