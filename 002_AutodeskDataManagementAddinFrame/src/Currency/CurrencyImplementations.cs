@@ -649,14 +649,14 @@ namespace Autodesk.DataManagement.Addin.Framework.Currency
         /// A wrapper for the ApplicationStarted event
         /// </summary>
         /// <returns>true to inform the application to continue loading AddIn commands; otherwise false</returns>
-        protected bool OnApplicationStarted() { return this.ApplicationStarted.Invoke(); }
+        protected bool OnApplicationStarted() { return this.ApplicationStarted?.Invoke() ?? true; }
 
 
         /// <summary>
         /// A wrapper for the ApplicationShuttingDown event
         /// </summary>
         /// <returns>true to inform the application to continue loading AddIn commands; otherwise false</returns>
-        protected bool OnApplicationShuttingDown() { return this.ApplicationShuttingDown.Invoke(); }
+        protected bool OnApplicationShuttingDown() { return this.ApplicationShuttingDown?.Invoke() ?? true; }
 
 
         /// <summary>
@@ -665,7 +665,7 @@ namespace Autodesk.DataManagement.Addin.Framework.Currency
         /// <param name="id">The document id of the opened file</param>
         /// <param name="file">The opened file</param>
         /// <returns>true if the file was associated with an IDocument instance and false otherwise</returns>
-        protected IDocument OnDocumentOpened(IDocumentId id, IFile file) { return this.DocumentOpened.Invoke(id, file); }
+        protected IDocument OnDocumentOpened(IDocumentId id, IFile file) { return this.DocumentOpened?.Invoke(id, file); }
 
 
         /// <summary>
@@ -673,7 +673,7 @@ namespace Autodesk.DataManagement.Addin.Framework.Currency
         /// </summary>
         /// <param name="doc">The document being dosed</param>
         /// <returns>true to notify the application to continue closing the document otherwise false</returns>
-        protected bool OnDocumentClosing(IDocument doc) { return this.DocumentClosing.Invoke(doc); }
+        protected bool OnDocumentClosing(IDocument doc) { return this.DocumentClosing?.Invoke(doc) ?? true; }
 
 
         /// <summary>
@@ -681,21 +681,21 @@ namespace Autodesk.DataManagement.Addin.Framework.Currency
         /// </summary>
         /// <param name="doc">The document being dosed</param>
         /// <returns>true to notify the application to continue closing the document otherwise false</returns>
-        protected bool OnDocumentActivated(IDocument doc) { return this.DocumentActivated.Invoke(doc); }
+        protected bool OnDocumentActivated(IDocument doc) { return this.DocumentActivated?.Invoke(doc) ?? true; }
   
 
         /// <summary>
         /// A wrapper for the AssociationAdded event
         /// </summary>
         /// <returns>true to inform the application to continue loading AddIn commands; otherwise false</returns>
-        protected bool OnAssociationAdded(IDocument doc, IAssociation ass) { return this.AssociationAdded.Invoke(doc, ass); }
+        protected bool OnAssociationAdded(IDocument doc, IAssociation ass) { return this.AssociationAdded?.Invoke(doc, ass) ?? true; }
 
 
         /// <summary>
         /// A wrapper for the AssociationRemoved event
         /// </summary>
         /// <returns>true to inform the application to continue loading AddIn commands; otherwise false</returns>
-        protected bool OnAssociationRemoved(IDocument doc, IAssociation ass) { return this.AssociationRemoved.Invoke(doc, ass); }
+        protected bool OnAssociationRemoved(IDocument doc, IAssociation ass) { return this.AssociationRemoved?.Invoke(doc, ass) ?? true; }
 
 
         /// <summary>
@@ -704,7 +704,7 @@ namespace Autodesk.DataManagement.Addin.Framework.Currency
         /// <param name="doc">The document associated with the modified file</param>
         /// <param name="file">The modified file</param>
         /// <returns>true to inform the application to continue loading AddIn commands; otherwise false</returns>
-        protected bool OnFileModified(IDocument doc, IFile file) { return this.FileModified.Invoke(doc, file); }
+        protected bool OnFileModified(IDocument doc, IFile file) { return this.FileModified?.Invoke(doc, file) ?? true; }
 
 
         /// <summary>
@@ -713,7 +713,7 @@ namespace Autodesk.DataManagement.Addin.Framework.Currency
         /// <param name="doc">The document associated with the saved file</param>
         /// <param name="file">The saved file</param>
         /// <returns>true to inform the application to continue loading AddIn commands; otherwise false</returns>
-        protected bool OnFileSaved(IDocument doc, IFile file) { return this.FileSaved.Invoke(doc, file); }
+        protected bool OnFileSaved(IDocument doc, IFile file) { return this.FileSaved?.Invoke(doc, file) ?? true; }
     }
 
 
