@@ -264,8 +264,18 @@ namespace Autodesk.Pelvotor.FileTools
 						process.StartInfo.Arguments = string.Join(" ", exeInfo.Args);
 						process.StartInfo.WorkingDirectory = exeInfo.Directory;
 						process.StartInfo.UseShellExecute = false;
-						process.Start();
-						process.WaitForExit();
+						try
+						{
+							process.Start();
+							process.WaitForExit();
+						}
+						catch (Exception ex)
+						{
+							Dispatcher.BeginInvoke(new Action(() => {
+								System.Windows.Forms.MessageBox.Show(this, ex.Message, Strings.filetools_title,
+									System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
+							}));
+						}
 						Dispatcher.BeginInvoke(new Action(() => {
 							m_settings.Busy = false;
 						}));
@@ -374,7 +384,7 @@ namespace Autodesk.Pelvotor.FileTools
 			var exeInfo = RunnerCLI.Build(m_info, nwt);
 			if (exeInfo != null)
 			{
-				string x = exeInfo.ExePath + " " + string.Join(" ", exeInfo.Args);
+				string x = "\"" + exeInfo.ExePath + "\" " + string.Join(" ", exeInfo.Args);
 				ClipboardUtils.SetText(x);
 			}
 		}
