@@ -10,12 +10,6 @@ namespace Autodesk.Bim360.Entities.Internals
 	/// </summary>
 	public class Array3DConverter<DerivedType> : JsonConverter where DerivedType : Array3D, new()
 	{
-		/// <summary>
-		/// This buffer is shared across WriteJson calls, so a single converter instance must not
-		/// serialize from two threads at once.
-		/// </summary>
-		private readonly double[] angles = new double[3];
-
 		[ExcludeFromCodeCoverage]
 		public override bool CanConvert(Type objectType)
 		{
@@ -38,6 +32,7 @@ namespace Autodesk.Bim360.Entities.Internals
 		public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
 		{
 			DerivedType rot = (DerivedType)value;
+			var angles = new double[3];
 			angles[0] = rot.X;
 			angles[1] = rot.Y;
 			angles[2] = rot.Z;
