@@ -757,8 +757,8 @@ namespace Connectivity.Explorer.Item
                         // rebuilds the selection context.
                         if (this.m_isEditableVersion)
                             m_overrideTreeListNode = ht.Node;
-                        cm.ShowPopup(Cursor.Position);
                         cm.CloseUp += new EventHandler(TreeViewMenu_CloseUp);
+                        cm.ShowPopup(Cursor.Position);
                         cm.Dispose();
                         return;
                     }
