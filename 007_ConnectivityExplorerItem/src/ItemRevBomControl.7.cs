@@ -460,6 +460,8 @@ namespace Connectivity.Explorer.Item
                         {
                             // In edit mode only the tree list gets hints.
                             ItemUIObject itemUIObj = hi.Node.Tag as ItemUIObject;
+                            if (itemUIObj == null)
+                                return;
 
                             // The Included column gives an on/off hint, the Number column only an
                             // unassignable reason, and the glyph, icon and thumbnail columns none.
