@@ -132,8 +132,8 @@ namespace Autodesk.Bim360.Support.Security
             {
                 for (int i = 1; i < newline.Length; i++)
                 {
-                    if ((ushort) Console.In.Peek() == newline[i])
-                        Console.In.Read();
+                    if (Console.KeyAvailable && Console.ReadKey(true).KeyChar != newline[i])
+                        break;
                 }
             }
 
