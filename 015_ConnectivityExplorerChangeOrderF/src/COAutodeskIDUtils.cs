@@ -141,7 +141,12 @@ namespace Connectivity.Explorer.ChangeOrderFW
 
         private void ChromiumBrowser_LoadError(object sender, LoadErrorEventArgs e)
         {
-            // Any load error cancels the dialog, and LogInServiceAccount then returns null.
+            // A main-frame load error that is not an abort cancels the dialog, and
+            // LogInServiceAccount then returns null.
+            if (!e.Frame.IsMain || e.ErrorCode == CefErrorCode.Aborted)
+            {
+                return;
+            }
             if (sender is Control control && control.FindForm() is Form formContainier)
             {
                 formContainier.DialogResult = DialogResult.Cancel;

@@ -31,6 +31,9 @@ namespace CefSharp
 
     public partial interface IFrame { bool IsMain { get; } }
 
+    /// <summary>Network error codes a failed load reports (the negative net error numbers).</summary>
+    public enum CefErrorCode { Aborted = -3, ConnectionRefused = -102 }
+
     public partial class FrameLoadEndEventArgs : EventArgs
     {
         public FrameLoadEndEventArgs(IFrame frame) { Frame = frame; }
@@ -39,7 +42,9 @@ namespace CefSharp
 
     public partial class LoadErrorEventArgs : EventArgs
     {
-        public LoadErrorEventArgs(string failedUrl, string errorText) { FailedUrl = failedUrl; ErrorText = errorText; }
+        public LoadErrorEventArgs(IFrame frame, CefErrorCode errorCode, string failedUrl, string errorText) { Frame = frame; ErrorCode = errorCode; FailedUrl = failedUrl; ErrorText = errorText; }
+        public IFrame Frame { get; private set; }
+        public CefErrorCode ErrorCode { get; private set; }
         public string FailedUrl { get; private set; }
         public string ErrorText { get; private set; }
     }
@@ -60,8 +65,10 @@ namespace CefSharp.WinForms
         public void Load(string url)
         {
             Address = url;
-            LoadError?.Invoke(this, new LoadErrorEventArgs(url, "The sign-in service is not available."));
+            LoadError?.Invoke(this, new LoadErrorEventArgs(new MainFrame(), CefErrorCode.ConnectionRefused, url, "The sign-in service is not available."));
         }
+
+        class MainFrame : IFrame { public bool IsMain { get { return true; } } }
 
         public Task<string> GetTextAsync() { return Task.FromResult(string.Empty); }
     }
