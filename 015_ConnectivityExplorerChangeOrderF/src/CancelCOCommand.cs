@@ -34,6 +34,7 @@ namespace Connectivity.Explorer.ChangeOrderFW
         public override void OnExecute(ExplorerCommandContext context)
         {
             base.OnExecute(context);
+            bool activityBegun = false;
 
             try
             {
@@ -81,6 +82,7 @@ namespace Connectivity.Explorer.ChangeOrderFW
                     // The activity is begun once the warning is accepted, and the local copy is
                     // replaced by the returned change order.
                     m_changeOrder = ChangeOrderMgr.Instance.BeginChangeOrderActivity(m_changeOrder.Id, actId, m_changeOrder.StateId, m_changeOrder.StateEnteredDate);
+                    activityBegun = true;
                     CommentActionDialog formComment = new CommentActionDialog(activityName + @" - " + titleText,
                                                                             number + @" " + activityName + @" " + Resource.IDS_TO_COMMENT + @" " + toState, string.Empty);
                     formComment.Owner = ExplorerApp.Application.ExplorerForm;
@@ -107,6 +109,7 @@ namespace Connectivity.Explorer.ChangeOrderFW
                         // Completing the activity with the comment moves the change order to the
                         // cancelled state; the result replaces the local copy.
                         m_changeOrder = m_CODataMgr.CompleteChangeOrderActivity(m_changeOrder.Id, actId, m_changeOrder.StateId, m_changeOrder.StateEnteredDate, msgs, msgEmails);
+                        activityBegun = false;
                         context.ChangeList.OnUpdate(new ChangeOrderExplorerObject(m_changeOrder), bUpdateNode: true);
 
                         // Associated items and files are refreshed because the change order's
@@ -124,11 +127,22 @@ namespace Connectivity.Explorer.ChangeOrderFW
                             detailForm.ActivityCancelled = true;
 
                         m_changeOrder = ChangeOrderMgr.Instance.CancelChangeOrderActivity(m_changeOrder.Id, actId);
+                        activityBegun = false;
                     }
                 }
             }
             catch (Exception ex)
             {
+                if (activityBegun)
+                {
+                    try
+                    {
+                        m_changeOrder = ChangeOrderMgr.Instance.CancelChangeOrderActivity(m_changeOrder.Id, actId);
+                    }
+                    catch (Exception)
+                    {
+                    }
+                }
                 CORestrictionUtility.HandleException(ex, 1);
             }
 
