@@ -942,8 +942,13 @@ partial class Module1
     internal static unsafe void SetGripSnapToolProjection(LcFcGripSnapTool* tool, LcNvCamera.Projection projection)
     {
         LcOwViewer* viewer = lxw();
+        if (viewer == null)
+        {
+            return;
+        }
+
         // The projection is switched only when it differs from the current camera projection. A
-        // null viewer skips the switch here, but the code after this block still uses the viewer.
+        // null viewer returns above, before any of this runs.
         if (viewer != null && lxj(lmo(lmn((LcNvNavBase*)mcy(lzv((LcOmViewer*)viewer))))) != projection)
         {
             // When the condition checked here holds, the navigator is given tool 500 before the
