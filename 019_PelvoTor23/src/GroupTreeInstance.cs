@@ -188,6 +188,7 @@ namespace PelvoTor23
                 inst.Dispose ();
                 // Nulling the fields after disposal makes repeated CleanUp calls skip the frees.
                 m_instance = null;
+                m_composite = null;
             }
 
         }
