@@ -499,6 +499,7 @@ namespace Autodesk.DataManagement.Addin.Workflow
                     // accessible for write by at the end. Set it back
                     // to checked in read only.
                     IFileStatus destinationStatus = _dataController.GetFileStatus(destination);
+                    data.DestinationStatus = destinationStatus;
                     if (!destinationStatus.CanParticipateCheckIn)
                     {
                         _appConnector.MakeReadOnly(destination);
