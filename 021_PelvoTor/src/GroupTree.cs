@@ -143,12 +143,15 @@ namespace PelvoTor
         }
 
         /// <summary>
-        /// Both the explicit and finalizer paths tear down the full subtree; the disposing flag is
-        /// not consulted.
+        /// The explicit path tears down the full subtree; the finalizer path releases only this
+        /// node's own handles.
         /// </summary>
         protected virtual void Dispose(bool disposing)
         {
-            DestroyDeep();
+            if (disposing)
+                DestroyDeep();
+            else
+                DestroyShallow();
         }
 
         ~GroupTree()
