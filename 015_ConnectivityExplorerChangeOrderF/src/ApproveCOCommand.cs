@@ -33,6 +33,7 @@ namespace Connectivity.Explorer.ChangeOrderFW
         {
             PerformanceLoggingUtil.LogPerformanceMessage("ApproveCOCommand_OnExecute_Start");
             base.OnExecute(context);
+            bool activityBegun = false;
 
             try
             {
@@ -90,6 +91,7 @@ namespace Connectivity.Explorer.ChangeOrderFW
                 // The returned change order replaces the local copy, so later calls use the state
                 // data as of the begun activity.
                 m_changeOrder = ChangeOrderMgr.Instance.BeginChangeOrderActivity(m_changeOrder.Id, actId, m_changeOrder.StateId, m_changeOrder.StateEnteredDate);
+                activityBegun = true;
 
                 CommentActionDialog formComment = new CommentActionDialog(activityName + @" - " + titleText,
                                                                             number + @" " + activityName + @" " + Resource.IDS_TO_COMMENT + @" " + toState, string.Empty);
@@ -118,6 +120,7 @@ namespace Connectivity.Explorer.ChangeOrderFW
                         return;
 
                     m_changeOrder = m_CODataMgr.CompleteChangeOrderActivity(m_changeOrder.Id, actId, m_changeOrder.StateId, m_changeOrder.StateEnteredDate, msgs, msgEmails);
+                    activityBegun = false;
                     context.ChangeList.OnUpdate(new ChangeOrderExplorerObject(m_changeOrder), bUpdateNode: true);
                     // Cached properties are cleared after the state change so stale values are not
                     // shown.
@@ -137,11 +140,22 @@ namespace Connectivity.Explorer.ChangeOrderFW
                         detailForm.ActivityCancelled = true;
 
                     m_changeOrder = ChangeOrderMgr.Instance.CancelChangeOrderActivity(m_changeOrder.Id, actId);
+                    activityBegun = false;
                 }
 
             }
             catch (Exception ex)
             {
+                if (activityBegun)
+                {
+                    try
+                    {
+                        m_changeOrder = ChangeOrderMgr.Instance.CancelChangeOrderActivity(m_changeOrder.Id, actId);
+                    }
+                    catch (Exception)
+                    {
+                    }
+                }
                 // All failures, including a missing data manager, go to the change order exception
                 // handler.
                 CORestrictionUtility.HandleException(ex, 1);
