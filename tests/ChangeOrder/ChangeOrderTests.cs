@@ -82,6 +82,20 @@ namespace Tests.ChangeOrder
             Assert.DoesNotContain(CO("CO-000002").Activities, a => a.InProgress);
         }
 
+        [Fact]
+        public void AnErrorAfterTheActivityBeganCancelsIt()
+        {
+            // Another client moves each change order on while the comment is typed, so completing the activity fails.
+            DialogAnswers.Queue<RollbackLifecycleForm>(DialogResult.OK);
+            DialogAnswers.Queue<CommentActionDialog>(DialogResult.OK, d => CO("CO-000002").StateId = -1);
+            Run(new CancelCOCommand(), "CO-000002");
+            DialogAnswers.Queue<ReauthenticationDialog>(DialogResult.OK, d => d.Password = "admin");
+            DialogAnswers.Queue<CommentActionDialog>(DialogResult.OK, d => CO("CO-000001").StateId = -1);
+            Run(new ApproveCOCommand(), "CO-000001");
+            Assert.DoesNotContain(CO("CO-000002").Activities, a => a.InProgress);
+            Assert.DoesNotContain(CO("CO-000001").Activities, a => a.InProgress);
+        }
+
         [Fact] // J19
         public void AllowItemEditUnlocksTheSelectedItemOfTheChangeOrder()
         {
