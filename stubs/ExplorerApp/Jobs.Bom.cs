@@ -148,7 +148,7 @@ namespace ExplorerProgram
             return text.ToString();
         }
 
-        /// <summary>J1: the BOM of the assembly 100001 (Gearbox, revision B): multi-level tree, single-level and parts-only lists; then revision A.</summary>
+        /// <summary>The BOM of the assembly 100001 (Gearbox, revision B): multi-level tree, single-level and parts-only lists; then revision A.</summary>
         public static string BomViews(Form form)
         {
             var item = Tip("100001");
@@ -167,7 +167,7 @@ namespace ExplorerProgram
         }
 
         /// <summary>
-        /// J2: edits the BOM of 100001 revision B: the shaft's quantity to 5 and position to 7, the bracket dragged onto the
+        /// Edits the BOM of 100001 revision B: the shaft's quantity to 5 and position to 7, the bracket dragged onto the
         /// shaft's place (refused until the rows are sorted by BOM order), the bracket excluded by a click on its Included cell,
         /// then a weight of -2 for the shaft (refused by the category's rule) and a quantity of "x" (refused); the saved BOM.
         /// </summary>
@@ -209,7 +209,7 @@ namespace ExplorerProgram
             return true;
         }
 
-        /// <summary>J2 paste: the bracket's row copied and pasted onto the shaft of 100001 revision B; then the gearbox pasted there (refused: circular).</summary>
+        /// <summary>The bracket's row copied and pasted onto the shaft of 100001 revision B; then the gearbox pasted there (refused: circular).</summary>
         public static string BomPaste(Form form)
         {
             var item = Tip("100001");
@@ -233,7 +233,7 @@ namespace ExplorerProgram
             return text.ToString();
         }
 
-        /// <summary>J3: compares 100001 revision B with revision A and steps through the differences with the difference bar.</summary>
+        /// <summary>Compares 100001 revision B with revision A and steps through the differences with the difference bar.</summary>
         public static string BomCompare(Form form)
         {
             var item = Tip("100001");
@@ -260,7 +260,7 @@ namespace ExplorerProgram
             return text.ToString();
         }
 
-        /// <summary>J4: exports the multi-level BOM of 100001 revision B: rows with the level number first, and each row's indent.</summary>
+        /// <summary>Exports the multi-level BOM of 100001 revision B: rows with the level number first, and each row's indent.</summary>
         public static string BomExport(Form form)
         {
             var item = Tip("100001");
@@ -274,7 +274,7 @@ namespace ExplorerProgram
             return text.ToString();
         }
 
-        /// <summary>J5: the BOM as the change order's add-items dialog shows it: check boxes; the shaft checked, the bracket (held by a change order) stays out.</summary>
+        /// <summary>The BOM as the change order's add-items dialog shows it: check boxes; the shaft checked, the bracket (held by a change order) stays out.</summary>
         public static string BomAddFromChangeOrder(Form form)
         {
             var item = Tip("100001");

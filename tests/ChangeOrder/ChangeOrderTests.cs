@@ -45,7 +45,7 @@ namespace Tests.ChangeOrder
             return command.Run(new ExplorerCommandContext(active));
         }
 
-        [Fact] // J17
+        [Fact]
         public void ApproveSignsInAgainAndMovesTheChangeOrderToApproved()
         {
             DialogAnswers.Queue<ReauthenticationDialog>(DialogResult.OK, d => d.Password = "admin");
@@ -64,7 +64,7 @@ namespace Tests.ChangeOrder
             Assert.DoesNotContain(CO("CO-000001").Activities, a => a.InProgress);
         }
 
-        [Fact] // J18
+        [Fact]
         public void CancelAfterTheWarningMovesTheChangeOrderToCancelled()
         {
             DialogAnswers.Queue<RollbackLifecycleForm>(DialogResult.OK);
@@ -73,7 +73,7 @@ namespace Tests.ChangeOrder
             Assert.Equal("Cancelled", CO("CO-000002").StateName);
         }
 
-        [Fact] // slip 6
+        [Fact]
         public void DecliningTheCancelWarningLeavesNoActivityInProgress()
         {
             DialogAnswers.Queue<RollbackLifecycleForm>(DialogResult.Cancel);
@@ -96,7 +96,7 @@ namespace Tests.ChangeOrder
             Assert.DoesNotContain(CO("CO-000001").Activities, a => a.InProgress);
         }
 
-        [Fact] // J19
+        [Fact]
         public void AllowItemEditUnlocksTheSelectedItemOfTheChangeOrder()
         {
             using (var form = new CODetailForm(CO("CO-000001").Copy(), ComponentMode.EDIT_MODE))
@@ -109,7 +109,7 @@ namespace Tests.ChangeOrder
             Assert.True(Store.ItemRevisions.First(r => r.Number == "100001").Locked);
         }
 
-        [Fact] // J20
+        [Fact]
         public void GenerateNumberTakesTheNextNumbersOfTheOnlyScheme()
         {
             var command = new ChangeOrderNumberCommand();
@@ -122,7 +122,7 @@ namespace Tests.ChangeOrder
             Assert.Equal(new[] { "CO-000003", "CO-000004" }, new[] { first, second });
         }
 
-        [Fact] // J21
+        [Fact]
         public void EditPropertiesWritesTheValueAndRefusesAClosedChangeOrder()
         {
             var provider = new COEditPropertyProvider();
@@ -138,7 +138,7 @@ namespace Tests.ChangeOrder
             Assert.Null(CO("CO-000001").EditedBy);
         }
 
-        [Fact] // slip 11
+        [Fact]
         public void TwoRestrictionsOfOneChangeOrderAreReportedOnce()
         {
             CO("CO-000000").EditedBy = "Reviewer";
@@ -148,7 +148,7 @@ namespace Tests.ChangeOrder
             Assert.Single(restrictions);
         }
 
-        [Fact] // J22, slip 7
+        [Fact]
         public void PrintWritesTheSummaryThroughTheStyleSheet()
         {
             DialogAnswers.Queue<PrintCOSummaryDialog>(DialogResult.OK);
@@ -184,7 +184,7 @@ namespace Tests.ChangeOrder
             AppDomain.CurrentDomain.SetData("shown", Forms.Library.Shown.ToArray());
         }
 
-        [Fact] // J23
+        [Fact]
         public void WorklistShowsAToastForANewChangeOrder()
         {
             Jobs.WaitForReload(WorkListManager.Instance, WorkListManager.Instance.Reload);
@@ -195,7 +195,7 @@ namespace Tests.ChangeOrder
             Assert.Contains(WorkListManager.Instance.ChangeOrders.Values, c => c.Number == "CO-000042");
         }
 
-        [Fact] // slip 8
+        [Fact]
         public void WorklistRefreshesWithToastsOff()
         {
             Jobs.WaitForReload(WorkListManager.Instance, WorkListManager.Instance.Reload);
@@ -207,7 +207,7 @@ namespace Tests.ChangeOrder
             Assert.Contains(WorkListManager.Instance.ChangeOrders.Values, c => c.Number == "CO-000043");
         }
 
-        [Fact] // issue 21
+        [Fact]
         public void WorklistComesBackWithoutToastsAfterAFailedPoll()
         {
             var manager = WorkListManager.Instance;
@@ -222,7 +222,7 @@ namespace Tests.ChangeOrder
             Assert.Empty(ToastWindow.Shown);
         }
 
-        [Fact] // J24
+        [Fact]
         public void AdminPagesSetUpTheirControlsAndWriteTheSettings()
         {
             using (var page = new ChangeOrderAdminPage())
@@ -237,7 +237,7 @@ namespace Tests.ChangeOrder
             }
         }
 
-        [Fact] // J25
+        [Fact]
         public void ItemLinkedHotCellIsOnExactlyTheLinkedFilesAndNavigatesToTheItem()
         {
             Store.ItemFileLinks.Add(new Connectivity.Services.Item.ItemFileLink { ItemIterationID = 202, FileIterationID = 111, Type = Connectivity.Services.Item.ItemFileLinkType.Secondary });
@@ -252,7 +252,7 @@ namespace Tests.ChangeOrder
             Assert.Equal("100003", ((ItemRevisionExplorerObject)target.NavigatedTo).ItemRevision.Number);
         }
 
-        [Fact] // slip 9
+        [Fact]
         public void ItemLinkedHotCellIgnoresARowThatIsNoFile()
         {
             var itemLinked = Store.PropertyDefinitions.First(p => p.SystemName == "ItemLinked");
@@ -262,7 +262,7 @@ namespace Tests.ChangeOrder
             Assert.Null(target.NavigatedTo);
         }
 
-        [Fact] // J26
+        [Fact]
         public void ChangeOrdersLinkedToAFileShowTheFileVersionsRevisionAndState()
         {
             var provider = new FileLinkedChangeOrderPropertyProvider();
@@ -276,7 +276,7 @@ namespace Tests.ChangeOrder
             Assert.Equal("Review", ((Hashtable)results[rows[1]])["StateName"]);
         }
 
-        [Fact] // J27
+        [Fact]
         public void ServiceAccountSignInIsRefusedAndApproveStops()
         {
             Assert.Null(new COAutodeskIDUtils().GetServiceAccountID());
