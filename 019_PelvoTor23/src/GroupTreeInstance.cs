@@ -37,17 +37,14 @@ namespace PelvoTor23
                 return true;
             }
 
-            GroupTree instance = m_instance;
-
             // When the composite is a child of the instance it is always one of the groups, so
             // more than one group is needed to count as content.
-            if (m_composite != instance)
+            if (m_composite != m_instance)
             {
-                bool ret = instance.m_groups.Count > 1;
-                return ret;
+                return m_instance.m_groups.Count > 1;
             }
 
-            return instance.m_groups.Count > 0;
+            return m_instance.m_groups.Count > 0;
         }
 
         public string ElementName()
@@ -57,8 +54,7 @@ namespace PelvoTor23
         public GroupTree Group() { return this.m_instance; }
         public void AddChild(GroupTreeInstance node)
         {
-            GroupTree child = node.m_instance;
-            this.m_instance.m_groups.Add(child);
+            this.m_instance.m_groups.Add(node.m_instance);
         }
 
         /// <summary>
@@ -74,8 +70,7 @@ namespace PelvoTor23
                 m_geoms.Add(material, holder);
             }
 
-            LcNwcGeometryStream* stream =  holder.Stream();
-            return stream;
+            return holder.Stream();
         }
 
         // Removes all chlidren, except the composite
@@ -85,10 +80,9 @@ namespace PelvoTor23
             GroupTree keep = null;
             // Find the composite among the instance's children so it survives the clear below;
             // when composite and instance are the same tree nothing is kept.
-            GroupTree m_target = m_instance;
-            if (m_target != m_composite)
+            if (m_instance != m_composite)
             {
-                foreach (GroupTree gt in m_target.m_groups)
+                foreach (GroupTree gt in m_instance.m_groups)
                 {
                     if (gt == m_composite)
                     {
@@ -99,8 +93,7 @@ namespace PelvoTor23
                 
             }
 
-            GroupTree localRef = m_instance;
-            foreach (GroupTree gt in localRef.m_groups)
+            foreach (GroupTree gt in m_instance.m_groups)
             {
                 // Remove any trees that aren't the composite
                 if (gt != keep)
@@ -139,11 +132,9 @@ namespace PelvoTor23
             m_instance.m_groups.InsertRange(0, groups);
 
             // By contruction this node must contain the composite
-            List<GroupTree> m_groups = m_instance.m_groups;
             // The first group is taken as the new composite, which assumes the source list begins
             // with its composite.
-            m_composite = m_groups[0];
-            return;
+            m_composite = m_instance.m_groups[0];
         }
 
         /// <summary>
@@ -167,25 +158,21 @@ namespace PelvoTor23
         public void CleanUp()
         {
             Close();
-            GroupTree composite = m_composite;
-            if (null != composite)
+            if (null != m_composite)
             {
-                GroupTree instance = m_instance;
-
                 // composite field is a strong reference so may still own an instance,
                 // which will delete it's own children, but we need to ensure that it's
                 // freed rather than us - so w call destory here.
-                if (composite != instance)
+                if (m_composite != m_instance)
                 {
-                    composite.Dispose();
+                    m_composite.Dispose();
                     m_composite = null;
                 }
             }
 
-            GroupTree inst = m_instance;
-            if (null != inst)
+            if (null != m_instance)
             {
-                inst.Dispose ();
+                m_instance.Dispose ();
                 // Nulling the fields after disposal makes repeated CleanUp calls skip the frees.
                 m_instance = null;
                 m_composite = null;
@@ -201,7 +188,7 @@ namespace PelvoTor23
         {
             Dispose(true);
             GC.SuppressFinalize(this);
-            GC.KeepAlive((object)this);
+            GC.KeepAlive(this);
         }
 
         private Element m_element;
