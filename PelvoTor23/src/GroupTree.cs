@@ -108,7 +108,7 @@ namespace PelvoTor23
                 foreach (GroupTree x in toDispose)
                 {
                     if (x != null)
-                        (x as IDisposable).Dispose();
+                        x.Dispose();
                 }
             }
 
@@ -117,7 +117,7 @@ namespace PelvoTor23
                 foreach (NwcNodeHandle g in m_geoms)
                 {
                     if (g != null)
-                        (g as IDisposable).Dispose();
+                        g.Dispose();
                 }
 
                 if (m_geoms is IDisposable)
@@ -229,24 +229,24 @@ namespace PelvoTor23
 
             if (m_node != null)
             {
-                (m_node as IDisposable).Dispose();
+                m_node.Dispose();
                 m_node = null;
             }
 
-            if (m_properties != null) { (m_properties as IDisposable).Dispose(); m_properties = null; }
-            if (m_ele_properties != null) { (m_ele_properties as IDisposable).Dispose(); m_ele_properties = null; }
-            if (m_hyperlink != null) { (m_hyperlink as IDisposable).Dispose(); m_hyperlink = null; }
-            if (m_guid != null) { (m_guid as IDisposable).Dispose(); m_guid = null; }
-            if (m_transform != null) { (m_transform as IDisposable).Dispose(); m_transform = null; }
-            if (m_material != null) { (m_material as IDisposable).Dispose(); m_material = null; }
-            if (m_material_prop != null) { (m_material_prop as IDisposable).Dispose(); m_material_prop = null; }
-            if (m_adsk_material != null) { (m_adsk_material as IDisposable).Dispose(); m_adsk_material = null; }
+            if (m_properties != null) { m_properties.Dispose(); m_properties = null; }
+            if (m_ele_properties != null) { m_ele_properties.Dispose(); m_ele_properties = null; }
+            if (m_hyperlink != null) { m_hyperlink.Dispose(); m_hyperlink = null; }
+            if (m_guid != null) { m_guid.Dispose(); m_guid = null; }
+            if (m_transform != null) { m_transform.Dispose(); m_transform = null; }
+            if (m_material != null) { m_material.Dispose(); m_material = null; }
+            if (m_material_prop != null) { m_material_prop.Dispose(); m_material_prop = null; }
+            if (m_adsk_material != null) { m_adsk_material.Dispose(); m_adsk_material = null; }
 
             if (m_sub_properties != null)
             {
                 foreach (PropertyAttribute x in m_sub_properties)
                 {
-                    if (x != null) (x as IDisposable).Dispose();
+                    if (x != null) x.Dispose();
                 }
                 (m_sub_properties as IDisposable)?.Dispose();
                 m_sub_properties = null;
@@ -255,7 +255,7 @@ namespace PelvoTor23
             {
                 foreach (PropertyAttribute x in m_sub_ele_properties)
                 {
-                    if (x != null) (x as IDisposable).Dispose();
+                    if (x != null) x.Dispose();
                 }
                 (m_sub_ele_properties as IDisposable)?.Dispose();
                 m_sub_ele_properties = null;
@@ -266,7 +266,7 @@ namespace PelvoTor23
             {
                 foreach (TypeRoomAttribute x in m_room_attributes)
                 {
-                    if (x.attribute != null) (x.attribute as IDisposable).Dispose();
+                    if (x.attribute != null) x.attribute.Dispose();
                     if (x is IDisposable) (x as IDisposable).Dispose();
                 }
                 (m_room_attributes as IDisposable)?.Dispose();
