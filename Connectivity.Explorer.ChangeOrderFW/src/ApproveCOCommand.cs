@@ -147,15 +147,7 @@ namespace Connectivity.Explorer.ChangeOrderFW
             catch (Exception ex)
             {
                 if (activityBegun)
-                {
-                    try
-                    {
-                        m_changeOrder = ChangeOrderMgr.Instance.CancelChangeOrderActivity(m_changeOrder.Id, actId);
-                    }
-                    catch (Exception)
-                    {
-                    }
-                }
+                    m_changeOrder = CancelBegunActivity(m_changeOrder, actId);
                 // All failures, including a missing data manager, go to the change order exception
                 // handler.
                 CORestrictionUtility.HandleException(ex, 1);

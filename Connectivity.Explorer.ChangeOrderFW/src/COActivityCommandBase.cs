@@ -32,6 +32,22 @@ namespace Connectivity.Explorer.ChangeOrderFW
             return ChangeOrderMgr.Instance;
         }
 
+        /// <summary>
+        /// Cancels an activity that was begun before an error; when the cancel fails too, the change order
+        /// is returned as it was.
+        /// </summary>
+        protected ChangeOrder CancelBegunActivity(ChangeOrder changeOrder, long activityId)
+        {
+            try
+            {
+                return ChangeOrderMgr.Instance.CancelChangeOrderActivity(changeOrder.Id, activityId);
+            }
+            catch (Exception)
+            {
+                return changeOrder;
+            }
+        }
+
         /// <summary>The id of the named activity in the change order's current state, or -1.</summary>
         protected long ActivityId(ChangeOrder changeOrder, string activityName)
         {

@@ -134,15 +134,7 @@ namespace Connectivity.Explorer.ChangeOrderFW
             catch (Exception ex)
             {
                 if (activityBegun)
-                {
-                    try
-                    {
-                        m_changeOrder = ChangeOrderMgr.Instance.CancelChangeOrderActivity(m_changeOrder.Id, actId);
-                    }
-                    catch (Exception)
-                    {
-                    }
-                }
+                    m_changeOrder = CancelBegunActivity(m_changeOrder, actId);
                 CORestrictionUtility.HandleException(ex, 1);
             }
 
