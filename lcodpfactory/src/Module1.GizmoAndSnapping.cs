@@ -947,9 +947,8 @@ partial class Module1
             return;
         }
 
-        // The projection is switched only when it differs from the current camera projection. A
-        // null viewer returns above, before any of this runs.
-        if (viewer != null && lxj(lmo(lmn((LcNvNavBase*)mcy(lzv((LcOmViewer*)viewer))))) != projection)
+        // The projection is switched only when it differs from the current camera projection.
+        if (lxj(lmo(lmn((LcNvNavBase*)mcy(lzv((LcOmViewer*)viewer))))) != projection)
         {
             // When the condition checked here holds, the navigator is given tool 500 before the
             // projection changes. This keeps the active navigation tool consistent with the new
