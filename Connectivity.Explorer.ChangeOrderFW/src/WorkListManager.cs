@@ -95,6 +95,8 @@ namespace Connectivity.Explorer.ChangeOrderFW
                 || !ItemCOUIEnablementCache.Instance.UserHasChangeOrderAccess)
             {
                 m_changeOrderList = new Dictionary<long, ChangeOrder>();
+                // The next load then fills the emptied list in full, without notices.
+                m_changeOrdersLoaded = false;
                 if (Reloaded != null)
                 {
                     Reloaded(this, null);
@@ -165,6 +167,7 @@ namespace Connectivity.Explorer.ChangeOrderFW
             finally
             {
                 Autodesk.Connectivity.WebServices.LicenseManager.Instance.EndBackgroundOperation();
+                e.Cancel = ((BackgroundWorker)sender).CancellationPending;
             }
         }
 
@@ -173,6 +176,19 @@ namespace Connectivity.Explorer.ChangeOrderFW
             // Cleared before Reloaded is raised, so a handler that calls Reload can start a new
             // load.
             m_workerThread = null;
+
+            // A load cancelled by a sign-out read the ended session's worklist: it is dropped, and
+            // the next load fills the list in full, at once when the user has signed in again.
+            if (e.Cancelled)
+            {
+                m_changeOrderList = new Dictionary<long, ChangeOrder>();
+                m_changeOrdersLoaded = false;
+                if (m_timer.Enabled)
+                {
+                    Reload();
+                    return;
+                }
+            }
 
             if (Reloaded != null)
             {
@@ -370,12 +386,11 @@ namespace Connectivity.Explorer.ChangeOrderFW
 
         private void OnVaultSignOut(object sender, EventArgs e)
         {
-            // CancelAsync only signals. The load does not check for cancellation, so a running
-            // fetch still finishes and may write into the lists that are cleared here.
+            // CancelAsync only signals: a running load still finishes, and the field stays set
+            // until it does, so that a sign-in meanwhile starts no second load beside it.
             if (m_workerThread != null)
             {
                 m_workerThread.CancelAsync();
-                m_workerThread = null;
             }
             
             m_changeOrdersLiteList.Clear();

@@ -1068,12 +1068,12 @@ partial class Module1
 
     internal static unsafe LcLPos3f* GetVectorEnd(std.kq* vector)
     {
-        return *(LcLPos3f**)vector;
+        return *(LcLPos3f**)((long)vector + 8L);
     }
 
     internal static unsafe LcLPos3f* GetVectorEndPointer(std.kq* vector)
     {
-        return *(LcLPos3f**)vector;
+        return *(LcLPos3f**)((long)vector + 8L);
     }
 
     internal static unsafe std.ru* CopyVectorIteratorState(std.kq* vector, std.ru* result)

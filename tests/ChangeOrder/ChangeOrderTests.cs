@@ -2,7 +2,9 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
+using Connectivity.Application.VaultBase;
 using Connectivity.Common;
 using Connectivity.Explorer.Admin;
 using Connectivity.Explorer.ChangeOrderFW;
@@ -208,9 +210,10 @@ namespace Tests.ChangeOrder
         }
 
         [Fact]
-        public void WorklistComesBackWithoutToastsAfterAFailedPoll()
+        public void WorklistComesBackWithoutToastsAfterAFailedPollOrADroppedConnection()
         {
             var manager = WorkListManager.Instance;
+            var connection = ConnectionManager.Instance.Connection;
             Jobs.WaitForReload(manager, manager.Reload);
             Store.Fail = true;
             Jobs.WaitForReload(manager, manager.Reload);
@@ -220,6 +223,39 @@ namespace Tests.ChangeOrder
             Jobs.WaitForReload(manager, manager.Reload);
             Assert.Equal(new[] { "CO-000001", "CO-000002" }, manager.ChangeOrders.Values.Select(c => c.Number).OrderBy(n => n));
             Assert.Empty(ToastWindow.Shown);
+
+            connection.IsConnected = false;
+            Jobs.WaitForReload(manager, manager.Reload);
+            connection.IsConnected = true;
+            Assert.Empty(manager.ChangeOrders);
+            Jobs.WaitForReload(manager, manager.Reload);
+            Assert.Equal(new[] { "CO-000001", "CO-000002" }, manager.ChangeOrders.Values.Select(c => c.Number).OrderBy(n => n));
+            Assert.Empty(ToastWindow.Shown);
+        }
+
+        [Fact]
+        public void ALoadThatASignOutCancelledLeavesTheNextSignInWithoutToasts()
+        {
+            var manager = WorkListManager.Instance;
+            var app = VaultExplorerAppBase.Instance;
+            var mainWindow = app.ExplorerForm;
+            Jobs.WaitForReload(manager, manager.Reload);
+            using (var form = new ExplorerForm())
+            {
+                // The load waits at its toast until this thread, the window's, takes messages.
+                app.ExplorerForm = form;
+                IntPtr handle = form.Handle;
+                ChangeOrderMgr.Instance.AddChangeOrder("CO-000044", "Late fix", "Review", "Administrator");
+                manager.Reload();
+                Thread.Sleep(300);
+                app.SignOut();
+                Jobs.WaitForReload(manager, null);
+                app.ExplorerForm = mainWindow;
+            }
+            ToastWindow.Shown.Clear();
+            Jobs.WaitForReload(manager, app.SignIn);
+            Assert.Empty(ToastWindow.Shown);
+            Assert.Contains(manager.ChangeOrders.Values, c => c.Number == "CO-000044");
         }
 
         [Fact]

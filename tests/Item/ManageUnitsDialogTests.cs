@@ -53,7 +53,12 @@ namespace Tests.Item
                 remove.PerformClick();
                 Assert.Equal(3, view.RowCount);
 
-                view.FocusedRowHandle = 1;                    // Meter
+                view.FocusedRowHandle = 1;                    // Meter, while the server is unreachable
+                ServerStore.Current.Fail = true;
+                setDefault.PerformClick();
+                ServerStore.Current.Fail = false;
+                Assert.Contains("not reachable", FormsLibrary.Shown.Last());
+                Assert.False(((UnitOfMeasure)view.GetRow(1)).IsDefault);
                 setDefault.PerformClick();
                 Assert.True(ItemServices.Instance.GetAllUnitsOfMeasure(null)[3].IsDefault);
                 Assert.False(ItemServices.Instance.GetAllUnitsOfMeasure(null)[1].IsDefault);

@@ -161,6 +161,16 @@ namespace Connectivity.Explorer.Item.Admin
             // does nothing.
             if (uom != null && !uom.IsDefault)
             {
+                // The server is set first, so a failed call leaves the grid showing the old default.
+                try
+                {
+                    ItemServices.Instance.SetDefaultUnitOfMeasure(ConnectionManager.Instance.Connection, uom.Id);
+                }
+                catch (Exception ex)
+                {
+                    Autodesk.DataManagement.Client.Framework.Forms.Library.ShowError(ex, null);
+                    return;
+                }
                 m_gridctrlUnits.BeginUpdate();
 
                 (m_gridctrlUnits.DataSource as List<UnitOfMeasure>).ForEach(u =>
@@ -170,9 +180,6 @@ namespace Connectivity.Explorer.Item.Admin
 
                 m_gridctrlUnits.RefreshDataSource();
                 m_gridctrlUnits.EndUpdate();
-                // The grid is updated before the server call; if the call throws, the local flags
-                // have already changed.
-                ItemServices.Instance.SetDefaultUnitOfMeasure(ConnectionManager.Instance.Connection, uom.Id);
 
                 UpdateButtons();
             }
